@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Com.Game
+{
+    public class ObstacleGum : ObstacleBonus
+    {
+        protected override void TriggeredWithPlayer(Collider collider)
+        {
+            // The collider is switched off before the deferred Destroy so no further trigger
+            // contacts fire.
+            SwitchOffCollider();
+            _playerController.GumPicked();
+            ObstacleDestroy();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Заполняет террейн случайным содержимым 
+/// </summary>
+public class GalraliaFragmentGenerator : DefaultGenerator
+{
+
+}
