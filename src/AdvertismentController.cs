@@ -47,7 +47,7 @@ public class AdvertismentController : SingletonMonoBehaviour<AdvertismentControl
 	{
 		if (!_isRequestStarted && !_isAdInitialized) {
 			_isRequestStarted = true;
-			StartCoroutine (InternetConnection.CheckConnection (InternetSuccesses, InternetFailed, InternetConnection.ConnectionLostMessage.none));		       
+			StartCoroutine (Assets.Scripts.Com.Services.InternetConnection.CheckConnection (InternetSuccesses, InternetFailed, Assets.Scripts.Com.Services.InternetConnection.ConnectionLostMessage.none));		       
 		}
 	}
 

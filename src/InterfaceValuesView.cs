@@ -45,7 +45,7 @@ public class InterfaceValuesView : MonoBehaviour
             case View.Score:
                 break;
             case View.MiniTorvoto:
-                str = GlobalValues.MiniTorvoto.ToString();
+                str = GlobalValues.MiniChups.ToString();
                 break;
         }
 

@@ -58,8 +58,12 @@ public class LevelsDictionary
         GameLevel1,
         GameLevel2,
         GameLevel3,
+        GameLevel4,
+        GameLevel5,
+        GameLevel6,
+        GameLevel7,
         /// <summary>
-        /// The explicit 10 leaves a gap after GameLevel3 (5), so Self is 11.
+        /// The explicit 10 follows GameLevel7 (9), so Self is 11. GameLevel4..7 only name leaderboards.
         /// </summary>
         GameLevelInfinity = 10,
         Self,

@@ -334,7 +334,7 @@ public class MainProto : MonoBehaviour
 	{
 		switch (item.Item)
 		{
-			case ShopitemType.COIN:
+			case ShopitemType.Coins:
 				// Bought coins go into the run's total, which SaveParams adds to the global
 				// counter.
 				_coins += item.Count;

@@ -293,7 +293,7 @@ public class ProtoPlayer : MonoBehaviour, ILoadable
         _pickObjectMap.Add(GalraliaObjectType.Chocolate, PickedChokolate);
         _pickObjectMap.Add(GalraliaObjectType.Coin, PickedCoin);
         _pickObjectMap.Add(GalraliaObjectType.Gum, PickedGum);
-        _pickObjectMap.Add(GalraliaObjectType.MiniTorvoto, PickedMiniTorvoto);
+        _pickObjectMap.Add(GalraliaObjectType.MiniChups, PickedMiniTorvoto);
         _pickObjectMap.Add(GalraliaObjectType.Shard, PickedShard);
     }
 
@@ -1003,7 +1003,7 @@ public class ProtoPlayer : MonoBehaviour, ILoadable
         _wrapColor = gameParams.WrapColor;
         _chokolateColor = gameParams.ChokolateColor;
         _bonusTravelCount = gameParams.BonusTerrainCount;
-        _miniTorvotoTravelcount = gameParams.MiniTorvotoTerrainCount;
+        _miniTorvotoTravelcount = gameParams.MiniChupsTerrainCount;
         _cachedCharacterController.radius = gameParams.CharacterControllerRadius;
         _startColor = gameParams.StartGalraliaColor;
         // Added on top of the serialized value. Calling this again would stack the upgrade bonus.

@@ -26,7 +26,7 @@ public class ShopManager
             {
 
                 case ShopitemType.MiniTorvoto:
-                    GlobalValues.MiniTorvoto += _requestedItem.Count;
+                    GlobalValues.MiniChups += _requestedItem.Count;
                     break;
                 case ShopitemType.Coins:
                     GlobalValues.CoinCounter += _requestedItem.Count;

@@ -104,7 +104,7 @@ public class SocialController : MonoBehaviour
 
 	public void LoginToFaceBook()
 	{
-		FlurryGameManager.instance.PushEvent(FlurryGameManager.FlurryEvent.TapSocial.ToString());
+		FlurryGameManager.instance.PushEvent(FlurryGameManager.FlurryEvent.TapSocial.ToString(), true);
 		FacebookController.Instance.Login();
 		IsLoadingData.Value = true;
 	}
@@ -190,7 +190,7 @@ public class SocialController : MonoBehaviour
     // On a failed download the user keeps whatever avatar it had before.
     if (string.IsNullOrEmpty(www.error))
     {
-		Assets.Scripts.Com.Services.ImageSerializator.SaveImage(AvatarNamePrefix + user.GetUserID(UserServiceType.Facebook), www.texture);
+		Assets.Scripts.Com.Services.ImageSerializator.SaveImage(AvatarNamePrefix + user.GetUserID(UserServiceType.Facebook), www.texture, true);
 		user.SetAvatar(www.texture);
     }
   }

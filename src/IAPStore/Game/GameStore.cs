@@ -32,13 +32,13 @@ namespace IAPStore.Game
             switch (obj)
             {
                 case StoreData.StoreItem.Torvoto10:
-                    GlobalValues.MiniTorvoto += 10;
+                    GlobalValues.MiniChups += 10;
                     break;
                 case StoreData.StoreItem.Torvoto25:
-                    GlobalValues.MiniTorvoto += 25;
+                    GlobalValues.MiniChups += 25;
                     break;
                 case StoreData.StoreItem.Torvoto50:
-                    GlobalValues.MiniTorvoto += 50;
+                    GlobalValues.MiniChups += 50;
                     break;
 
                 case StoreData.StoreItem.Coins1000:

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CytaVan.Core;
+using Assets.Scripts.Com;
 using CytaVan.Core.Facebook;
 using PlayFab;
 using PlayFab.ClientModels;
@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Services.Playfab
 {
-public class PlayfabController : DonDestroyMonoSingleton<PlayfabController>
+public class PlayfabController : SingletonMonoBehaviour<PlayfabController>
 {
 	private const string TITLE_ID = "YOUR_TITLE_ID";
 

@@ -32,7 +32,7 @@ public class DefaultUser: IGameUser
 			return null;
 		}
         
-        return ImageSerializator.LoadSpriteFromTexture(texture);
+        return ImageSerializator.LoadSpriteFromTexture(texture, 100f);
 	}
 
     public void SetAvatar(Texture2D tex)

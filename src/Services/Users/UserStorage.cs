@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Services.Users.Providers;
 
 namespace Services.Users
 {

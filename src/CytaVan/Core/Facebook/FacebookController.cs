@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Facebook.Unity;
 using UnityEngine;
 using System.Linq;
+using Assets.Scripts.Com;
 
 namespace CytaVan.Core.Facebook
 {
@@ -11,7 +12,7 @@ namespace CytaVan.Core.Facebook
     /// Persistent singleton that wraps the Facebook SDK. Each public action checks the connection,
     /// initializes or logs in first if needed, and reports results through the static events below.
     /// </summary>
-    public class FacebookController : DonDestroyMonoSingleton<FacebookController>
+    public class FacebookController : SingletonMonoBehaviour<FacebookController>
     {
 		public const int ACTION_COST_LOGIN = 500;
 		public const int ACTION_COST_SHARE = 300;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Com.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

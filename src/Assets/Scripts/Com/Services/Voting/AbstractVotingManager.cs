@@ -1,8 +1,4 @@
 using CytaVan;
-using CytaVan.Ads;
-using CytaVan.Ads.Banners;
-using CytaVan.Ads.Interstetial;
-using ServerServices.Rollbacks;
 using UnityEngine;
 
 namespace Assets.Scripts.Com.Services.Voting

@@ -1,7 +1,4 @@
 using CytaVan;
-using CytaVan.Ads;
-using CytaVan.Ads.Banners;
-using CytaVan.Ads.Interstetial;
 using UnityEngine;
 
 namespace Assets.Scripts.Com.Services.Voting
@@ -17,7 +14,7 @@ namespace Assets.Scripts.Com.Services.Voting
         {
             // The store page opens only when the connection check succeeds. No failure callback is
             // given.
-            InternetConnection.CheckConnection(SuccessesInternet, null, InternetConnection.ConnectionLostMessage.transition);
+            StartCoroutine(InternetConnection.CheckConnection(SuccessesInternet, null, InternetConnection.ConnectionLostMessage.transition));
         }
 
         void SuccessesInternet()

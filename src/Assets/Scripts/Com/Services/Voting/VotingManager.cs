@@ -1,5 +1,4 @@
 using CytaVan;
-using ServerServices.Rollbacks;
 using UnityEngine;
 
 namespace Assets.Scripts.Com.Services.Voting

@@ -1,0 +1,202 @@
+// The start: does Unity's part and no more. Registers the scene builders, starts the web stand-in,
+// loads the first scene and runs the player loop at 60 frames a simulated second, reading one
+// command a line from standard input or --script FILE.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        string scene = "HomeScene";
+        string script = null;
+        string data = Path.Combine(Directory.GetCurrentDirectory(), "data");
+        for (int i = 0; i < args.Length - 1; i++)
+        {
+            if (args[i] == "--scene") scene = args[++i];
+            else if (args[i] == "--script") script = args[++i];
+            else if (args[i] == "--data") data = args[++i];
+        }
+
+        Directory.CreateDirectory(data);
+        Application.persistentDataPath = Path.GetFullPath(data);
+        PlayerPrefs.Load();
+        WWW.RedirectTo = WebStandIn.Start();
+        Scenes.RegisterAll();
+        Host.LoadScene(scene);
+
+        var commands = new Commands();
+        TextReader input = script != null ? new StreamReader(script) : Console.In;
+        string line;
+        while (!Host.QuitRequested && (line = input.ReadLine()) != null)
+        {
+            commands.Run(line);
+        }
+        if (!Host.QuitRequested)
+        {
+            Application.Quit();
+        }
+        WebStandIn.Stop();
+        return 0;
+    }
+}
+
+/// <summary>The typed commands of the start, one a line.</summary>
+public class Commands
+{
+    private Vector2? _finger;
+
+    public void Run(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#"))
+        {
+            return;
+        }
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        if (words[0] != "touch")
+        {
+            ReleaseFinger();
+        }
+        switch (words[0])
+        {
+            case "wait":
+                Host.Run(Number(arg));
+                break;
+            case "tap":
+                Tap(arg);
+                break;
+            case "tilt":
+                Input.acceleration = new Vector3(Number(arg), 0f, 0f);
+                Host.Step(1f / 60f);
+                break;
+            case "touch":
+                Touch(arg);
+                break;
+            case "key":
+                PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+                break;
+            case "back":
+                PressKey(KeyCode.Escape);
+                break;
+            case "answer":
+                Answer(arg);
+                break;
+            case "screen":
+                Screen();
+                break;
+            case "prefs":
+                foreach (var pair in PlayerPrefs.All)
+                {
+                    Console.WriteLine("  " + pair.Key + " = " + pair.Value);
+                }
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+    }
+
+    private static float Number(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+
+    private static void Tap(string name)
+    {
+        var item = UnityEngine.Object.FindObjectsOfType<tk2dUIItem>()
+            .FirstOrDefault(i => i.gameObject.name == name && i.gameObject.activeInHierarchy);
+        if (item == null)
+        {
+            Console.WriteLine("nothing to tap: " + name);
+            return;
+        }
+        item.Tap();
+        Host.Step(1f / 60f);
+    }
+
+    private void Touch(string arg)
+    {
+        string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var position = new Vector2(Number(xy[0]), Number(xy[1]));
+        var touch = _finger.HasValue
+            ? new Touch(0, position, position - _finger.Value, TouchPhase.Moved)
+            : new Touch(0, position, Vector2.zero, TouchPhase.Began);
+        _finger = position;
+        Input.SetTouches(touch);
+        Host.Step(1f / 60f);
+    }
+
+    private void ReleaseFinger()
+    {
+        if (_finger.HasValue)
+        {
+            Input.SetTouches(new Touch(0, _finger.Value, Vector2.zero, TouchPhase.Ended));
+            _finger = null;
+            Host.Step(1f / 60f);
+        }
+    }
+
+    private static void PressKey(KeyCode key)
+    {
+        Input.PressKey(key);
+        Host.Step(1f / 60f);
+        Host.Step(1f / 60f);
+    }
+
+    private static void Answer(string arg)
+    {
+        if (AndroidNativePopup.Current == null)
+        {
+            Console.WriteLine("no dialog is open");
+            return;
+        }
+        AndroidNativePopup.Current.Answer(int.Parse(arg));
+        Host.Step(1f / 60f);
+    }
+
+    /// <summary>Prints the active objects that show something: texts, sprites, tappable items.</summary>
+    private static void Screen()
+    {
+        Console.WriteLine("scene " + Application.loadedLevelName + ", time scale " + Time.timeScale);
+        foreach (var line in ScreenLines())
+        {
+            Console.WriteLine("  " + line);
+        }
+        foreach (var dialog in AndroidNativePopup.OpenPopups)
+        {
+            Console.WriteLine("  dialog: " + dialog.Title + ": " + dialog.Message + " [" + string.Join(", ", dialog.Buttons) + "]");
+        }
+    }
+
+    public static IEnumerable<string> ScreenLines()
+    {
+        foreach (var go in Host.RootObjects().SelectMany(r => r.GetComponentsInChildren<Transform>()).Select(t => t.gameObject))
+        {
+            var parts = new List<string>();
+            var text = go.GetComponent<tk2dTextMesh>();
+            if (text != null) parts.Add("text \"" + text.text + "\"");
+            var sprite = go.GetComponent<tk2dSprite>();
+            if (sprite != null) parts.Add("sprite " + sprite.CurrentSprite);
+            var spriteRenderer = go.GetComponent<SpriteRenderer>();
+            if (spriteRenderer != null && spriteRenderer.sprite != null) parts.Add("sprite " + spriteRenderer.sprite.name);
+            if (go.GetComponent<tk2dUIItem>() != null) parts.Add("[tap]");
+            if (parts.Count > 0)
+            {
+                yield return Path(go.transform) + ": " + string.Join(", ", parts);
+            }
+        }
+    }
+
+    private static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+}

@@ -1,0 +1,7 @@
+public static class HomeScene
+{
+    public static void Build()
+    {
+        Managers.AddAll();
+    }
+}

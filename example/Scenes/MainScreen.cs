@@ -1,0 +1,7 @@
+public static class MainScreen
+{
+    public static void Build()
+    {
+        Managers.AddAll();
+    }
+}

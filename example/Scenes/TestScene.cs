@@ -1,0 +1,6 @@
+public static class TestScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace CytaVan.Core.Facebook
+{
+    public enum FacebookRewardType
+    {
+        Login,
+        Like,
+        Share,
+        Invite
+    }
+}

@@ -1,0 +1,8 @@
+namespace Services.Users
+{
+    public enum UserServiceType
+    {
+        Facebook,
+        Playfab
+    }
+}

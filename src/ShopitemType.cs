@@ -1,0 +1,5 @@
+public enum ShopitemType
+{
+    Coins,
+    MiniTorvoto
+}

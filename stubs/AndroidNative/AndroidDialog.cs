@@ -1,0 +1,159 @@
+// Stand-in for Android Native's native pop-ups (AndroidDialog, AndroidMessage, AndroidDialogResult):
+// a created pop-up stays open, shown to the host (stand-in extra AndroidNativePopup.Current), until
+// the host or a test answers it with a button. Nothing answers by itself.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum AndroidDialogResult
+{
+    YES = 0,
+    NO = 1,
+    CLOSED = 2
+}
+
+/// <summary>
+/// Stand-in extra: what AndroidDialog and AndroidMessage share, and the list of open pop-ups the
+/// host shows and answers.
+/// </summary>
+public abstract class AndroidNativePopup
+{
+    private static readonly List<AndroidNativePopup> _open = new List<AndroidNativePopup>();
+
+    static AndroidNativePopup()
+    {
+        Host.Resetting += () => _open.Clear();
+    }
+
+    protected AndroidNativePopup(string kind, string title, string message, string[] buttons)
+    {
+        Kind = kind;
+        Title = title;
+        Message = message;
+        Buttons = buttons;
+        IsOpen = true;
+        _open.Add(this);
+        Host.Record("AndroidNative " + kind + " \"" + title + "\" \"" + message + "\" [" + string.Join("|", buttons) + "]");
+    }
+
+    public event Action<AndroidDialogResult> ActionComplete;
+
+    /// <summary>The pop-up on top (the last one opened and not answered), or null.</summary>
+    public static AndroidNativePopup Current
+    {
+        get { return _open.Count > 0 ? _open[_open.Count - 1] : null; }
+    }
+
+    /// <summary>Every open pop-up, oldest first.</summary>
+    public static IReadOnlyList<AndroidNativePopup> OpenPopups
+    {
+        get { return _open.AsReadOnly(); }
+    }
+
+    /// <summary>"dialog" or "message".</summary>
+    public string Kind { get; private set; }
+
+    public string Title { get; private set; }
+
+    public string Message { get; private set; }
+
+    /// <summary>The button labels, in order (a dialog: yes, no; a message: ok).</summary>
+    public string[] Buttons { get; private set; }
+
+    public bool IsOpen { get; private set; }
+
+    /// <summary>Presses a button by index (a dialog: 0 = yes, 1 = no; a message: 0 = ok).</summary>
+    public void Answer(int button)
+    {
+        if (button < 0 || button >= Buttons.Length)
+        {
+            throw new ArgumentOutOfRangeException("button", "The " + Kind + " has " + Buttons.Length + " button(s)");
+        }
+        Finish(ResultOf(button), Buttons[button]);
+    }
+
+    /// <summary>Presses the button with this label (case-insensitive), or "yes"/"no"/"ok" by role.</summary>
+    public void Answer(string button)
+    {
+        for (int i = 0; i < Buttons.Length; i++)
+        {
+            if (string.Equals(Buttons[i], button, StringComparison.OrdinalIgnoreCase))
+            {
+                Answer(i);
+                return;
+            }
+        }
+        string role = (button ?? string.Empty).ToLowerInvariant();
+        if ((role == "yes" || role == "ok") && Buttons.Length > 0)
+        {
+            Answer(0);
+        }
+        else if (role == "no" && Buttons.Length > 1)
+        {
+            Answer(1);
+        }
+        else
+        {
+            throw new ArgumentException("No button \"" + button + "\" on the " + Kind + " [" + string.Join("|", Buttons) + "]", "button");
+        }
+    }
+
+    /// <summary>Dismisses the pop-up without a button (Android's back key): CLOSED.</summary>
+    public void Close()
+    {
+        Finish(AndroidDialogResult.CLOSED, "(closed)");
+    }
+
+    protected abstract AndroidDialogResult ResultOf(int button);
+
+    private void Finish(AndroidDialogResult result, string label)
+    {
+        if (!IsOpen)
+        {
+            throw new InvalidOperationException("The " + Kind + " \"" + Title + "\" is already answered");
+        }
+        IsOpen = false;
+        _open.Remove(this);
+        Host.Record("AndroidNative " + Kind + " \"" + Title + "\" answered " + label);
+        if (ActionComplete != null)
+        {
+            ActionComplete(result);
+        }
+    }
+}
+
+public class AndroidDialog : AndroidNativePopup
+{
+    private AndroidDialog(string title, string message, string yes, string no)
+        : base("dialog", title, message, new[] { yes, no })
+    {
+    }
+
+    public static AndroidDialog Create(string title, string message, string yes, string no)
+    {
+        return new AndroidDialog(title, message, yes, no);
+    }
+
+    protected override AndroidDialogResult ResultOf(int button)
+    {
+        return button == 0 ? AndroidDialogResult.YES : AndroidDialogResult.NO;
+    }
+}
+
+public class AndroidMessage : AndroidNativePopup
+{
+    private AndroidMessage(string title, string message, string ok)
+        : base("message", title, message, new[] { ok })
+    {
+    }
+
+    public static AndroidMessage Create(string title, string message, string ok)
+    {
+        return new AndroidMessage(title, message, ok);
+    }
+
+    protected override AndroidDialogResult ResultOf(int button)
+    {
+        return AndroidDialogResult.YES;
+    }
+}

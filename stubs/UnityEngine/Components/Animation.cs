@@ -1,0 +1,317 @@
+// Stand-in for Unity's legacy UnityEngine.Animation, AnimationState and AnimationClip: a play state per clip
+// that ends after the clip's length divided by its speed (scaled time); moves nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum WrapMode
+    {
+        Default = 0,
+        Once = 1,
+        Clamp = 1,
+        Loop = 2,
+        PingPong = 4,
+        ClampForever = 8
+    }
+
+    public enum PlayMode
+    {
+        StopSameLayer = 0,
+        StopAll = 4
+    }
+
+    public class AnimationClip : Object
+    {
+        private float m_Length = 1f;
+
+        public AnimationClip()
+        {
+        }
+
+        // Settable (stand-in extra) so a builder can give the clip its duration.
+        public float length
+        {
+            get { return m_Length; }
+            set { m_Length = value < 0f ? 0f : value; }
+        }
+
+        public float frameRate = 60f;
+        public WrapMode wrapMode = WrapMode.Default;
+        public bool legacy = true;
+    }
+
+    public class AnimationState
+    {
+        internal Animation m_Owner;
+        internal bool m_Playing;
+        internal float m_StartTime;
+
+        public AnimationState()
+        {
+            speed = 1f;
+            weight = 1f;
+        }
+
+        public string name { get; set; }
+        public AnimationClip clip { get; internal set; }
+        public float speed { get; set; }
+        public float weight { get; set; }
+        public bool enabled { get; set; }
+        public WrapMode wrapMode { get; set; }
+        public int layer { get; set; }
+
+        public float length
+        {
+            get { return clip != null ? clip.length : 0f; }
+        }
+
+        public float time
+        {
+            get { return m_Playing ? (Time.time - m_StartTime) * speed : 0f; }
+            set { m_StartTime = Time.time - (speed != 0f ? value / speed : 0f); }
+        }
+
+        public float normalizedTime
+        {
+            get { return length > 0f ? time / length : 0f; }
+            set { time = value * length; }
+        }
+
+        internal bool IsPlaying(WrapMode ownerWrap)
+        {
+            if (!m_Playing)
+            {
+                return false;
+            }
+            WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : ownerWrap;
+            if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever)
+            {
+                return true;
+            }
+            if (speed == 0f)
+            {
+                return true;
+            }
+            return Math.Abs(time) < length;
+        }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        [SerializeField] private AnimationClip m_Clip;
+        [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
+        [SerializeField] private bool m_PlayAutomatically = true;
+        [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
+
+        [NonSerialized] private Dictionary<string, AnimationState> m_States;
+
+        public AnimationClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; }
+        }
+
+        public bool playAutomatically
+        {
+            get { return m_PlayAutomatically; }
+            set { m_PlayAutomatically = value; }
+        }
+
+        public WrapMode wrapMode
+        {
+            get { return m_WrapMode; }
+            set { m_WrapMode = value; }
+        }
+
+        public AnimationState this[string name]
+        {
+            get { return State(name, false); }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (m_States == null || !enabled)
+                {
+                    return false;
+                }
+                foreach (AnimationState s in m_States.Values)
+                {
+                    if (s.IsPlaying(m_WrapMode))
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        public bool IsPlaying(string name)
+        {
+            AnimationState s = State(name, false);
+            return s != null && enabled && s.IsPlaying(m_WrapMode);
+        }
+
+        public bool Play()
+        {
+            if (m_Clip == null)
+            {
+                return false;
+            }
+            return Play(m_Clip.name);
+        }
+
+        public bool Play(PlayMode mode)
+        {
+            return Play();
+        }
+
+        public bool Play(string animation)
+        {
+            AnimationState s = State(animation, false);
+            if (s == null)
+            {
+                return false;
+            }
+            StopAllStates();
+            s.m_Playing = true;
+            s.enabled = true;
+            s.m_StartTime = Time.time;
+            return true;
+        }
+
+        public bool Play(string animation, PlayMode mode)
+        {
+            return Play(animation);
+        }
+
+        public void CrossFade(string animation)
+        {
+            Play(animation);
+        }
+
+        public void CrossFade(string animation, float fadeLength)
+        {
+            Play(animation);
+        }
+
+        public void Stop()
+        {
+            StopAllStates();
+        }
+
+        public void Stop(string name)
+        {
+            AnimationState s = State(name, false);
+            if (s != null)
+            {
+                s.m_Playing = false;
+                s.enabled = false;
+            }
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            if (clip == null)
+            {
+                return;
+            }
+            AnimationState s = State(newName, true);
+            s.clip = clip;
+        }
+
+        public void RemoveClip(string clipName)
+        {
+            if (m_States != null)
+            {
+                m_States.Remove(clipName);
+            }
+        }
+
+        public int GetClipCount()
+        {
+            return States().Count;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<AnimationState>(States().Values).GetEnumerator();
+        }
+
+        private void StopAllStates()
+        {
+            if (m_States == null)
+            {
+                return;
+            }
+            foreach (AnimationState s in m_States.Values)
+            {
+                s.m_Playing = false;
+                s.enabled = false;
+            }
+        }
+
+        private Dictionary<string, AnimationState> States()
+        {
+            if (m_States == null)
+            {
+                m_States = new Dictionary<string, AnimationState>();
+                if (m_Clip != null)
+                {
+                    Add(m_Clip);
+                }
+                if (m_Animations != null)
+                {
+                    foreach (AnimationClip c in m_Animations)
+                    {
+                        if (c != null)
+                        {
+                            Add(c);
+                        }
+                    }
+                }
+            }
+            return m_States;
+        }
+
+        private void Add(AnimationClip c)
+        {
+            string key = c.name ?? "";
+            if (!m_States.ContainsKey(key))
+            {
+                AnimationState s = new AnimationState();
+                s.name = key;
+                s.clip = c;
+                s.m_Owner = this;
+                m_States[key] = s;
+            }
+        }
+
+        private AnimationState State(string name, bool create)
+        {
+            Dictionary<string, AnimationState> states = States();
+            AnimationState s;
+            if (name != null && states.TryGetValue(name, out s))
+            {
+                return s;
+            }
+            if (m_Clip != null && (m_Clip.name ?? "") == (name ?? "") && !states.ContainsKey(m_Clip.name ?? ""))
+            {
+                Add(m_Clip);
+                return states[m_Clip.name ?? ""];
+            }
+            if (!create || name == null)
+            {
+                return null;
+            }
+            s = new AnimationState();
+            s.name = name;
+            s.m_Owner = this;
+            states[name] = s;
+            return s;
+        }
+    }
+}

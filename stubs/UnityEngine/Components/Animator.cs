@@ -1,0 +1,192 @@
+// Stand-in for Unity's UnityEngine.Animator: keeps parameters, speed and the current state; animates nothing.
+// Stand-in extra AddEvent: the animation events a scene's clips raise (trigger -> message after a delay).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // Stand-in extra: one animation event of a scene's Animator (see Animator.AddEvent); serialized, so prefabs
+    // may list them as "m_Events": [{"trigger": "Throw", "delay": 0.5, "message": "OnThrown"}].
+    [Serializable]
+    public struct AnimatorEvent
+    {
+        public string trigger;
+        public float delay;
+        public string message;
+    }
+
+    public class Animator : Behaviour
+    {
+        [SerializeField] private float m_Speed = 1f;
+        [SerializeField] private bool m_ApplyRootMotion;
+
+        // Runtime state: not copied by Instantiate.
+        [NonSerialized] private Dictionary<string, bool> m_Bools;
+        [NonSerialized] private Dictionary<string, float> m_Floats;
+        [NonSerialized] private Dictionary<string, int> m_Ints;
+        [NonSerialized] private HashSet<string> m_Triggers;
+        [SerializeField] private List<AnimatorEvent> m_Events = new List<AnimatorEvent>();
+        [NonSerialized] private string m_State = "";
+
+        public float speed
+        {
+            get { return m_Speed; }
+            set { m_Speed = value; }
+        }
+
+        public bool applyRootMotion
+        {
+            get { return m_ApplyRootMotion; }
+            set { m_ApplyRootMotion = value; }
+        }
+
+        // Stand-in extra: the name last passed to Play or SetTrigger.
+        public string currentState
+        {
+            get { return m_State; }
+        }
+
+        // Stand-in extra (scene content): when `trigger` is set (SetTrigger or Play with that name), `message`
+        // is sent to this Animator's GameObject after `delay` seconds of scaled time, as the clip's event would.
+        public void AddEvent(string trigger, float delay, string message)
+        {
+            // A new list each time: a clone made by Instantiate may share the old one.
+            List<AnimatorEvent> events = m_Events == null ? new List<AnimatorEvent>() : new List<AnimatorEvent>(m_Events);
+            AnimatorEvent e;
+            e.trigger = trigger;
+            e.delay = delay;
+            e.message = message;
+            events.Add(e);
+            m_Events = events;
+        }
+
+        public void SetTrigger(string name)
+        {
+            Triggers().Add(name);
+            m_State = name;
+            RaiseEvents(name);
+        }
+
+        public void ResetTrigger(string name)
+        {
+            Triggers().Remove(name);
+        }
+
+        // Stand-in extra: whether SetTrigger(name) was called and not reset.
+        public bool IsTriggerSet(string name)
+        {
+            return m_Triggers != null && m_Triggers.Contains(name);
+        }
+
+        public void SetBool(string name, bool value)
+        {
+            if (m_Bools == null)
+            {
+                m_Bools = new Dictionary<string, bool>();
+            }
+            m_Bools[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            bool b;
+            return m_Bools != null && m_Bools.TryGetValue(name, out b) && b;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            if (m_Floats == null)
+            {
+                m_Floats = new Dictionary<string, float>();
+            }
+            m_Floats[name] = value;
+        }
+
+        public void SetFloat(string name, float value, float dampTime, float deltaTime)
+        {
+            SetFloat(name, value);
+        }
+
+        public float GetFloat(string name)
+        {
+            float f;
+            return m_Floats != null && m_Floats.TryGetValue(name, out f) ? f : 0f;
+        }
+
+        public void SetInteger(string name, int value)
+        {
+            if (m_Ints == null)
+            {
+                m_Ints = new Dictionary<string, int>();
+            }
+            m_Ints[name] = value;
+        }
+
+        public int GetInteger(string name)
+        {
+            int i;
+            return m_Ints != null && m_Ints.TryGetValue(name, out i) ? i : 0;
+        }
+
+        public void Play(string stateName)
+        {
+            m_State = stateName;
+            RaiseEvents(stateName);
+        }
+
+        public void Play(string stateName, int layer)
+        {
+            Play(stateName);
+        }
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            Play(stateName);
+        }
+
+        public void CrossFade(string stateName, float transitionDuration)
+        {
+            Play(stateName);
+        }
+
+        public void Rebind()
+        {
+        }
+
+        public void Update(float deltaTime)
+        {
+        }
+
+        private HashSet<string> Triggers()
+        {
+            if (m_Triggers == null)
+            {
+                m_Triggers = new HashSet<string>();
+            }
+            return m_Triggers;
+        }
+
+        private void RaiseEvents(string trigger)
+        {
+            if (m_Events == null || !enabled || !gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            foreach (AnimatorEvent e in m_Events)
+            {
+                if (e.trigger != trigger)
+                {
+                    continue;
+                }
+                string message = e.message;
+                Host.RunLater(delegate
+                {
+                    if (this != null && enabled && gameObject.activeInHierarchy)
+                    {
+                        gameObject.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
+                    }
+                }, e.delay, true);
+            }
+        }
+    }
+}

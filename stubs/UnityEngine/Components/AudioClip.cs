@@ -1,0 +1,23 @@
+// Stand-in for Unity's UnityEngine.AudioClip: a named clip with a length (default 1 s); holds no samples.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        private float m_Length = 1f;
+
+        public AudioClip()
+        {
+        }
+
+        // Stand-in extra: settable, so a test or builder can give a clip its duration.
+        public float length
+        {
+            get { return m_Length; }
+            set { m_Length = value < 0f ? 0f : value; }
+        }
+
+        public int frequency { get { return 44100; } }
+        public int channels { get { return 2; } }
+        public int samples { get { return (int)(m_Length * 44100f); } }
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for 2D Toolkit's tk2dBaseSprite: sprite id/name, colour and scale of a sprite. Draws nothing.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class tk2dBaseSprite : MonoBehaviour
+{
+    /// <summary>
+    /// Stand-in extra: the sprite names of the sprite's collection, by id (set by a prefab or a scene
+    /// builder; may be empty). SetSprite(name) adds a name it does not know.
+    /// </summary>
+    public List<string> spriteNames = new List<string>();
+
+    [SerializeField]
+    private int _spriteId;
+    [SerializeField]
+    private Color _color = Color.white;
+    [SerializeField]
+    private Vector3 _scale = Vector3.one;
+
+    public int spriteId
+    {
+        get { return _spriteId; }
+        set { _spriteId = value; }
+    }
+
+    public Color color
+    {
+        get { return _color; }
+        set { _color = value; }
+    }
+
+    public Vector3 scale
+    {
+        get { return _scale; }
+        set { _scale = value; }
+    }
+
+    /// <summary>
+    /// Stand-in extra: the name of the shown sprite (from spriteNames), or "#id" when the
+    /// collection's names are not known.
+    /// </summary>
+    public string CurrentSprite
+    {
+        get
+        {
+            if (spriteNames != null && _spriteId >= 0 && _spriteId < spriteNames.Count && !string.IsNullOrEmpty(spriteNames[_spriteId]))
+            {
+                return spriteNames[_spriteId];
+            }
+            return "#" + _spriteId;
+        }
+    }
+
+    public void SetSprite(int newSpriteId)
+    {
+        _spriteId = newSpriteId;
+    }
+
+    public void SetSprite(string spriteName)
+    {
+        if (spriteNames == null)
+        {
+            spriteNames = new List<string>();
+        }
+        int id = spriteNames.IndexOf(spriteName);
+        if (id < 0)
+        {
+            spriteNames.Add(spriteName);
+            id = spriteNames.Count - 1;
+        }
+        _spriteId = id;
+    }
+
+    public int GetSpriteIdByName(string spriteName)
+    {
+        return spriteNames == null ? -1 : spriteNames.IndexOf(spriteName);
+    }
+}
