@@ -242,7 +242,7 @@ namespace UnityEngine
             List<Collider> live = new List<Collider>(all.Length);
             foreach (Collider c in all)
             {
-                if (c.IsLive)
+                if (c.enabled)   // FindObjectsOfType lists only live objects on active GameObjects
                 {
                     live.Add(c);
                 }
@@ -303,10 +303,14 @@ namespace UnityEngine
         // Called by the player loop after each FixedUpdate round.
         internal static void Simulate(float dt)
         {
+            Rigidbody[] bodies = Object.FindObjectsOfType<Rigidbody>();
+            if (bodies.Length == 0 && s_Pairs.Count == 0 && Object.FindObjectOfType<CharacterController>() == null)
+            {
+                return;   // nothing moves and nothing touches: no work
+            }
             List<Entry> entries = Snapshot();
 
             // 1. Rigidbodies
-            Rigidbody[] bodies = Object.FindObjectsOfType<Rigidbody>();
             if (bodies.Length > 0)
             {
                 Dictionary<Rigidbody, List<Collider>> ownColliders = new Dictionary<Rigidbody, List<Collider>>();
