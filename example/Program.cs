@@ -20,6 +20,8 @@ public static class Program
             if (args[i] == "--scene") scene = args[++i];
             else if (args[i] == "--script") script = args[++i];
             else if (args[i] == "--data") data = args[++i];
+            else if (args[i] == "--lang") SmartLocalization.LanguageManager.DeviceCulture = args[++i];
+            else if (args[i] == "--offline" && args[++i] == "true") Application.internetReachability = NetworkReachability.NotReachable;
         }
 
         Directory.CreateDirectory(data);
@@ -28,6 +30,7 @@ public static class Program
         WWW.RedirectTo = WebStandIn.Start();
         Scenes.RegisterAll();
         Host.LoadScene(scene);
+        Host.Step(1f / 60f);
 
         var commands = new Commands();
         TextReader input = script != null ? new StreamReader(script) : Console.In;
@@ -83,6 +86,10 @@ public class Commands
             case "back":
                 PressKey(KeyCode.Escape);
                 break;
+            case "gui":
+                GUI.Press(arg);
+                Host.Step(1f / 60f);
+                break;
             case "answer":
                 Answer(arg);
                 break;
@@ -118,7 +125,12 @@ public class Commands
             Console.WriteLine("nothing to tap: " + name);
             return;
         }
+        // A tap on the device is also a touch of the screen.
+        var center = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+        Input.SetTouches(new Touch(0, center, Vector2.zero, TouchPhase.Began));
+        Host.Step(1f / 60f);
         item.Tap();
+        Input.SetTouches(new Touch(0, center, Vector2.zero, TouchPhase.Ended));
         Host.Step(1f / 60f);
     }
 
@@ -170,6 +182,10 @@ public class Commands
         {
             Console.WriteLine("  " + line);
         }
+        foreach (var button in GUI.Buttons)
+        {
+            Console.WriteLine("  gui button: " + button);
+        }
         foreach (var dialog in AndroidNativePopup.OpenPopups)
         {
             Console.WriteLine("  dialog: " + dialog.Title + ": " + dialog.Message + " [" + string.Join(", ", dialog.Buttons) + "]");
@@ -182,12 +198,13 @@ public class Commands
         {
             var parts = new List<string>();
             var text = go.GetComponent<tk2dTextMesh>();
-            if (text != null) parts.Add("text \"" + text.text + "\"");
+            if (text != null && text.color.a > 0f) parts.Add("text \"" + text.text + "\"");
             var sprite = go.GetComponent<tk2dSprite>();
-            if (sprite != null) parts.Add("sprite " + sprite.CurrentSprite);
+            if (sprite != null && sprite.color.a > 0f) parts.Add("sprite " + sprite.CurrentSprite);
             var spriteRenderer = go.GetComponent<SpriteRenderer>();
-            if (spriteRenderer != null && spriteRenderer.sprite != null) parts.Add("sprite " + spriteRenderer.sprite.name);
+            if (spriteRenderer != null && spriteRenderer.sprite != null && spriteRenderer.color.a > 0f) parts.Add("sprite " + spriteRenderer.sprite.name);
             if (go.GetComponent<tk2dUIItem>() != null) parts.Add("[tap]");
+            if (go.CompareTag("Player")) parts.Add("at " + go.transform.position + ", scale " + go.transform.localScale);
             if (parts.Count > 0)
             {
                 yield return Path(go.transform) + ": " + string.Join(", ", parts);

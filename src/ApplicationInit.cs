@@ -11,5 +11,6 @@ public class ApplicationInit {
 	{
 		// Asks for 60 fps. When vSync is on, Unity ignores this value.
 		Application.targetFrameRate = 60;
+		StatisticController.CheckFirstStart();
 	}
 }

@@ -13,6 +13,7 @@ public class FlurryGameManager : MonoBehaviour
         if (instance != null)
         {
             Destroy(gameObject);
+            return;
         }
        
         instance = this;

@@ -9,10 +9,10 @@ public class GameLoadMenuButton : LevelChangerButton
         {
             _loadConfig.Level = LevelsDictionary.GetLevelByString(Application.loadedLevelName);
         }
-        // Resets timeScale so the next scene does not start paused.
+        // Unpauses (timeScale and TimeService's pause flag) so the next scene does not start paused.
         if (Time.timeScale != 1.0f)
         {
-            Time.timeScale = 1.0f;
+            TimeService.Unpause();
         }
     }
 }

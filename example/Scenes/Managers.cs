@@ -12,6 +12,7 @@ public static partial class Managers
         AddStore();
         AddSocial();
         AddPlatform();
+        AddSound();
     }
 
     static partial void AddCore();
@@ -20,4 +21,5 @@ public static partial class Managers
     static partial void AddStore();
     static partial void AddSocial();
     static partial void AddPlatform();
+    static partial void AddSound();
 }

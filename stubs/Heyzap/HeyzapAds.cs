@@ -1,5 +1,5 @@
 // Stand-in for the Heyzap ads SDK (Heyzap.HeyzapAds, HZVideoAd, HZIncentivizedAd, HZInterstitialAd):
-// in memory. Fetch makes an ad available on a later frame; Show raises the display listener's
+// in memory. Fetch (after Start) makes an ad available on a later frame; Show raises the display listener's
 // "show", then "incentivized_result_complete" (rewarded ads only), then "hide", one frame apart.
 using System;
 using UnityEngine;
@@ -68,7 +68,8 @@ namespace Heyzap
         internal void Fetch(string tag)
         {
             Host.Record("Heyzap " + _name + " fetch");
-            if (_available || _fetching)
+            // Before HeyzapAds.Start the SDK is not running and fetches nothing.
+            if (_available || _fetching || !HeyzapAds.IsStarted)
             {
                 return;
             }

@@ -35,6 +35,12 @@ public static class LeanTween
         return Add(LTDescr.Kind.Move, gameObject, to, time);
     }
 
+    /// <summary>Moves x and y to `to`; z stays where it is.</summary>
+    public static LTDescr move(GameObject gameObject, Vector2 to, float time)
+    {
+        return move(gameObject, new Vector3(to.x, to.y, gameObject.transform.position.z), time);
+    }
+
     public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
     {
         return Add(LTDescr.Kind.MoveLocal, gameObject, to, time);

@@ -17,7 +17,7 @@ public class tk2dUIItem : MonoBehaviour
 
     /// <summary>
     /// Stand-in extra: a press and release on the item, in tk2d's order (down, release, click).
-    /// Does nothing (returns false) when the item's object is inactive or the item is disabled.
+    /// Does nothing (returns false) when the item's object is inactive, the item or its collider disabled.
     /// </summary>
     public bool Tap()
     {
@@ -46,6 +46,8 @@ public class tk2dUIItem : MonoBehaviour
 
     bool CanTap()
     {
-        return this != null && enabled && gameObject.activeInHierarchy;
+        // A disabled collider takes no touches (tk2d hits items through their colliders).
+        Collider c = this != null ? GetComponent<Collider>() : null;
+        return this != null && enabled && gameObject.activeInHierarchy && (c == null || c.enabled);
     }
 }

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -16,8 +20,10 @@ public abstract class GameTest
     protected GameTest()
     {
         Host.Reset();
+        ResetGameStatics();
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Application.persistentDataPath);
+        WWW.RedirectTo = WebStandIn.Start();
         Scenes.RegisterAll();
     }
 
@@ -41,6 +47,70 @@ public abstract class GameTest
     protected static string Screen()
     {
         return string.Join("\n", Commands.ScreenLines());
+    }
+
+    private static List<KeyValuePair<FieldInfo, object>> _statics;
+
+    /// <summary>The game's statics as a new process has them: each test starts as a fresh start.</summary>
+    private static void ResetGameStatics()
+    {
+        if (_statics == null)
+        {
+            _statics = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (var type in typeof(GlobalValues).Assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters)
+                {
+                    continue;
+                }
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!field.IsLiteral && !field.IsInitOnly)
+                    {
+                        _statics.Add(new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))));
+                    }
+                }
+            }
+        }
+        foreach (var pair in _statics)
+        {
+            pair.Key.SetValue(null, Copy(pair.Value));
+        }
+    }
+
+    /// <summary>A collection gets a copy of its first contents; anything else is kept as it is.</summary>
+    private static object Copy(object value)
+    {
+        if (!(value is ICollection) || value is Array || !value.GetType().IsGenericType)
+        {
+            return value;
+        }
+        var copy = Activator.CreateInstance(value.GetType());
+        if (value is IDictionary dictionary)
+        {
+            foreach (DictionaryEntry entry in dictionary)
+            {
+                ((IDictionary)copy).Add(entry.Key, entry.Value);
+            }
+            return copy;
+        }
+        var items = new List<object>();
+        foreach (var item in (IEnumerable)value)
+        {
+            items.Add(item);
+        }
+        var type = value.GetType();
+        var add = type.GetMethod("Add") ?? type.GetMethod("Enqueue") ?? type.GetMethod("Push");
+        if (add.Name == "Push")
+        {
+            items.Reverse();
+        }
+        foreach (var item in items)
+        {
+            add.Invoke(copy, new[] { item });
+        }
+        return copy;
     }
 
     /// <summary>Sets a static of the game, as a new process would have it.</summary>

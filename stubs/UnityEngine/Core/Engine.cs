@@ -739,7 +739,8 @@ namespace UnityEngine
                 bool any = false;
                 foreach (Component c in batch)
                 {
-                    if (c.m_Destroyed)
+                    // Destroyed in Awake (e.g. a singleton's duplicate): gone before its first frame, no Start.
+                    if (c.m_Destroyed || c.m_DestroyQueued || c.m_GameObject.m_DestroyQueued)
                     {
                         c.m_StartQueued = false;
                         continue;
@@ -910,6 +911,10 @@ namespace UnityEngine
         /// <summary>Host.Reset: every object gone (no messages), every queue emptied.</summary>
         internal static void Reset()
         {
+            // As on quitting: every object is destroyed with OnDisable and OnDestroy, so scripts drop their static subscriptions.
+            foreach (GameObject go in s_Objects.ToArray())
+                if (!go.m_Destroyed && go.m_Transform.m_Parent == null)
+                    DestroyNow(go);
             foreach (GameObject go in s_Objects)
             {
                 go.m_Destroyed = true;

@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Issue 2's jobs on the home screen: launch, daily bonus, daily goal teaser.</summary>
+public class HomeTests : GameTest
+{
+    public HomeTests()
+    {
+        SetStatic(typeof(HomeSceneMenuController), "_isFirstStart", true);
+        SetStatic(typeof(GlobalValues), "_cachedTime", DateTime.FromBinary(0));
+    }
+
+    [Fact]
+    public void LaunchTweensTheCameraDownThenLoadsLevelSelectAndALaterHomeLoadSkipsTheTween()
+    {
+        Load("HomeScene");
+        Assert.Equal(12f, Camera.main.transform.position.y);
+        Wait(4f);
+        Assert.Equal(0f, Camera.main.transform.position.y, 3);
+        Assert.Equal(60, Application.targetFrameRate);
+        Wait(9f);
+        Assert.Equal("HomeScene", Application.loadedLevelName);
+        Assert.Contains("GUI/Loading: text \"Loading...\"", Screen());
+        Wait(1.2f);
+        Assert.Equal("MenuChoose", Application.loadedLevelName);
+
+        Load("HomeScene");
+        Assert.Equal(0f, Camera.main.transform.position.y);
+        Wait(10.7f);
+        Assert.Equal("MenuChoose", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void DailyBonusIsCreditedOnceADayWithItsBanner()
+    {
+        Load("HomeScene");
+        Wait(1f);
+        Assert.Equal(250, GlobalValues.CoinCounter);
+        Assert.Contains("DailyBonusBanner(Clone)/Bonus: text \"+250 coins\"", Screen());
+        Assert.Contains("DailyBonusBanner(Clone)/Image: sprite coins", Screen());
+        Wait(3f);
+        Assert.DoesNotContain("DailyBonusBanner", Screen());
+
+        Load("HomeScene");
+        Wait(1f);
+        Assert.Equal(250, GlobalValues.CoinCounter);
+        Assert.DoesNotContain("DailyBonusBanner", Screen());
+    }
+
+    [Fact]
+    public void DailyGoalShowsTheNextSpriteOnEachHomeLoad()
+    {
+        foreach (var sprite in new[] { "goal_smash", "goal_grow", "goal_collect" })
+        {
+            Load("HomeScene");
+            Assert.Contains("GUI/DailyGoal: sprite " + sprite, Screen());
+        }
+        Assert.Equal(3, PlayerPrefs.GetInt("DAILY_GOAL_COUNTER"));
+    }
+}
