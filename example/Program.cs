@@ -6,6 +6,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using Facebook.Unity;
+using PlayFab;
 using UnityEngine;
 
 public static class Program
@@ -29,6 +31,14 @@ public static class Program
         PlayerPrefs.Load();
         WWW.RedirectTo = WebStandIn.Start();
         Scenes.RegisterAll();
+        // The local Facebook user's friends who play, with their PlayFab scores; a Facebook login
+        // is remembered in the data folder, as on the device.
+        FB.StandIn.AddFriend("201", "Anna");
+        PlayFabStandIn.AddPlayer("201", "Anna", new Dictionary<string, int> { { "GameLevel1", 400 }, { "GameLevel2", 250 } });
+        FB.StandIn.AddFriend("202", "Bob");
+        PlayFabStandIn.AddPlayer("202", "Bob", new Dictionary<string, int> { { "GameLevel1", 900 }, { "GameLevel3", 300 } });
+        string session = Path.Combine(data, "facebook-session");
+        FB.StandIn.LoggedIn = File.Exists(session);
         Host.LoadScene(scene);
         Host.Step(1f / 60f);
 
@@ -42,6 +52,14 @@ public static class Program
         if (!Host.QuitRequested)
         {
             Application.Quit();
+        }
+        if (FB.StandIn.LoggedIn)
+        {
+            File.WriteAllText(session, FB.StandIn.UserId);
+        }
+        else
+        {
+            File.Delete(session);
         }
         WebStandIn.Stop();
         return 0;

@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using System.Linq;
+using Heyzap;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Crash and continue (mini chups, rewarded video), the ads service, the fourth-change ad, mini chups for a video.</summary>
+public class AdsTests : GameTest
+{
+    public AdsTests()
+    {
+        // A fresh process: ads not started, no listeners left, no scene changes counted, nothing open.
+        foreach (string field in new[] { "_isRequestStarted", "_isAdInitialized" })
+            SetStatic(typeof(AdvertismentController), field, false);
+        foreach (string e in new[] { "onShowAd", "onFullScreenAdClosed", "onRewardAdRecieved", "onAdFailed" })
+            SetStatic(typeof(AdvertismentController), e, null);
+        SetStatic(typeof(LevelChanger), "_gameLevelTransitions", 0);
+        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
+        SetStatic(typeof(TimeService), "<IsPaused>k__BackingField", false);
+        SetStatic(typeof(TimeService), "OnPauseChanged", null);
+        SetStatic(typeof(GlobalValues), "globalValuesChanged", null);
+        SetStatic(typeof(MenuChooseMenuController), "_isFirst", true);
+        MenuChooseCameraSwype.IsSwypeActive = false;
+        MenuChooseCameraSwype.IsLoadToLevelAvalibal = true;
+    }
+
+    static bool Shows(string path) => GameObject.Find(path) != null;
+    static string Text(string path) => GameObject.Find(path).GetComponent<tk2dTextMesh>().text;
+    static float Bar => GameObject.Find("HUD/ContinueView/Bar").GetComponent<tk2dUIProgressBar>().Value;
+    static int Shown(string ad) => Host.Events.Count(e => e == "Heyzap " + ad);
+    static int AdHits => GoogleAnalytics.Client.Hits.Count(h => h.ToString().StartsWith("PROFIT/show_ads"));
+
+    /// <summary>A DeadZone across the track just ahead of the ball, as the track has them; runs until the continue view shows.</summary>
+    static void Crash()
+    {
+        var rock = new GameObject("Rock");
+        rock.tag = "DeadZone";
+        rock.transform.position = ProtoPlayer.instance.transform.position + Vector3.forward * 3f;
+        var box = rock.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(30f, 10f, 1f);
+        Assert.True(Host.RunUntil(() => Shows("HUD/ContinueView"), 2f));
+        Host.Step(1f / 60f);
+        Object.Destroy(rock);
+    }
+
+    [Fact]
+    public void ACrashOffersAContinueThatMiniChupsPayFor()
+    {
+        GlobalValues.MiniChups = 3;
+        Load("GameLevel1");
+        Wait(2f);
+        Crash();
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.False(Shows("HUD/PauseButton"));
+        string screen = Screen();
+        Assert.Contains("HUD/ContinueView/Title: text \"Continue?\"", screen);
+        Assert.Contains("HUD/ContinueView/Cost: text \"x1\"", screen);
+        Assert.Contains("HUD/ContinueView/Base/UseAd: text \"Watch a video\", [tap]", screen);
+        Assert.DoesNotContain("Additional", screen);
+        float full = Bar;
+        Wait(1.25f);
+        Assert.InRange(full, 0.9f, 1f);
+        Assert.InRange(Bar, 0.4f, 0.6f);
+
+        float z = ProtoPlayer.instance.transform.position.z;
+        Do("tap UseMiniChups");
+        Assert.Equal(2, PlayerPrefs.GetInt("MINICHUPS"));
+        Assert.Equal("2", Text("HUD/MiniChups"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shows("HUD/ContinueView"));
+        Assert.True(Shows("HUD/PauseButton"));
+        Wait(2f);
+        Assert.True(ProtoPlayer.instance.IsInGame);
+        Assert.True(ProtoPlayer.instance.transform.position.z > z + 10f);
+        Assert.False(Shows("GameLose(Clone)"));
+
+        Wait(6f);   // past the shield after a continue
+        Crash();
+        Assert.Equal("x2", Text("HUD/ContinueView/Cost"));
+        Do("tap UseMiniChups");
+        Assert.Equal(0, GlobalValues.MiniChups);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void ARewardedVideoContinuesTheRun()
+    {
+        Load("GameLevel1");
+        Wait(2f);
+        Crash();
+        Do("tap UseAd");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(HZIncentivizedAd.StandInIsShowing);
+        Assert.Contains("Heyzap incentivized show continueGame", Host.Events);
+        Assert.Equal(1, AdHits);
+        Wait(0.2f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shows("HUD/ContinueView"));
+        Assert.True(ProtoPlayer.instance.IsInGame);
+        Wait(3f);
+        Assert.False(Shows("GameLose(Clone)"));
+        Assert.Equal(0, GlobalValues.MiniChups);
+    }
+
+    [Fact]
+    public void TheFourthAdEligibleSceneChangeWaitsForAVideo()
+    {
+        Load("MenuChoose");
+        for (int play = 1; play <= 4; play++)
+        {
+            Wait(3.5f);
+            Do("tap PlayTrivor");
+            if (play == 4) break;
+            Wait(0.5f);
+            Assert.Equal("GameLevel1", Application.loadedLevelName);
+            Do("tap PauseButton");
+            Do("tap MenuButton");   // back to level select: no ad, not counted
+            Wait(0.5f);
+            Assert.Equal("MenuChoose", Application.loadedLevelName);
+        }
+        Assert.Equal("MenuChoose", Application.loadedLevelName);
+        Assert.True(HZVideoAd.StandInIsShowing);
+        Assert.True(AudioListener.pause);
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal(1, AdHits);
+        Wait(0.5f);
+        Assert.Equal("GameLevel1", Application.loadedLevelName);
+        Assert.False(AudioListener.pause);
+        Assert.Equal(1f, AudioListener.volume);
+    }
+
+    [Fact]
+    public void AVideoInTheShopGivesAMiniChup()
+    {
+        Load("MenuChoose");
+        Wait(3.5f);
+        Do("tap OpenShop");
+        Wait(1f);
+        Do("tap VideoButton");
+        Assert.Contains("AdFiller(Clone): text \"Loading...\"", Screen());
+        Wait(0.2f);
+        Assert.False(Shows("AdFiller(Clone)"));
+        Assert.Equal(1, PlayerPrefs.GetInt("MINICHUPS"));
+        Assert.Equal("1", Text("Shop(Clone)/MiniChups"));
+        Assert.Equal(1, AdHits);
+    }
+
+    [Fact]
+    public void TooFewMiniChupsOpenTheShopAndAnUnpaidWaitLosesTheRun()
+    {
+        Load("GameLevel1");
+        Wait(2f);
+        Crash();
+        Do("tap UseMiniChups");
+        Assert.Equal(0f, Time.timeScale);
+        Wait(3f);
+        Assert.True(Shows("Shop(Clone)"));
+        Assert.True(Shows("HUD/ContinueView"));
+        GlobalValues.MiniChups = 1;   // bought in the shop
+        Do("tap CloseButton");
+        Wait(1f);
+        Assert.Equal(0, GlobalValues.MiniChups);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Shows("HUD/ContinueView"));
+
+        Wait(8f);
+        Crash();
+        Do("tap UseMiniChups");
+        Do("tap CloseButton");
+        Wait(1f);
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.True(Shows("HUD/ContinueView"));
+        Assert.True(Host.RunUntil(() => Shows("GameLose(Clone)"), 3f));
+        Assert.False(Shows("HUD/ContinueView"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(int.Parse(Text("HUD/Coins")), PlayerPrefs.GetInt("COINS"));
+    }
+
+    [Fact]
+    public void TheThirdCrashShowsOnlyMiniChupsAndTheFourthEndsTheRun()
+    {
+        GlobalValues.MiniChups = 6;
+        Load("GameLevel1");
+        Wait(2f);
+        for (int crash = 1; crash <= 3; crash++)
+        {
+            Crash();
+            Assert.Equal(crash == 3, Shows("HUD/ContinueView/Additional"));
+            Assert.Equal(crash < 3, Shows("HUD/ContinueView/Base/UseAd"));
+            Do("tap UseMiniChups");
+            Wait(8f);
+        }
+        Assert.Equal(0, GlobalValues.MiniChups);
+        var rock = new GameObject("Rock");
+        rock.tag = "DeadZone";
+        rock.transform.position = ProtoPlayer.instance.transform.position + Vector3.forward * 3f;
+        rock.AddComponent<BoxCollider>().isTrigger = true;
+        rock.transform.localScale = new Vector3(30f, 10f, 1f);
+        Assert.True(Host.RunUntil(() => Shows("GameLose(Clone)"), 2f));
+        Assert.False(Shows("HUD/ContinueView"));
+    }
+
+    [Fact]
+    public void AVideoContinueNeedsTheConnectionAndAFailedAdGoesBackToSlowTime()
+    {
+        Load("GameLevel1");
+        Wait(2f);
+        Crash();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Do("tap UseAd");
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.Equal(0, Shown("incentivized show continueGame"));
+
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        HZIncentivizedAd.StandInFailNextShow();
+        Do("tap UseAd");
+        Wait(0.1f);
+        Assert.Equal(1, Shown("incentivized failed continueGame"));
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.False(AudioListener.pause);
+        Assert.True(Host.RunUntil(() => Shows("GameLose(Clone)"), 3f));
+    }
+
+    [Fact]
+    public void TheServiceStartsOnceAfterAConnectionCheckSucceeds()
+    {
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Load("MenuChoose");
+        Wait(0.5f);
+        Assert.Contains("WWW GET http://google.com", Host.Events);
+        Assert.Equal(0, Shown("Start YOUR_HEYZAP_PUBLISHER_ID"));
+        Assert.False(HZVideoAd.IsAvailable());
+
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Load("GameLevel1");
+        Wait(0.5f);
+        Assert.Equal(1, Shown("Start YOUR_HEYZAP_PUBLISHER_ID"));
+        Assert.True(HZVideoAd.IsAvailable() && HZIncentivizedAd.IsAvailable() && HZInterstitialAd.IsAvailable());
+        Load("MenuChoose");
+        Wait(0.5f);
+        Assert.Equal(2, Host.Events.Count(e => e == "WWW GET http://google.com"));
+        Assert.Equal(1, Shown("Start YOUR_HEYZAP_PUBLISHER_ID"));
+
+        // A "minichups" video closed early gives nothing.
+        HZIncentivizedAd.StandInSkipNextReward();
+        AdvertismentController.ShowRewardAd(AdvertismentController.RewardAdMiniChupsTag);
+        Wait(0.2f);
+        Assert.Equal(0, GlobalValues.MiniChups);
+        Assert.Equal(1, AdHits);
+    }
+}
