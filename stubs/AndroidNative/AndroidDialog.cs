@@ -72,38 +72,6 @@ public abstract class AndroidNativePopup
         Finish(ResultOf(button), Buttons[button]);
     }
 
-    /// <summary>Presses the button with this label (case-insensitive), or "yes"/"no"/"ok" by role.</summary>
-    public void Answer(string button)
-    {
-        for (int i = 0; i < Buttons.Length; i++)
-        {
-            if (string.Equals(Buttons[i], button, StringComparison.OrdinalIgnoreCase))
-            {
-                Answer(i);
-                return;
-            }
-        }
-        string role = (button ?? string.Empty).ToLowerInvariant();
-        if ((role == "yes" || role == "ok") && Buttons.Length > 0)
-        {
-            Answer(0);
-        }
-        else if (role == "no" && Buttons.Length > 1)
-        {
-            Answer(1);
-        }
-        else
-        {
-            throw new ArgumentException("No button \"" + button + "\" on the " + Kind + " [" + string.Join("|", Buttons) + "]", "button");
-        }
-    }
-
-    /// <summary>Dismisses the pop-up without a button (Android's back key): CLOSED.</summary>
-    public void Close()
-    {
-        Finish(AndroidDialogResult.CLOSED, "(closed)");
-    }
-
     protected abstract AndroidDialogResult ResultOf(int button);
 
     private void Finish(AndroidDialogResult result, string label)

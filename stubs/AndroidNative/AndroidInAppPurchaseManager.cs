@@ -137,12 +137,6 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
     public bool IsProductRetrievingInProcess { get; private set; }
 
-    /// <summary>Stand-in extra: the SKUs the game added with AddProduct, in order.</summary>
-    public IReadOnlyList<GoogleProductTemplate> SkuList
-    {
-        get { return _skuList.AsReadOnly(); }
-    }
-
     /// <summary>Stand-in extra: the user pays for the next purchase (once); otherwise it answers unpaid.</summary>
     public static void StandInNextPurchasePaid()
     {

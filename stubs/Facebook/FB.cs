@@ -60,11 +60,6 @@ namespace Facebook.Unity
             Host.Record("Facebook ActivateApp");
         }
 
-        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-        {
-            LogIn("read", permissions, callback);
-        }
-
         public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
             LogIn("publish", permissions, callback);
@@ -554,42 +549,15 @@ namespace Facebook.Unity
                 Host.Resetting += Clear;
             }
 
-            public static void SetUser(string id, string name, string token)
-            {
-                UserId = id;
-                UserName = name;
-                TokenString = token;
-                if (_loggedIn)
-                {
-                    LoggedIn = true; // the session now carries the new token
-                }
-            }
-
             public static void AddFriend(string id, string name, bool usesApp = true)
             {
                 _friends.RemoveAll(f => f.Id == id);
                 _friends.Add(new Friend(id, name, usesApp));
             }
 
-            public static void ClearFriends()
-            {
-                _friends.Clear();
-            }
-
             public static Friend FindFriend(string id)
             {
                 return _friends.FirstOrDefault(f => f.Id == id);
-            }
-
-            public static void AddLike(string pageName, string pageId = null)
-            {
-                Likes[pageId ?? NextId()] = pageName;
-            }
-
-            /// <summary>The user cancels the next AppRequest or ShareLink dialog.</summary>
-            public static void CancelNextDialog()
-            {
-                _cancelNextDialog = true;
             }
 
             internal static bool TakeCancel()

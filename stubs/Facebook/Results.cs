@@ -35,13 +35,10 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
-
         IEnumerable<string> To { get; }
     }
 
@@ -52,9 +49,6 @@ namespace Facebook.Unity
 
     public interface IAppLinkResult : IResult
     {
-        string Url { get; }
-
-        string Ref { get; }
     }
 
     public interface IAppInviteResult : IResult

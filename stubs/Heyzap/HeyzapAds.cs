@@ -187,12 +187,6 @@ namespace Heyzap
             Unit.Show(HZAdUnit.DefaultTag);
         }
 
-        /// <summary>Stand-in extra: the next Show fails (the listener gets "failed").</summary>
-        public static void StandInFailNextShow()
-        {
-            Unit.FailNextShow();
-        }
-
         /// <summary>Stand-in extra: an ad is on screen (between Show and "hide").</summary>
         public static bool StandInIsShowing { get { return Unit.IsShowing; } }
     }
@@ -247,9 +241,6 @@ namespace Heyzap
         {
             Unit.SkipNextReward();
         }
-
-        /// <summary>Stand-in extra: an ad is on screen (between Show and "hide").</summary>
-        public static bool StandInIsShowing { get { return Unit.IsShowing; } }
     }
 
     public class HZInterstitialAd
@@ -277,14 +268,5 @@ namespace Heyzap
         {
             Unit.Show(HZAdUnit.DefaultTag);
         }
-
-        /// <summary>Stand-in extra: the next Show fails (the listener gets "failed").</summary>
-        public static void StandInFailNextShow()
-        {
-            Unit.FailNextShow();
-        }
-
-        /// <summary>Stand-in extra: an ad is on screen (between Show and "hide").</summary>
-        public static bool StandInIsShowing { get { return Unit.IsShowing; } }
     }
 }

@@ -46,12 +46,6 @@ public class LTDescr
     /// <summary>Unique id of the tween.</summary>
     public int id { get; private set; }
 
-    /// <summary>Seconds (scaled, or real with setUseEstimatedTime) the tween takes, delay excluded.</summary>
-    public float duration
-    {
-        get { return time; }
-    }
-
     public LTDescr setDelay(float delay)
     {
         this.delay = delay;

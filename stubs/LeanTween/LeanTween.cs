@@ -14,17 +14,6 @@ public static class LeanTween
         Host.Resetting += Clear;
     }
 
-    /// <summary>The number of tweens not yet finished or cancelled.</summary>
-    public static int tweensRunning
-    {
-        get { return _tweens.Count; }
-    }
-
-    /// <summary>LeanTween sizes its pools here; the stand-in has no limit.</summary>
-    public static void init()
-    {
-    }
-
     public static void init(int maxSimultaneousTweens)
     {
     }
@@ -100,32 +89,6 @@ public static class LeanTween
                 _tweens.RemoveAt(i);
             }
         }
-    }
-
-    /// <summary>Stops the tween with that id on the object, without calling onComplete.</summary>
-    public static void cancel(GameObject gameObject, int id)
-    {
-        for (int i = _tweens.Count - 1; i >= 0; i--)
-        {
-            LTDescr tween = _tweens[i];
-            if ((object)tween.gameObject == (object)gameObject && tween.id == id)
-            {
-                tween.removed = true;
-                _tweens.RemoveAt(i);
-            }
-        }
-    }
-
-    public static bool isTweening(GameObject gameObject)
-    {
-        foreach (LTDescr tween in _tweens)
-        {
-            if ((object)tween.gameObject == (object)gameObject)
-            {
-                return true;
-            }
-        }
-        return false;
     }
 
     static LTDescr Add(LTDescr.Kind kind, GameObject gameObject, Vector3 to, float time)

@@ -314,17 +314,6 @@ namespace PlayFab
             return player.PlayFabId;
         }
 
-        /// <summary>Sets one statistic of the player with this Facebook id (an account is needed).</summary>
-        public static void SetStatistic(string facebookId, string statistic, int value)
-        {
-            Player player = FindByFacebookId(facebookId);
-            if (player == null)
-            {
-                throw new InvalidOperationException("No PlayFab account for Facebook id " + facebookId);
-            }
-            player.Statistics[statistic] = value;
-        }
-
         /// <summary>A statistic of the player with this Facebook id; null without an account or a value.</summary>
         public static int? GetStatistic(string facebookId, string statistic)
         {
@@ -340,11 +329,6 @@ namespace PlayFab
         public static Player FindByFacebookId(string facebookId)
         {
             return _players.FirstOrDefault(p => p.FacebookId == facebookId);
-        }
-
-        public static Player FindByPlayFabId(string playFabId)
-        {
-            return _players.FirstOrDefault(p => p.PlayFabId == playFabId);
         }
 
         internal static Player Create(string facebookId, string name)

@@ -29,22 +29,10 @@ namespace UnityEngine
             };
         }
 
-        public AndroidJavaObject(string className, params object[] args)
-            : this(className)
-        {
-            Host.Record("AndroidJava new " + className + "(" + FormatArgs(args) + ")");
-        }
-
         // A Java object or class the bridge hands out (not constructed by the game).
         internal AndroidJavaObject(string className)
         {
             _className = className;
-        }
-
-        /// <summary>Stand-in extra: the Java class of this object.</summary>
-        public string JavaClassName
-        {
-            get { return _className; }
         }
 
         public void Call(string methodName, params object[] args)

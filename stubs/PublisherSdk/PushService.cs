@@ -12,14 +12,4 @@ public static class PushService
 
     /// <summary>Raised with the notification's payload (the campaign id) when one arrives.</summary>
     public static event Action<string> didReceiveRemoteNotificationEvent;
-
-    /// <summary>Stand-in extra: a remote notification with this payload arrives.</summary>
-    public static void StandInReceiveNotification(string payload)
-    {
-        Host.Record("Push notification received " + payload);
-        if (didReceiveRemoteNotificationEvent != null)
-        {
-            didReceiveRemoteNotificationEvent(payload);
-        }
-    }
 }

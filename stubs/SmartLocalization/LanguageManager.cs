@@ -64,11 +64,6 @@ namespace SmartLocalization
         /// <summary>The language whose texts are loaded.</summary>
         public SmartCultureInfo CurrentlyLoadedCulture { get; private set; }
 
-        public int NumberOfSupportedLanguages
-        {
-            get { return SupportedLanguages.Count; }
-        }
-
         void Awake()
         {
             if (_instance == null)
@@ -114,14 +109,6 @@ namespace SmartLocalization
             return key != null && _texts.ContainsKey(key);
         }
 
-        /// <summary>Every key of the current language, sorted.</summary>
-        public List<string> GetAllKeys()
-        {
-            List<string> keys = new List<string>(_texts.Keys);
-            keys.Sort(StringComparer.Ordinal);
-            return keys;
-        }
-
         /// <summary>Loads that language's texts and raises OnChangeLanguage; an unsupported code changes nothing.</summary>
         public void ChangeLanguage(string languageCode)
         {
@@ -154,21 +141,6 @@ namespace SmartLocalization
                 return;
             }
             ChangeLanguage(cultureInfo.languageCode);
-        }
-
-        public List<SmartCultureInfo> GetSupportedLanguages()
-        {
-            return new List<SmartCultureInfo>(SupportedLanguages);
-        }
-
-        public bool IsLanguageSupported(string languageCode)
-        {
-            return Find(languageCode) != null;
-        }
-
-        public bool IsLanguageSupported(SmartCultureInfo cultureInfo)
-        {
-            return cultureInfo != null && IsLanguageSupported(cultureInfo.languageCode);
         }
 
         /// <summary>The supported language matching DeviceCulture ("ru-RU" matches "ru"), or null.</summary>

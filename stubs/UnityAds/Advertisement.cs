@@ -55,12 +55,6 @@ namespace UnityEngine.Advertisements
         /// <summary>Stand-in extra: the test mode given to Initialize.</summary>
         public static bool TestMode { get; private set; }
 
-        /// <summary>Stand-in extra: an ad is playing (between Show and its result).</summary>
-        public static bool StandInIsShowing
-        {
-            get { return _showing; }
-        }
-
         public static void Initialize(string appId, bool testMode)
         {
             Host.Record("UnityAds Initialize " + appId + (testMode ? " test" : string.Empty));
@@ -104,15 +98,6 @@ namespace UnityEngine.Advertisements
                 _showing = false;
                 Answer(callback, result, zoneId);
             });
-        }
-
-        /// <summary>
-        /// Stand-in extra: the next Show ends with this result instead of Finished
-        /// (Skipped: the viewer skipped it; Failed: the ad could not play).
-        /// </summary>
-        public static void StandInNextResult(ShowResult result)
-        {
-            _nextResult = result;
         }
 
         private static void Answer(Action<ShowResult> callback, ShowResult result, string zoneId)

@@ -41,22 +41,6 @@ namespace UnityEngine
             Engine.LoadSceneNow(i);
         }
 
-        public static IReadOnlyList<string> SceneNames
-        {
-            get
-            {
-                var names = new List<string>();
-                foreach (SceneEntry s in s_Scenes)
-                    names.Add(s.Name);
-                return names;
-            }
-        }
-
-        internal static int SceneCount
-        {
-            get { return s_Scenes.Count; }
-        }
-
         internal static int SceneIndex(string name)
         {
             for (int i = 0; i < s_Scenes.Count; i++)
@@ -85,13 +69,6 @@ namespace UnityEngine
             int frames = (int)Math.Ceiling(seconds / dt - 1e-4);
             for (int i = 0; i < frames; i++)
                 Engine.Step(dt);
-        }
-
-        /// <summary>Steps that many 1/60 s frames.</summary>
-        public static void RunFrames(int frames)
-        {
-            for (int i = 0; i < frames; i++)
-                Engine.Step(1f / 60f);
         }
 
         /// <summary>Steps 1/60 s frames until the condition holds (checked before each frame) or maxSeconds
@@ -147,12 +124,6 @@ namespace UnityEngine
         public static GameObject[] RootObjects()
         {
             return Engine.RootObjects().ToArray();
-        }
-
-        /// <summary>The scene hierarchy as indented text (name, inactive mark, component types).</summary>
-        public static string DescribeScene()
-        {
-            return Engine.Describe();
         }
 
         // ---------------------------------------------------------------- tests

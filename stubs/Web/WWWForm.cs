@@ -27,11 +27,6 @@ namespace UnityEngine
             _fields.Add(new Field { Name = fieldName, Value = value ?? string.Empty });
         }
 
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
-        }
-
         public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
         {
             _fields.Add(new Field
@@ -46,17 +41,6 @@ namespace UnityEngine
         private bool IsMultipart
         {
             get { return _fields.Exists(f => f.Data != null); }
-        }
-
-        public Dictionary<string, string> headers
-        {
-            get
-            {
-                return new Dictionary<string, string>
-                {
-                    { "Content-Type", IsMultipart ? "multipart/form-data; boundary=\"" + _boundary + "\"" : "application/x-www-form-urlencoded" }
-                };
-            }
         }
 
         public byte[] data

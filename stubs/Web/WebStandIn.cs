@@ -31,12 +31,6 @@ namespace UnityEngine
             get { lock (Gate) { return _baseAddress; } }
         }
 
-        /// <summary>The requests answered so far ("GET /path?query"), oldest first.</summary>
-        public static List<string> Requests
-        {
-            get { lock (Gate) { return new List<string>(_requests); } }
-        }
-
         /// <summary>Starts the server on a free loopback port (once) and returns its base address.</summary>
         public static string Start()
         {

@@ -113,8 +113,9 @@ public static class iTween
     }
 
     /// <summary>
-    /// Called each frame: moves the object toward "position" by the share Time.deltaTime / "time"
-    /// (default 1) of the distance left, so it closes in on a moving target. "islocal" as in MoveTo.
+    /// Called each frame: moves the object toward "position" by the share Time.deltaTime / (0.05 * "time")
+    /// (default 1) of the distance left, so it closes in on a moving target (iTween's update methods smooth
+    /// over a twentieth of the given time). "islocal" as in MoveTo.
     /// </summary>
     public static void MoveUpdate(GameObject target, Hashtable args)
     {
@@ -129,7 +130,7 @@ public static class iTween
         Vector3 goal = TargetVector(args, "position", current, isLocal, false);
         float time = GetFloat(args, "time", 1f);
         float dt = GetBool(args, "ignoretimescale", false) ? Time.unscaledDeltaTime : Time.deltaTime;
-        float share = time <= 0f ? 1f : Mathf.Clamp01(dt / time);
+        float share = time <= 0f ? 1f : Mathf.Clamp01(dt / (time * 0.05f));
         Vector3 next = Vector3.Lerp(current, goal, share);
         if (isLocal)
         {

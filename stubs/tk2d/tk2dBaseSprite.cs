@@ -17,12 +17,6 @@ public class tk2dBaseSprite : MonoBehaviour
     [SerializeField]
     private Vector3 _scale = Vector3.one;
 
-    public int spriteId
-    {
-        get { return _spriteId; }
-        set { _spriteId = value; }
-    }
-
     public Color color
     {
         get { return _color; }
@@ -69,10 +63,5 @@ public class tk2dBaseSprite : MonoBehaviour
             id = spriteNames.Count - 1;
         }
         _spriteId = id;
-    }
-
-    public int GetSpriteIdByName(string spriteName)
-    {
-        return spriteNames == null ? -1 : spriteNames.IndexOf(spriteName);
     }
 }

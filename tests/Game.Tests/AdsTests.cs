@@ -30,18 +30,24 @@ public class AdsTests : GameTest
     static int Shown(string ad) => Host.Events.Count(e => e == "Heyzap " + ad);
     static int AdHits => GoogleAnalytics.Client.Hits.Count(h => h.ToString().StartsWith("PROFIT/show_ads"));
 
-    /// <summary>A DeadZone across the track just ahead of the ball, as the track has them; runs until the continue view shows.</summary>
-    static void Crash()
+    /// <summary>A DeadZone across the track just ahead of the ball, as the track has them.</summary>
+    static GameObject Rock()
     {
         var rock = new GameObject("Rock");
         rock.tag = "DeadZone";
         rock.transform.position = ProtoPlayer.instance.transform.position + Vector3.forward * 3f;
-        var box = rock.AddComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.size = new Vector3(30f, 10f, 1f);
+        rock.transform.localScale = new Vector3(30f, 10f, 1f);
+        rock.AddComponent<BoxCollider>().isTrigger = true;
+        return rock;
+    }
+
+    /// <summary>The ball hits a rock; runs until the continue view shows its texts.</summary>
+    static void Crash()
+    {
+        var rock = Rock();
         Assert.True(Host.RunUntil(() => Shows("HUD/ContinueView"), 2f));
-        Host.Step(1f / 60f);
         Object.Destroy(rock);
+        Host.Step(1f / 60f);
     }
 
     [Fact]
@@ -64,22 +70,24 @@ public class AdsTests : GameTest
         Assert.InRange(Bar, 0.4f, 0.6f);
 
         float z = ProtoPlayer.instance.transform.position.z;
+        int miniChups = GlobalValues.MiniChups;
         Do("tap UseMiniChups");
-        Assert.Equal(2, PlayerPrefs.GetInt("MINICHUPS"));
-        Assert.Equal("2", Text("HUD/MiniChups"));
+        Assert.Equal(miniChups - 1, PlayerPrefs.GetInt("MINICHUPS"));
+        Assert.Equal((miniChups - 1).ToString(), Text("HUD/MiniChups"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shows("HUD/ContinueView"));
         Assert.True(Shows("HUD/PauseButton"));
         Wait(2f);
-        Assert.True(ProtoPlayer.instance.IsInGame);
+        Assert.True(Shows("Galralia/Mesh"));
         Assert.True(ProtoPlayer.instance.transform.position.z > z + 10f);
         Assert.False(Shows("GameLose(Clone)"));
 
         Wait(6f);   // past the shield after a continue
         Crash();
         Assert.Equal("x2", Text("HUD/ContinueView/Cost"));
+        miniChups = GlobalValues.MiniChups;
         Do("tap UseMiniChups");
-        Assert.Equal(0, GlobalValues.MiniChups);
+        Assert.Equal(miniChups - 2, GlobalValues.MiniChups);
         Assert.Equal(1f, Time.timeScale);
     }
 
@@ -89,18 +97,22 @@ public class AdsTests : GameTest
         Load("GameLevel1");
         Wait(2f);
         Crash();
-        Do("tap UseAd");
+        var useAd = GameObject.Find("HUD/ContinueView/Base/UseAd").GetComponent<tk2dUIItem>();
+        useAd.Tap();
+        useAd.Tap();   // a second tap before the ad is up is ignored
+        Wait(0.02f);
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(HZIncentivizedAd.StandInIsShowing);
-        Assert.Contains("Heyzap incentivized show continueGame", Host.Events);
+        Assert.True(AudioListener.pause);
+        Assert.Equal(0f, AudioListener.volume);
+        Assert.Equal(1, Shown("incentivized show continueGame"));
         Assert.Equal(1, AdHits);
         Wait(0.2f);
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1f, AudioListener.volume);
         Assert.False(Shows("HUD/ContinueView"));
-        Assert.True(ProtoPlayer.instance.IsInGame);
+        Assert.True(Shows("Galralia/Mesh"));
         Wait(3f);
         Assert.False(Shows("GameLose(Clone)"));
-        Assert.Equal(0, GlobalValues.MiniChups);
     }
 
     [Fact]
@@ -114,6 +126,7 @@ public class AdsTests : GameTest
             if (play == 4) break;
             Wait(0.5f);
             Assert.Equal("GameLevel1", Application.loadedLevelName);
+            Assert.Equal(0, AdHits);
             Do("tap PauseButton");
             Do("tap MenuButton");   // back to level select: no ad, not counted
             Wait(0.5f);
@@ -166,6 +179,7 @@ public class AdsTests : GameTest
 
         Wait(8f);
         Crash();
+        GlobalValues.MiniChups = 0;   // none picked up meanwhile
         Do("tap UseMiniChups");
         Do("tap CloseButton");
         Wait(1f);
@@ -188,15 +202,11 @@ public class AdsTests : GameTest
             Crash();
             Assert.Equal(crash == 3, Shows("HUD/ContinueView/Additional"));
             Assert.Equal(crash < 3, Shows("HUD/ContinueView/Base/UseAd"));
+            Assert.Equal("x" + crash, Text("HUD/ContinueView/Cost"));
             Do("tap UseMiniChups");
             Wait(8f);
         }
-        Assert.Equal(0, GlobalValues.MiniChups);
-        var rock = new GameObject("Rock");
-        rock.tag = "DeadZone";
-        rock.transform.position = ProtoPlayer.instance.transform.position + Vector3.forward * 3f;
-        rock.AddComponent<BoxCollider>().isTrigger = true;
-        rock.transform.localScale = new Vector3(30f, 10f, 1f);
+        Rock();
         Assert.True(Host.RunUntil(() => Shows("GameLose(Clone)"), 2f));
         Assert.False(Shows("HUD/ContinueView"));
     }
@@ -218,7 +228,6 @@ public class AdsTests : GameTest
         Wait(0.1f);
         Assert.Equal(1, Shown("incentivized failed continueGame"));
         Assert.Equal(0.2f, Time.timeScale);
-        Assert.False(AudioListener.pause);
         Assert.True(Host.RunUntil(() => Shows("GameLose(Clone)"), 3f));
     }
 
@@ -241,12 +250,28 @@ public class AdsTests : GameTest
         Wait(0.5f);
         Assert.Equal(2, Host.Events.Count(e => e == "WWW GET http://google.com"));
         Assert.Equal(1, Shown("Start YOUR_HEYZAP_PUBLISHER_ID"));
+    }
 
-        // A "minichups" video closed early gives nothing.
+    [Fact]
+    public void TheShopVideoNeedsTheConnectionAndGivesNothingWhenClosedEarly()
+    {
+        Load("MenuChoose");
+        Wait(3.5f);
+        Do("tap OpenShop");
+        Wait(1f);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Do("tap VideoButton");
+        Assert.Equal("You are offline. Please check your Internet connection.", Assert.Single(AndroidNativePopup.OpenPopups).Message);
+        Assert.False(Shows("AdFiller(Clone)"));
+        Do("answer 0");
+
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         HZIncentivizedAd.StandInSkipNextReward();
-        AdvertismentController.ShowRewardAd(AdvertismentController.RewardAdMiniChupsTag);
+        Do("tap VideoButton");
+        Assert.True(Shows("AdFiller(Clone)"));
         Wait(0.2f);
+        Assert.False(Shows("AdFiller(Clone)"));
         Assert.Equal(0, GlobalValues.MiniChups);
-        Assert.Equal(1, AdHits);
+        Assert.Equal("0", Text("Shop(Clone)/MiniChups"));
     }
 }

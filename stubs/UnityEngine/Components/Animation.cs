@@ -24,22 +24,9 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        private float m_Length = 1f;
-
         public AnimationClip()
         {
         }
-
-        // Settable (stand-in extra) so a builder can give the clip its duration.
-        public float length
-        {
-            get { return m_Length; }
-            set { m_Length = value < 0f ? 0f : value; }
-        }
-
-        public float frameRate = 60f;
-        public WrapMode wrapMode = WrapMode.Default;
-        public bool legacy = true;
     }
 
     public class AnimationState
@@ -59,42 +46,12 @@ namespace UnityEngine
         public float speed { get; set; }
         public float weight { get; set; }
         public bool enabled { get; set; }
-        public WrapMode wrapMode { get; set; }
         public int layer { get; set; }
-
-        public float length
-        {
-            get { return clip != null ? clip.length : 0f; }
-        }
 
         public float time
         {
             get { return m_Playing ? (Time.time - m_StartTime) * speed : 0f; }
             set { m_StartTime = Time.time - (speed != 0f ? value / speed : 0f); }
-        }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
-
-        internal bool IsPlaying(WrapMode ownerWrap)
-        {
-            if (!m_Playing)
-            {
-                return false;
-            }
-            WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : ownerWrap;
-            if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever)
-            {
-                return true;
-            }
-            if (speed == 0f)
-            {
-                return true;
-            }
-            return Math.Abs(time) < length;
         }
     }
 
@@ -102,8 +59,6 @@ namespace UnityEngine
     {
         [SerializeField] private AnimationClip m_Clip;
         [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
-        [SerializeField] private bool m_PlayAutomatically = true;
-        [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
 
         [NonSerialized] private Dictionary<string, AnimationState> m_States;
 
@@ -113,46 +68,9 @@ namespace UnityEngine
             set { m_Clip = value; }
         }
 
-        public bool playAutomatically
-        {
-            get { return m_PlayAutomatically; }
-            set { m_PlayAutomatically = value; }
-        }
-
-        public WrapMode wrapMode
-        {
-            get { return m_WrapMode; }
-            set { m_WrapMode = value; }
-        }
-
         public AnimationState this[string name]
         {
             get { return State(name, false); }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                if (m_States == null || !enabled)
-                {
-                    return false;
-                }
-                foreach (AnimationState s in m_States.Values)
-                {
-                    if (s.IsPlaying(m_WrapMode))
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = State(name, false);
-            return s != null && enabled && s.IsPlaying(m_WrapMode);
         }
 
         public bool Play()
@@ -188,16 +106,6 @@ namespace UnityEngine
             return Play(animation);
         }
 
-        public void CrossFade(string animation)
-        {
-            Play(animation);
-        }
-
-        public void CrossFade(string animation, float fadeLength)
-        {
-            Play(animation);
-        }
-
         public void Stop()
         {
             StopAllStates();
@@ -211,29 +119,6 @@ namespace UnityEngine
                 s.m_Playing = false;
                 s.enabled = false;
             }
-        }
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            if (clip == null)
-            {
-                return;
-            }
-            AnimationState s = State(newName, true);
-            s.clip = clip;
-        }
-
-        public void RemoveClip(string clipName)
-        {
-            if (m_States != null)
-            {
-                m_States.Remove(clipName);
-            }
-        }
-
-        public int GetClipCount()
-        {
-            return States().Count;
         }
 
         public IEnumerator GetEnumerator()

@@ -18,12 +18,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         [SerializeField] private float m_Speed = 1f;
-        [SerializeField] private bool m_ApplyRootMotion;
 
         // Runtime state: not copied by Instantiate.
         [NonSerialized] private Dictionary<string, bool> m_Bools;
-        [NonSerialized] private Dictionary<string, float> m_Floats;
-        [NonSerialized] private Dictionary<string, int> m_Ints;
         [NonSerialized] private HashSet<string> m_Triggers;
         [SerializeField] private List<AnimatorEvent> m_Events = new List<AnimatorEvent>();
         [NonSerialized] private string m_State = "";
@@ -32,12 +29,6 @@ namespace UnityEngine
         {
             get { return m_Speed; }
             set { m_Speed = value; }
-        }
-
-        public bool applyRootMotion
-        {
-            get { return m_ApplyRootMotion; }
-            set { m_ApplyRootMotion = value; }
         }
 
         // Stand-in extra: the name last passed to Play or SetTrigger.
@@ -67,17 +58,6 @@ namespace UnityEngine
             RaiseEvents(name);
         }
 
-        public void ResetTrigger(string name)
-        {
-            Triggers().Remove(name);
-        }
-
-        // Stand-in extra: whether SetTrigger(name) was called and not reset.
-        public bool IsTriggerSet(string name)
-        {
-            return m_Triggers != null && m_Triggers.Contains(name);
-        }
-
         public void SetBool(string name, bool value)
         {
             if (m_Bools == null)
@@ -85,47 +65,6 @@ namespace UnityEngine
                 m_Bools = new Dictionary<string, bool>();
             }
             m_Bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            bool b;
-            return m_Bools != null && m_Bools.TryGetValue(name, out b) && b;
-        }
-
-        public void SetFloat(string name, float value)
-        {
-            if (m_Floats == null)
-            {
-                m_Floats = new Dictionary<string, float>();
-            }
-            m_Floats[name] = value;
-        }
-
-        public void SetFloat(string name, float value, float dampTime, float deltaTime)
-        {
-            SetFloat(name, value);
-        }
-
-        public float GetFloat(string name)
-        {
-            float f;
-            return m_Floats != null && m_Floats.TryGetValue(name, out f) ? f : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            if (m_Ints == null)
-            {
-                m_Ints = new Dictionary<string, int>();
-            }
-            m_Ints[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            int i;
-            return m_Ints != null && m_Ints.TryGetValue(name, out i) ? i : 0;
         }
 
         public void Play(string stateName)
@@ -142,15 +81,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             Play(stateName);
-        }
-
-        public void CrossFade(string stateName, float transitionDuration)
-        {
-            Play(stateName);
-        }
-
-        public void Rebind()
-        {
         }
 
         public void Update(float deltaTime)

@@ -15,9 +15,5 @@ namespace UnityEngine
             get { return m_Length; }
             set { m_Length = value < 0f ? 0f : value; }
         }
-
-        public int frequency { get { return 44100; } }
-        public int channels { get { return 2; } }
-        public int samples { get { return (int)(m_Length * 44100f); } }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
         [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
         [SerializeField] private bool m_PlayOnAwake = true;
 
         // Runtime state: not copied by Instantiate.
@@ -30,28 +29,10 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set { m_Pitch = value; }
-        }
-
         public bool loop
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
-        public bool playOnAwake
-        {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
         }
 
         // Seconds into the current clip.
@@ -105,12 +86,6 @@ namespace UnityEngine
             Play();
         }
 
-        public void PlayDelayed(float delay)
-        {
-            Play();
-            m_StartTime = Now + delay;
-        }
-
         public void Stop()
         {
             m_Playing = false;
@@ -127,22 +102,6 @@ namespace UnityEngine
             }
         }
 
-        public void UnPause()
-        {
-            if (m_Paused)
-            {
-                float pausedFor = Now - m_PausedAt;
-                m_StartTime += pausedFor;
-                m_OneShotsEnd += pausedFor;
-                m_Paused = false;
-            }
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null)
@@ -154,14 +113,6 @@ namespace UnityEngine
             {
                 m_OneShotsEnd = end;
             }
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-        {
         }
 
         private bool MainPlaying()

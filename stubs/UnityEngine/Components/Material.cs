@@ -73,24 +73,6 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
         // With no shader to ask, a property exists once it is set; _Color and _MainTex always exist.
         public bool HasProperty(string propertyName)
         {
@@ -115,46 +97,12 @@ namespace UnityEngine
 
         public void SetFloat(string propertyName, float value) { P.Floats[propertyName] = value; }
 
-        public float GetFloat(string propertyName)
-        {
-            float f;
-            return P.Floats.TryGetValue(propertyName, out f) ? f : 0f;
-        }
-
-        public void SetInt(string propertyName, int value) { P.Floats[propertyName] = value; }
-        public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
-
         public void SetTexture(string propertyName, Texture value) { P.Textures[propertyName] = value; }
 
         public Texture GetTexture(string propertyName)
         {
             Texture t;
             return P.Textures.TryGetValue(propertyName, out t) ? t : null;
-        }
-
-        public void SetTextureOffset(string propertyName, Vector2 offset) { P.Offsets[propertyName] = offset; }
-
-        public Vector2 GetTextureOffset(string propertyName)
-        {
-            Vector2 v;
-            return P.Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero;
-        }
-
-        public void SetTextureScale(string propertyName, Vector2 scale) { P.Scales[propertyName] = scale; }
-
-        public Vector2 GetTextureScale(string propertyName)
-        {
-            Vector2 v;
-            return P.Scales.TryGetValue(propertyName, out v) ? v : Vector2.one;
-        }
-
-        public void CopyPropertiesFromMaterial(Material mat)
-        {
-            if (mat == null)
-            {
-                return;
-            }
-            P.CopyFrom(mat.P);
         }
     }
 }

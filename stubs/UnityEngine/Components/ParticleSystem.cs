@@ -12,13 +12,7 @@ namespace UnityEngine
         [SerializeField] private float m_EmissionRate = 10f;
         [SerializeField] private float m_StartDelay;
         [SerializeField] private float m_StartLifetime = 5f;
-        [SerializeField] private float m_StartSpeed = 5f;
-        [SerializeField] private float m_StartSize = 1f;
-        [SerializeField] private float m_StartRotation;
-        [SerializeField] private Color m_StartColor = Color.white;
-        [SerializeField] private float m_GravityModifier;
         [SerializeField] private float m_PlaybackSpeed = 1f;
-        [SerializeField] private int m_MaxParticles = 1000;
 
         private enum State
         {
@@ -33,26 +27,10 @@ namespace UnityEngine
         [NonSerialized] private float m_StartTime;
         [NonSerialized] private float m_PausedTime;
 
-        public float duration { get { return m_Duration; } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
         public float emissionRate { get { return m_EmissionRate; } set { m_EmissionRate = value; } }
-        public float startDelay { get { return m_StartDelay; } set { m_StartDelay = value; } }
-        public float startLifetime { get { return m_StartLifetime; } set { m_StartLifetime = value; } }
-        public float startSpeed { get { return m_StartSpeed; } set { m_StartSpeed = value; } }
-        public float startSize { get { return m_StartSize; } set { m_StartSize = value; } }
-        public float startRotation { get { return m_StartRotation; } set { m_StartRotation = value; } }
-        public Color startColor { get { return m_StartColor; } set { m_StartColor = value; } }
-        public float gravityModifier { get { return m_GravityModifier; } set { m_GravityModifier = value; } }
-        public float playbackSpeed { get { return m_PlaybackSpeed; } set { m_PlaybackSpeed = value; } }
-        public int maxParticles { get { return m_MaxParticles; } set { m_MaxParticles = value; } }
-        public int particleCount { get { return 0; } }
 
         public bool isPlaying { get { return Current() == State.Playing; } }
-        public bool isPaused { get { return Current() == State.Paused; } }
         public bool isStopped { get { return Current() == State.Stopped; } }
-        public bool IsAlive() { return isPlaying; }
-        public bool IsAlive(bool withChildren) { return isPlaying; }
 
         public float time
         {
@@ -112,22 +90,6 @@ namespace UnityEngine
                 m_PausedTime = Time.time;
             }
             ForChildren(withChildren, delegate(ParticleSystem p) { p.Pause(false); });
-        }
-
-        public void Clear()
-        {
-        }
-
-        public void Clear(bool withChildren)
-        {
-        }
-
-        public void Emit(int count)
-        {
-        }
-
-        public void Simulate(float t)
-        {
         }
 
         // Before any call a system plays from the first look if playOnAwake; a finished non-looping one is stopped.

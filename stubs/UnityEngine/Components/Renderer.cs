@@ -9,7 +9,6 @@ namespace UnityEngine
         [SerializeField] private Material[] m_Materials = new Material[0];
         [SerializeField] private string m_SortingLayerName = "Default";
         [SerializeField] private int m_SortingOrder;
-        [SerializeField] private bool m_ReceiveShadows = true;
 
         public bool enabled
         {
@@ -22,12 +21,6 @@ namespace UnityEngine
             get { return m_Enabled; }
         }
 
-        // Visible means: enabled on an active object (there is no camera culling here).
-        public bool isVisible
-        {
-            get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; }
-        }
-
         public string sortingLayerName
         {
             get { return m_SortingLayerName; }
@@ -38,12 +31,6 @@ namespace UnityEngine
         {
             get { return m_SortingOrder; }
             set { m_SortingOrder = value; }
-        }
-
-        public bool receiveShadows
-        {
-            get { return m_ReceiveShadows; }
-            set { m_ReceiveShadows = value; }
         }
 
         public Material sharedMaterial
@@ -90,16 +77,6 @@ namespace UnityEngine
             set
             {
                 sharedMaterials = value;
-            }
-        }
-
-        // World box: the object's position and scale (a unit mesh), rotation ignored.
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
             }
         }
 

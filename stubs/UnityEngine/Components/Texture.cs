@@ -22,10 +22,6 @@ namespace UnityEngine
             get { return m_Height; }
             set { m_Height = value; }
         }
-
-        public FilterMode filterMode = FilterMode.Bilinear;
-        public int anisoLevel = 1;
-        public float mipMapBias;
     }
 
     public class Texture2D : Texture
@@ -51,9 +47,6 @@ namespace UnityEngine
             m_MipChain = mipChain;
         }
 
-        public TextureFormat format { get { return m_Format; } }
-        public int mipmapCount { get { return m_MipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(m_Width, m_Height)), 2)) : 1; } }
-
         public override int width
         {
             get { return m_Width; }
@@ -66,26 +59,8 @@ namespace UnityEngine
             set { throw new InvalidOperationException("Texture2D height cannot be set; use Resize."); }
         }
 
-        public bool Resize(int width, int height)
-        {
-            m_Width = Math.Max(0, width);
-            m_Height = Math.Max(0, height);
-            return true;
-        }
-
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            m_Format = format;
-            m_MipChain = hasMipMap;
-            return Resize(width, height);
-        }
-
         // Nothing is drawn here, so the read pixels stay blank.
         public void ReadPixels(Rect source, int destX, int destY)
-        {
-        }
-
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
         }
 
@@ -93,37 +68,10 @@ namespace UnityEngine
         {
         }
 
-        public void Apply(bool updateMipmaps)
-        {
-        }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
-        {
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            return new Color(0f, 0f, 0f, 0f);
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-        }
-
         // A real PNG of this size; every pixel blank (black, transparent where there is alpha).
         public byte[] EncodeToPNG()
         {
             return PngWriter.Blank(Math.Max(1, m_Width), Math.Max(1, m_Height), HasAlpha(m_Format));
-        }
-
-        public byte[] EncodeToJPG()
-        {
-            return EncodeToPNG();
-        }
-
-        public byte[] EncodeToJPG(int quality)
-        {
-            return EncodeToPNG();
         }
 
         // Takes the size from the image header; returns false (and leaves an 8x8 texture) for unknown data.
@@ -139,11 +87,6 @@ namespace UnityEngine
             m_Width = 8;
             m_Height = 8;
             return false;
-        }
-
-        public bool LoadImage(byte[] data, bool markNonReadable)
-        {
-            return LoadImage(data);
         }
 
         private static bool HasAlpha(TextureFormat format)

@@ -52,11 +52,6 @@ namespace UnityEngine
 
         public static string version { get; set; } = "1.0";
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         /// <summary>Where PlayerPrefs and caches are written. The host sets it (--data); unset, a temp folder
         /// is reported and PlayerPrefs are not written.</summary>
         public static string persistentDataPath
@@ -75,16 +70,6 @@ namespace UnityEngine
             get { return s_LoadedLevelName; }
         }
 
-        public static int loadedLevel
-        {
-            get { return s_LoadedLevel; }
-        }
-
-        public static int levelCount
-        {
-            get { return Host.SceneCount; }
-        }
-
         public static void LoadLevel(string name)
         {
             int index = Host.SceneIndex(name);
@@ -96,24 +81,9 @@ namespace UnityEngine
             Engine.RequestLoad(index);
         }
 
-        public static void LoadLevel(int index)
-        {
-            if (Host.GetScene(index) == null)
-            {
-                Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings.");
-                return;
-            }
-            Engine.RequestLoad(index);
-        }
-
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             return LoadAsync(Host.SceneIndex(levelName), levelName);
-        }
-
-        public static AsyncOperation LoadLevelAsync(int index)
-        {
-            return LoadAsync(index, index.ToString());
         }
 
         static AsyncOperation LoadAsync(int index, string label)
@@ -172,59 +142,13 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_Name ?? ""; }
         }
-
-        public int buildIndex
-        {
-            get { return m_Index; }
-        }
-
-        public bool isLoaded
-        {
-            get { return m_Name != null && Application.s_LoadedLevelName == m_Name; }
-        }
-
-        public bool IsValid()
-        {
-            return m_Name != null;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return Engine.RootObjects().ToArray();
-        }
-    }
-
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
     }
 
     public static class SceneManager
     {
-        public static int sceneCountInBuildSettings
-        {
-            get { return Host.SceneCount; }
-        }
-
         public static Scene GetActiveScene()
         {
             return new Scene(Application.s_LoadedLevel, Application.s_LoadedLevelName);
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            Application.LoadLevel(sceneName);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            Application.LoadLevel(sceneBuildIndex);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return Application.LoadLevelAsync(sceneName);
         }
     }
 }

@@ -23,19 +23,6 @@ namespace UnityEngine
         {
             m_Type0 = requiredComponent;
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
@@ -43,29 +30,9 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName)
-        {
-            componentMenu = menuName;
-        }
-
-        public AddComponentMenu(string menuName, int order)
-        {
-            componentMenu = menuName;
-            componentOrder = order;
-        }
-
-        public string componentMenu { get; }
-
-        public int componentOrder { get; }
-    }
-
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public abstract class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 
     public class TooltipAttribute : PropertyAttribute
@@ -78,27 +45,9 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public class HeaderAttribute : PropertyAttribute
-    {
-        public readonly string header;
-
-        public HeaderAttribute(string header)
-        {
-            this.header = header;
-        }
-    }
-
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min;
         public readonly float max;
-
-        public RangeAttribute(float min, float max)
-        {
-            this.min = min;
-            this.max = max;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
@@ -109,11 +58,6 @@ namespace UnityEngine
         public SpaceAttribute()
         {
             height = 8f;
-        }
-
-        public SpaceAttribute(float height)
-        {
-            this.height = height;
         }
     }
 }

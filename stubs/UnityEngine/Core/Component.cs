@@ -59,119 +59,14 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public Component GetComponent(string type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            m_GameObject.GetComponents(results);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return m_GameObject.GetComponents(type);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return m_GameObject.GetComponentInChildren<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return m_GameObject.GetComponentInChildren(type);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return m_GameObject.GetComponentInChildren(type, includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return m_GameObject.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return m_GameObject.GetComponentsInChildren(type);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInChildren(type, includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_GameObject.GetComponentInParent<T>();
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            return m_GameObject.GetComponentInParent(type);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return m_GameObject.GetComponentsInParent<T>();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInParent<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_GameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_GameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_GameObject.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.SendMessageUpwards(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_GameObject.BroadcastMessage(methodName, value, options);
         }
     }
 
@@ -189,11 +84,6 @@ namespace UnityEngine
                 m_Enabled = value;
                 Engine.EnabledChanged(this);
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_EnabledState; }
         }
 
         internal override bool EnabledFlag

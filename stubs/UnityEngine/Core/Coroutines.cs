@@ -61,18 +61,6 @@ namespace UnityEngine
             m_CreatedFrame = Time.s_FrameCount;
         }
 
-        public bool isDone
-        {
-            get { return m_IsDone; }
-        }
-
-        public float progress
-        {
-            get { return m_Progress; }
-        }
-
-        public int priority { get; set; }
-
         public bool allowSceneActivation
         {
             get { return m_AllowSceneActivation; }

@@ -7,11 +7,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild
-        {
-            get { return true; }
-        }
-
         static string Text(object message)
         {
             if (message == null)
@@ -36,19 +31,9 @@ namespace UnityEngine
             Log(string.Format(CultureInfo.InvariantCulture, format, args));
         }
 
-        public static void LogFormat(Object context, string format, params object[] args)
-        {
-            LogFormat(format, args);
-        }
-
         public static void LogWarning(object message)
         {
             Host.Write("[Warning] " + Text(message));
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
         }
 
         public static void LogWarningFormat(string format, params object[] args)
@@ -56,19 +41,9 @@ namespace UnityEngine
             LogWarning(string.Format(CultureInfo.InvariantCulture, format, args));
         }
 
-        public static void LogWarningFormat(Object context, string format, params object[] args)
-        {
-            LogWarningFormat(format, args);
-        }
-
         public static void LogError(object message)
         {
             Host.Write("[Error] " + Text(message));
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
         }
 
         public static void LogErrorFormat(string format, params object[] args)
@@ -76,47 +51,9 @@ namespace UnityEngine
             LogError(string.Format(CultureInfo.InvariantCulture, format, args));
         }
 
-        public static void LogErrorFormat(Object context, string format, params object[] args)
-        {
-            LogErrorFormat(format, args);
-        }
-
         public static void LogException(Exception exception)
         {
             Host.Write("[Exception] " + exception);
-        }
-
-        public static void LogException(Exception exception, Object context)
-        {
-            LogException(exception);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
-        {
-        }
-
-        public static void Break()
-        {
         }
     }
 }

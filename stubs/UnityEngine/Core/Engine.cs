@@ -551,14 +551,6 @@ namespace UnityEngine
                     e.Cancelled = true;
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (!e.Cancelled && e.Owner == (object)owner && (method == null || e.Method == method))
-                    return true;
-            return false;
-        }
-
         static void RunInvokes()
         {
             int n = s_Invokes.Count;
@@ -902,12 +894,6 @@ namespace UnityEngine
             s_PendingStart.RemoveAll(c => c.m_Destroyed);
         }
 
-        internal static void CompactIfIdle()
-        {
-            if (!InStep)
-                Compact();
-        }
-
         /// <summary>Host.Reset: every object gone (no messages), every queue emptied.</summary>
         internal static void Reset()
         {
@@ -949,24 +935,6 @@ namespace UnityEngine
             InFixed = false;
             InEndOfFrame = false;
             FixedRounds = 0;
-        }
-
-        internal static string Describe()
-        {
-            var sb = new StringBuilder();
-            foreach (GameObject go in RootObjects())
-                Describe(go, 0, sb);
-            return sb.ToString();
-        }
-
-        static void Describe(GameObject go, int depth, StringBuilder sb)
-        {
-            sb.Append(' ', depth * 2).Append(go.m_Name).Append(go.m_ActiveSelf ? "" : " (inactive)").Append(" [");
-            for (int i = 1; i < go.m_Components.Count; i++)
-                sb.Append(i > 1 ? ", " : "").Append(go.m_Components[i].GetType().Name);
-            sb.Append("]\n");
-            foreach (Transform t in go.m_Transform.m_Children)
-                Describe(t.m_GameObject, depth + 1, sb);
         }
     }
 }

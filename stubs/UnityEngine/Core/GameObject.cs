@@ -36,11 +36,6 @@ namespace UnityEngine
                 AddComponent(t);
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public Transform transform
         {
             get { return m_Transform; }
@@ -177,32 +172,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in m_Components)
-                if (c is T t)
-                    list.Add(t);
-            return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            foreach (Component c in m_Components)
-                if (c is T t)
-                    results.Add(t);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (Component c in m_Components)
-                if (type.IsInstanceOfType(c))
-                    list.Add(c);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -212,11 +181,6 @@ namespace UnityEngine
         {
             Component c = GetComponentInChildren(typeof(T), includeInactive);
             return c is T t ? t : default(T);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
         }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -256,28 +220,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            var list = new List<Component>();
-            CollectInChildren(this, includeInactive, c =>
-            {
-                if (type.IsInstanceOfType(c))
-                    list.Add(c);
-            });
-            return list.ToArray();
-        }
-
         static void CollectInChildren(GameObject go, bool includeInactive, Action<Component> visit)
         {
             if (!includeInactive && !go.activeInHierarchy)
@@ -286,44 +228,6 @@ namespace UnityEngine
                 visit(c);
             foreach (Transform child in go.m_Transform.m_Children.ToArray())
                 CollectInChildren(child.m_GameObject, includeInactive, visit);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            Component c = GetComponentInParent(typeof(T));
-            return c is T t ? t : default(T);
-        }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!t.m_GameObject.activeInHierarchy)
-                    continue;
-                Component c = t.m_GameObject.GetComponent(type);
-                if (c != null)
-                    return c;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!includeInactive && !t.m_GameObject.activeInHierarchy)
-                    continue;
-                foreach (Component c in t.m_GameObject.m_Components)
-                    if (c is T x)
-                        list.Add(x);
-            }
-            return list.ToArray();
         }
 
         // ---- messages ----
@@ -338,40 +242,9 @@ namespace UnityEngine
             Engine.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            Engine.SendMessage(this, methodName, null, false, options);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             Engine.SendMessage(this, methodName, value, true, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                any |= Engine.SendMessage(t.m_GameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            CollectObjects(this, go => any |= Engine.SendMessage(go, methodName, value, value != null, SendMessageOptions.DontRequireReceiver));
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        static void CollectObjects(GameObject go, Action<GameObject> visit)
-        {
-            if (!go.activeInHierarchy)
-                return;
-            visit(go);
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
-                CollectObjects(child.m_GameObject, visit);
         }
 
         // ---- finding ----
@@ -389,28 +262,6 @@ namespace UnityEngine
                     return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.SceneObjects())
-                if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy)
-                    return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects())
-                if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy)
-                    list.Add(go);
-            return list.ToArray();
         }
 
         internal override string GetName()

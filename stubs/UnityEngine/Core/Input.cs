@@ -74,44 +74,14 @@ namespace UnityEngine
             return s_Touches[index];
         }
 
-        public static bool anyKey
-        {
-            get { return s_Held.Count > 0; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return s_Down.Count > 0; }
-        }
-
         public static bool GetKey(KeyCode key)
         {
             return s_Held.Contains(key);
         }
 
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return s_Down.Contains(key);
-        }
-
         public static bool GetKeyUp(KeyCode key)
         {
             return s_Up.Contains(key);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return GetKey(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return GetKeyDown(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return GetKeyUp(KeyCode.Mouse0 + button);
         }
 
         // ---- host side ----
@@ -126,27 +96,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             s_PressRequests.Add(key);
-        }
-
-        /// <summary>Holds a key (down on the next frame, held until released, then up for one frame).</summary>
-        public static void SetKey(KeyCode key, bool held)
-        {
-            if (held)
-                s_HoldRequests.Add(key);
-            else
-                s_HoldRequests.Remove(key);
-        }
-
-        /// <summary>Holds or releases a mouse button (0 left, 1 right, 2 middle), like SetKey.</summary>
-        public static void SetMouseButton(int button, bool held)
-        {
-            SetKey(KeyCode.Mouse0 + button, held);
-        }
-
-        /// <summary>Clicks a mouse button: down on the next frame, up on the one after.</summary>
-        public static void ClickMouseButton(int button)
-        {
-            PressKey(KeyCode.Mouse0 + button);
         }
 
         internal static void BeginFrame()

@@ -19,11 +19,6 @@ namespace UnityEngine
 
         public bool useGUILayout { get; set; } = true;
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         // ---- coroutines ----
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -59,12 +54,6 @@ namespace UnityEngine
                 return null;
             }
             return StartCoroutineInternal(result as IEnumerator, methodName);
-        }
-
-        [Obsolete("use StartCoroutine")]
-        public Coroutine StartCoroutine_Auto(IEnumerator routine)
-        {
-            return StartCoroutine(routine);
         }
 
         bool CanRunCoroutines()
@@ -104,12 +93,6 @@ namespace UnityEngine
                     co.Stop();
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this)
-                routine.Stop();
-        }
-
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine co in m_Coroutines.ToArray())
@@ -128,31 +111,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             Engine.AddInvoke(this, methodName, time, 0f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
         }
     }
 }

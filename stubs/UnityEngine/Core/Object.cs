@@ -101,28 +101,6 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-                return;
-            Engine.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            DestroyImmediate(obj);
-        }
-
-        public static void DestroyObject(Object obj)
-        {
-            Destroy(obj);
-        }
-
-        public static void DestroyObject(Object obj, float t)
-        {
-            Destroy(obj, t);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (IsNull(target))
@@ -142,21 +120,6 @@ namespace UnityEngine
             return Cloner.Instantiate(original, position, rotation, null, false);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, position, rotation, parent, true);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, null, null, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, null, null, parent, instantiateInWorldSpace);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, null, null, false);
@@ -165,21 +128,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Cloner.Instantiate(original, position, rotation, null, false);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, position, rotation, parent, true);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, null, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, null, null, parent, worldPositionStays);
         }
 
         internal Object ShallowCopy()
@@ -211,11 +159,6 @@ namespace UnityEngine
         {
             List<Object> found = Engine.FindObjects(type, true);
             return found.Count > 0 ? found[0] : null;
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return Engine.FindObjects(type, false).ToArray();
         }
     }
 }

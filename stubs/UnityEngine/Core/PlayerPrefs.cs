@@ -30,22 +30,6 @@ namespace UnityEngine
             return key != null && s_Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            s_Values[key] = value;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return key != null && s_Values.TryGetValue(key, out v) && v is float f ? f : defaultValue;
-        }
-
         public static void SetString(string key, string value)
         {
             s_Values[key] = value ?? "";
@@ -60,22 +44,6 @@ namespace UnityEngine
         {
             object v;
             return key != null && s_Values.TryGetValue(key, out v) && v is string s ? s : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return key != null && s_Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (key != null)
-                s_Values.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            s_Values.Clear();
         }
 
         /// <summary>Writes prefs.json into Application.persistentDataPath if the host set that folder.</summary>

@@ -23,12 +23,6 @@ namespace UnityEngine
             s_W = s_Z * 1812433253u + 1u;
         }
 
-        public static int seed
-        {
-            get { return s_Seed; }
-            set { InitState(value); }
-        }
-
         static uint Next()
         {
             uint t = s_X ^ (s_X << 11);
@@ -84,19 +78,6 @@ namespace UnityEngine
                     float m = v.sqrMagnitude;
                     if (m > 1e-4f && m <= 1f)
                         return v / (float)Math.Sqrt(m);
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    var v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f)
-                        return v;
                 }
             }
         }

@@ -62,28 +62,11 @@ namespace UnityEngine
             return LoadAsync(path, typeof(Object));
         }
 
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             var request = new ResourceRequest(path, type ?? typeof(Object));
             Engine.AddAsync(request);
             return request;
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            op.m_IsDone = true;
-            op.m_Progress = 1f;
-            return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
 
         internal static void ClearCache()

@@ -10,29 +10,6 @@ namespace UnityEngine
         {
         }
 
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = CreateRaw(type);
-            SendCreated(so);
-            return so;
-        }
-
-        public static ScriptableObject CreateInstance(string className)
-        {
-            Type t = Serializer.FindType(className);
-            if (t == null)
-            {
-                Debug.LogError("Instance of " + className + " couldn't be created because there is no script with that name.");
-                return null;
-            }
-            return CreateInstance(t);
-        }
-
         internal static ScriptableObject CreateRaw(Type type)
         {
             if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract)

@@ -27,29 +27,9 @@ namespace UnityEngine
             get { return s_UnscaledDeltaTime; }
         }
 
-        public static float smoothDeltaTime
-        {
-            get { return s_DeltaTime; }
-        }
-
         public static float time
         {
             get { return Engine.InFixed ? (float)s_FixedTime : (float)s_Time; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
-        public static float fixedTime
-        {
-            get { return (float)s_FixedTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)(s_Time - s_LevelLoadTime); }
         }
 
         /// <summary>Unscaled simulated seconds since the start (not the wall clock).</summary>
@@ -81,11 +61,6 @@ namespace UnityEngine
         }
 
         public static int frameCount
-        {
-            get { return s_FrameCount; }
-        }
-
-        public static int renderedFrameCount
         {
             get { return s_FrameCount; }
         }

@@ -140,47 +140,12 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string name)
-        {
-            return Find(name);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_Children.ToArray())
-                c.SetParent(null, true);
-        }
-
         public bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.m_Parent)
                 if (ReferenceEquals(t, parent))
                     return true;
             return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_Parent != null ? m_Parent.m_Children.IndexOf(this) : 0;
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent == null)
-                return;
-            List<Transform> list = m_Parent.m_Children;
-            list.Remove(this);
-            list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         // ---- local values ----
@@ -203,12 +168,6 @@ namespace UnityEngine
             set { m_LocalScale = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
-        }
-
         // ---- world values ----
 
         public Vector3 position
@@ -227,12 +186,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get
@@ -241,12 +194,6 @@ namespace UnityEngine
                     return m_LocalScale;
                 return Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
             }
-        }
-
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 right
@@ -269,11 +216,6 @@ namespace UnityEngine
             return m_Parent == null ? p : m_Parent.TransformPoint(p);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
@@ -281,34 +223,9 @@ namespace UnityEngine
             return new Vector3(Div(p.x, m_LocalScale.x), Div(p.y, m_LocalScale.y), Div(p.z, m_LocalScale.z));
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 TransformDirection(float x, float y, float z)
-        {
-            return TransformDirection(new Vector3(x, y, z));
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return TransformPoint(vector) - TransformPoint(Vector3.zero);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
         }
 
         // ---- moving ----
@@ -326,29 +243,6 @@ namespace UnityEngine
                 position += TransformDirection(translation);
         }
 
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            if (relativeTo != null)
-                position += relativeTo.TransformDirection(translation);
-            else
-                position += translation;
-        }
-
-        public void Rotate(Vector3 eulerAngles)
-        {
-            Rotate(eulerAngles, Space.Self);
-        }
-
         public void Rotate(Vector3 eulerAngles, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulerAngles);
@@ -356,62 +250,6 @@ namespace UnityEngine
                 localRotation = m_LocalRotation * q;
             else
                 rotation = q * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-                localRotation = m_LocalRotation * q;
-            else
-                rotation = q * rotation;
-        }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            if (target != null)
-                LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            if (target != null)
-                LookAt(target.position, worldUp);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude < 1e-12f)
-                return;
-            rotation = Quaternion.LookRotation(dir, worldUp);
         }
     }
 

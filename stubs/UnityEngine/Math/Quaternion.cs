@@ -7,8 +7,6 @@ namespace UnityEngine
     [Serializable]
     public struct Quaternion : IEquatable<Quaternion>
     {
-        public const float kEpsilon = 0.000001f;
-
         public float x;
         public float y;
         public float z;
@@ -22,32 +20,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
         public void Set(float newX, float newY, float newZ, float newW)
         {
             x = newX;
@@ -57,13 +29,6 @@ namespace UnityEngine
         }
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-        public Quaternion normalized { get { return Normalize(this); } }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
 
         public static Quaternion Normalize(Quaternion q)
         {
@@ -109,16 +74,6 @@ namespace UnityEngine
                 (xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
         }
 
-        public static bool operator ==(Quaternion lhs, Quaternion rhs)
-        {
-            return Dot(lhs, rhs) > 1f - kEpsilon;
-        }
-
-        public static bool operator !=(Quaternion lhs, Quaternion rhs)
-        {
-            return !(lhs == rhs);
-        }
-
         public static Quaternion Inverse(Quaternion rotation)
         {
             float sqr = Dot(rotation, rotation);
@@ -139,18 +94,6 @@ namespace UnityEngine
             float half = angle * Mathf.Deg2Rad * 0.5f;
             float s = (float)Math.Sin(half);
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
-        }
-
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            if (q.w < 0f)
-            {
-                q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            }
-            angle = 2f * (float)Math.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(Math.Max(0f, 1f - q.w * q.w));
-            axis = s < 0.0001f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
         }
 
         // Unity applies the rotations about z, then x, then y (all about world axes).
@@ -174,11 +117,6 @@ namespace UnityEngine
         {
             get { return ToEuler(this); }
             set { this = Euler(value); }
-        }
-
-        public void SetEulerAngles(Vector3 euler)
-        {
-            this = Euler(euler);
         }
 
         private static Vector3 ToEuler(Quaternion q)
@@ -250,16 +188,6 @@ namespace UnityEngine
             return FromBasis(r, u, f);
         }
 
-        public void SetLookRotation(Vector3 view)
-        {
-            this = LookRotation(view);
-        }
-
-        public void SetLookRotation(Vector3 view, Vector3 up)
-        {
-            this = LookRotation(view, up);
-        }
-
         // Columns of the rotation matrix are the rotated right, up and forward axes.
         private static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
         {
@@ -311,66 +239,6 @@ namespace UnityEngine
             }
             Vector3 c = Vector3.Cross(a, b);
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + dot));
-        }
-
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            this = FromToRotation(fromDirection, toDirection);
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return dot > 1f - kEpsilon ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            float dot = Dot(a, b);
-            if (dot < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                dot = -dot;
-            }
-            if (dot > 0.9995f)
-            {
-                return LerpUnclamped(a, b, t);
-            }
-            double theta = Math.Acos(Math.Min(dot, 1f));
-            double sinTheta = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1 - t) * theta) / sinTheta);
-            float wb = (float)(Math.Sin(t * theta) / sinTheta);
-            return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            return LerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            if (Dot(a, b) < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            return Normalize(new Quaternion(
-                a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f)
-            {
-                return to;
-            }
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
         }
 
         public bool Equals(Quaternion other)

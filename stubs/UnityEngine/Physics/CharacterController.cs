@@ -11,10 +11,7 @@ namespace UnityEngine
         [SerializeField] private float m_Radius = 0.5f;
         [SerializeField] private float m_Height = 2f;
         [SerializeField] private Vector3 m_Center = Vector3.zero;
-        [SerializeField] private float m_SlopeLimit = 45f;
         [SerializeField] private float m_StepOffset = 0.3f;
-        [SerializeField] private float m_SkinWidth = 0.08f;
-        [SerializeField] private float m_MinMoveDistance = 0.001f;
         [SerializeField] private bool m_DetectCollisions = true;
 
         // Runtime state: not copied by Instantiate.
@@ -24,17 +21,12 @@ namespace UnityEngine
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public float height { get { return m_Height; } set { m_Height = value; } }
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-        public float slopeLimit { get { return m_SlopeLimit; } set { m_SlopeLimit = value; } }
-        public float stepOffset { get { return m_StepOffset; } set { m_StepOffset = value; } }
-        public float skinWidth { get { return m_SkinWidth; } set { m_SkinWidth = value; } }
-        public float minMoveDistance { get { return m_MinMoveDistance; } set { m_MinMoveDistance = value; } }
 
         // Off: other bodies and triggers ignore this controller (its own Move still collides).
         public bool detectCollisions { get { return m_DetectCollisions; } set { m_DetectCollisions = value; } }
 
         // The actual motion of the last Move divided by that frame's deltaTime.
         public Vector3 velocity { get { return m_Velocity; } }
-        public CollisionFlags collisionFlags { get { return m_Flags; } }
         public bool isGrounded { get { return (m_Flags & CollisionFlags.Below) != 0; } }
 
         // Radius scales with the larger of x/z scale, height with y scale; never shorter than the sphere.
@@ -45,13 +37,6 @@ namespace UnityEngine
             float r = Math.Abs(m_Radius) * Math.Max(s.x, s.z);
             float halfHeight = Math.Max(Math.Abs(m_Height) * s.y * 0.5f, r);
             return new Bounds(t.TransformPoint(m_Center), new Vector3(r * 2f, halfHeight * 2f, r * 2f));
-        }
-
-        public bool SimpleMove(Vector3 speed)
-        {
-            Vector3 motion = new Vector3(speed.x, 0f, speed.z) * Time.deltaTime + Physics.gravity * Time.deltaTime;
-            Move(motion);
-            return isGrounded;
         }
 
         public CollisionFlags Move(Vector3 motion)

@@ -60,32 +60,6 @@ namespace UnityEngine
             get { return m_Enabled && !m_Destroyed && gameObject != null && gameObject.activeInHierarchy; }
         }
 
-        public Vector3 ClosestPointOnBounds(Vector3 position)
-        {
-            return bounds.ClosestPoint(position);
-        }
-
-        public Vector3 ClosestPoint(Vector3 position)
-        {
-            return bounds.ClosestPoint(position);
-        }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = new RaycastHit();
-            float distance;
-            Vector3 normal;
-            if (!IsLive || !PhysicsBoxes.RayBox(ray.origin, ray.direction, bounds, out distance, out normal) || distance > maxDistance)
-            {
-                return false;
-            }
-            hitInfo.m_Collider = this;
-            hitInfo.m_Distance = distance;
-            hitInfo.m_Point = ray.origin + ray.direction * distance;
-            hitInfo.m_Normal = normal;
-            return true;
-        }
-
         internal static Vector3 AbsScale(Transform t)
         {
             Vector3 s = t.lossyScale;

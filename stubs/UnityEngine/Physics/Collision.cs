@@ -8,12 +8,6 @@ namespace UnityEngine
         internal Collider m_ThisCollider;
         internal Collider m_OtherCollider;
         internal float m_Separation;
-
-        public Vector3 point { get { return m_Point; } }
-        public Vector3 normal { get { return m_Normal; } }
-        public Collider thisCollider { get { return m_ThisCollider; } }
-        public Collider otherCollider { get { return m_OtherCollider; } }
-        public float separation { get { return m_Separation; } }
     }
 
     // Seen from the receiver: collider, rigidbody, gameObject and transform are the OTHER side's.
@@ -25,24 +19,6 @@ namespace UnityEngine
         internal ContactPoint[] m_Contacts = new ContactPoint[0];
 
         public Collider collider { get { return m_Collider; } }
-        public Rigidbody rigidbody { get { return m_Rigidbody; } }
-        public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
-
-        public Transform transform
-        {
-            get
-            {
-                if (m_Rigidbody != null)
-                {
-                    return m_Rigidbody.transform;
-                }
-                return m_Collider != null ? m_Collider.transform : null;
-            }
-        }
-
-        public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
-        public ContactPoint[] contacts { get { return m_Contacts; } }
-        public Vector3 impulse { get { return Vector3.zero; } }
     }
 
     public class ControllerColliderHit
@@ -56,12 +32,5 @@ namespace UnityEngine
 
         public CharacterController controller { get { return m_Controller; } }
         public Collider collider { get { return m_Collider; } }
-        public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-        public GameObject gameObject { get { return m_Collider != null ? m_Collider.gameObject : null; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Vector3 point { get { return m_Point; } }
-        public Vector3 normal { get { return m_Normal; } }
-        public Vector3 moveDirection { get { return m_MoveDirection; } }
-        public float moveLength { get { return m_MoveLength; } }
     }
 }

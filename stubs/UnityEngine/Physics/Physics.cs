@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Physics: gravity, ray and overlap queries over the colliders' world boxes,
-// and the physics step (Rigidbody integration, then OnTriggerEnter/Exit and OnCollisionEnter/Exit messages).
+// the layer collision matrix and the physics step (Rigidbody integration, then OnTriggerEnter/Exit and OnCollisionEnter/Exit messages).
 using System;
 using System.Collections.Generic;
 
@@ -19,6 +19,9 @@ namespace UnityEngine
 
         private static readonly Dictionary<long, Pair> s_Pairs = new Dictionary<long, Pair>();
         private static int s_Stamp;
+
+        // The layer collision matrix (Unity's Physics settings): pairs of layers that neither collide nor trigger.
+        private static readonly HashSet<int> s_IgnoredLayers = new HashSet<int>();
 
         private sealed class Pair
         {
@@ -50,6 +53,7 @@ namespace UnityEngine
             s_Gravity = DefaultGravity;
             s_Pairs.Clear();
             s_Stamp = 0;
+            s_IgnoredLayers.Clear();
         }
 
         public static Vector3 gravity
@@ -58,35 +62,18 @@ namespace UnityEngine
             set { s_Gravity = value; }
         }
 
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            int key = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
+            if (ignore) s_IgnoredLayers.Add(key); else s_IgnoredLayers.Remove(key);
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
+        {
+            return s_IgnoredLayers.Contains(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
+        }
+
         // ------------------------------------------------------------------ queries
-
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
 
         // The nearest collider box the ray enters within maxDistance (triggers too, as Unity's default).
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -120,44 +107,14 @@ namespace UnityEngine
             return found;
         }
 
-        public static bool Raycast(Ray ray)
-        {
-            return Raycast(ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance)
-        {
-            return Raycast(ray.origin, ray.direction, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask)
-        {
-            return Raycast(ray.origin, ray.direction, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers);
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
-
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
         {
             return RaycastAll(origin, direction, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            return RaycastAll(origin, direction, maxDistance, DefaultRaycastLayers);
         }
 
         // Every collider box the ray enters within maxDistance, nearest first.
@@ -191,21 +148,6 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray)
-        {
-            return RaycastAll(ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
-        {
-            return RaycastAll(ray.origin, ray.direction, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
-        {
-            return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
-        }
-
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
             return OverlapSphere(position, radius, AllLayers);
@@ -224,11 +166,6 @@ namespace UnityEngine
                 }
             }
             return result.ToArray();
-        }
-
-        public static bool CheckSphere(Vector3 position, float radius)
-        {
-            return OverlapSphere(position, radius, DefaultRaycastLayers).Length > 0;
         }
 
         private static bool InMask(Collider c, int layerMask)
@@ -276,6 +213,11 @@ namespace UnityEngine
                     continue;
                 }
                 if (own != null && c.transform.IsChildOf(own))
+                {
+                    continue;
+                }
+                GameObject self = own != null ? own.gameObject : body != null ? body.gameObject : null;
+                if (self != null && GetIgnoreLayerCollision(self.layer, c.gameObject.layer))
                 {
                     continue;
                 }
@@ -387,7 +329,8 @@ namespace UnityEngine
             List<Solid> solids = new List<Solid>();
             foreach (Entry e in entries)
             {
-                if (e.Trigger || (object)e.Body == (object)body || !Detectable(e.Collider, e.Body))
+                if (e.Trigger || (object)e.Body == (object)body || !Detectable(e.Collider, e.Body)
+                    || GetIgnoreLayerCollision(body.gameObject.layer, e.Collider.gameObject.layer))
                 {
                     continue;
                 }
@@ -441,6 +384,10 @@ namespace UnityEngine
                         continue;   // that pair was seen from b's side
                     }
                     if (a.Body != null && (object)a.Body == (object)b.Body)
+                    {
+                        continue;
+                    }
+                    if (GetIgnoreLayerCollision(a.Collider.gameObject.layer, b.Collider.gameObject.layer))
                     {
                         continue;
                     }

@@ -25,12 +25,7 @@ namespace UnityEngine
         [NonSerialized] private Vector3 m_AngularVelocityChange;
         [NonSerialized] private bool m_Sleeping;
 
-        public float mass { get { return m_Mass; } set { m_Mass = Math.Max(1e-7f, value); } }
-        public float drag { get { return m_Drag; } set { m_Drag = Math.Max(0f, value); } }
-        public float angularDrag { get { return m_AngularDrag; } set { m_AngularDrag = Math.Max(0f, value); } }
-        public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
         public bool detectCollisions { get { return m_DetectCollisions; } set { m_DetectCollisions = value; } }
-        public float maxAngularVelocity { get { return m_MaxAngularVelocity; } set { m_MaxAngularVelocity = value; } }
 
         public bool isKinematic
         {
@@ -51,32 +46,10 @@ namespace UnityEngine
             set { m_Constraints = value; }
         }
 
-        public bool freezeRotation
-        {
-            get { return (m_Constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-            set
-            {
-                if (value)
-                {
-                    m_Constraints |= RigidbodyConstraints.FreezeRotation;
-                }
-                else
-                {
-                    m_Constraints &= ~RigidbodyConstraints.FreezeRotation;
-                }
-            }
-        }
-
         public Vector3 velocity
         {
             get { return m_Velocity; }
             set { m_Velocity = value; m_Sleeping = false; }
-        }
-
-        public Vector3 angularVelocity
-        {
-            get { return m_AngularVelocity; }
-            set { m_AngularVelocity = value; m_Sleeping = false; }
         }
 
         public Vector3 position
@@ -91,18 +64,10 @@ namespace UnityEngine
             set { transform.rotation = value; }
         }
 
-        public Vector3 centerOfMass { get { return Vector3.zero; } }
-        public Vector3 worldCenterOfMass { get { return transform.position; } }
-
         // Moves at once (Unity moves at the next physics step).
         public void MovePosition(Vector3 position)
         {
             transform.position = position;
-        }
-
-        public void MoveRotation(Quaternion rot)
-        {
-            transform.rotation = rot;
         }
 
         public void Sleep()
@@ -121,21 +86,6 @@ namespace UnityEngine
         public bool IsSleeping()
         {
             return m_Sleeping;
-        }
-
-        public void AddForce(Vector3 force)
-        {
-            AddForce(force, ForceMode.Force);
-        }
-
-        public void AddForce(float x, float y, float z)
-        {
-            AddForce(new Vector3(x, y, z), ForceMode.Force);
-        }
-
-        public void AddForce(float x, float y, float z, ForceMode mode)
-        {
-            AddForce(new Vector3(x, y, z), mode);
         }
 
         // Forces act over the next physics step; impulses and velocity changes apply whole at that step.
@@ -161,26 +111,6 @@ namespace UnityEngine
                     m_VelocityChange += force;
                     break;
             }
-        }
-
-        public void AddRelativeForce(Vector3 force)
-        {
-            AddForce(transform.rotation * force, ForceMode.Force);
-        }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode)
-        {
-            AddForce(transform.rotation * force, mode);
-        }
-
-        public void AddTorque(Vector3 torque)
-        {
-            AddTorque(torque, ForceMode.Force);
-        }
-
-        public void AddTorque(float x, float y, float z)
-        {
-            AddTorque(new Vector3(x, y, z), ForceMode.Force);
         }
 
         public void AddTorque(float x, float y, float z, ForceMode mode)
@@ -213,35 +143,9 @@ namespace UnityEngine
             }
         }
 
-        public void AddRelativeTorque(Vector3 torque)
-        {
-            AddTorque(transform.rotation * torque, ForceMode.Force);
-        }
-
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode)
-        {
-            AddTorque(transform.rotation * torque, mode);
-        }
-
-        public void AddForceAtPosition(Vector3 force, Vector3 position)
-        {
-            AddForceAtPosition(force, position, ForceMode.Force);
-        }
-
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
-        {
-            AddForce(force, mode);
-            AddTorque(Vector3.Cross(position - transform.position, force), mode);
-        }
-
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
         {
             AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force);
-        }
-
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
-        {
-            AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
         }
 
         // Pushes away from the explosion (its centre lowered by upwardsModifier for the direction); the
@@ -259,11 +163,6 @@ namespace UnityEngine
             direction = direction.sqrMagnitude < 1e-12f ? Vector3.up : direction.normalized;
             float scale = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
             AddForce(direction * (explosionForce * scale), mode);
-        }
-
-        public Vector3 GetPointVelocity(Vector3 worldPoint)
-        {
-            return m_Velocity + Vector3.Cross(m_AngularVelocity, worldPoint - transform.position);
         }
 
         private void ClearAccumulated()

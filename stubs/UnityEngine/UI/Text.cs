@@ -5,7 +5,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] protected string m_Text = "";
         [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private int m_FontSize = 14;
 
         public virtual string text
         {
@@ -17,12 +16,6 @@ namespace UnityEngine.UI
         {
             get { return m_Color; }
             set { m_Color = value; }
-        }
-
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
         }
     }
 }
