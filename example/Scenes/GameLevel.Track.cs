@@ -12,7 +12,8 @@ public static partial class GameLevel
 {
     static partial void AddOnTrack(string sceneName)
     {
-        // The pool's keys for the objects of this part; "Coins/Coin0" is the coin ChocolateTransmutation drops.
+        // The pool's keys for the objects of this part. "Coins/Coin0" is the coin ChocolateTransmutation drops;
+        // TerrainPointBuild asks the pool first, so Block1's point coins are pooled coins too.
         var pool = (List<GlobalPoolElement>)typeof(GlobalPool).GetField("_editor_poolElements", BindingFlags.NonPublic | BindingFlags.Instance)
             .GetValue(GameObject.Find("Level").GetComponent<GlobalPool>());
         foreach (string key in new[] { "Gum", "Chocolate", "MiniChups", "Bomb", "Coins/Coin0" })
@@ -23,7 +24,6 @@ public static partial class GameLevel
 
         var ball = GameObject.Find("Galralia");
         ball.transform.Find("Mesh").gameObject.tag = "Player";   // `screen` shows where the ball is and how big
-        Host.Set(ball.GetComponent<ProtoPlayer>(), "_chokoladeGalraliaPrefab", Resources.Load<GameObject>("Effects/ChocoShell"));
 
         // Sees what lies up to 15 m ahead of the ball (Ignore Raycast: the ball's ground ray passes through it).
         var eye = Kit.Obj("TutorialDetection", ball.transform, new Vector3(0f, 0f, 8f));

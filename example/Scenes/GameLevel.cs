@@ -52,7 +52,7 @@ public static partial class GameLevel
         Kit.Add<CharacterController>(ball, "{\"height\":1}");
         Kit.Add<ProtoPlayer>(ball, J("{'_galraliaRenderer':{'ref':'Mesh'},'_alphaGalralia':{'ref':'Alpha'},'_galraliaWrap':{'ref':'Wrap'},"
             + "'_myShadow':{'ref':'Shadow'},'_fracturedPrefab':{'resource':'Effects/Fractured'},"
-            + "'_chokoladeGalraliaPrefab':{'resource':'Effects/Fractured'},'_deadEffect':{'resource':'Effects/BeatEffect'}}"));
+            + "'_chokoladeGalraliaPrefab':{'resource':'Effects/ChocoShell'},'_deadEffect':{'resource':'Effects/BeatEffect'}}"));
         Kit.Add<ProtoPlayerCharacterController>(ball, J("{'_player':{'ref':''},'_galraliaMesh':{'ref':'Mesh'},'_gravitation':20}"));
 
         var manager = Kit.Obj("Level");
@@ -65,7 +65,10 @@ public static partial class GameLevel
         Kit.Add<GlobalPool>(manager, J("{'_editor_poolElements':[{'Key':'Coin','PooledObject':{'resource':'Galralia/Coin'}},"
             + "{'Key':'Shard','PooledObject':{'resource':'Galralia/Shard'}},{'Key':'Tree','PooledObject':{'resource':'Galralia/Tree'}}]}"));
         Kit.Add<GamePool>(manager);
-        Kit.Add<PointResourceManager>(manager, J("{'_resources':[{'PointID':1,'ResPath':['Environment/Snowman/Snowman']}]}"));
+        // Terrain points: 3 is a danger, 4 a ride or a prop (the pieces set them off the middle of the track).
+        Kit.Add<PointResourceManager>(manager, J("{'_resources':[{'PointID':1,'ResPath':['Environment/Snowman/Snowman']},"
+            + "{'PointID':3,'ResPath':['Animals/Bomb','Animals/Bomb','Animals/Gentleman','Environment/UFO/UFOBad']},"
+            + "{'PointID':4,'ResPath':['Environment/Catapult/Catapult','Environment/UFO/UFOGood','Environment/Water/Water','Environment/Tree/Tree0']}]}"));
         Kit.Add<LevelChanger>(manager);
 
         Kit.Obj("StartPos");

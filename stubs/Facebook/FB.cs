@@ -1,6 +1,4 @@
-// Stand-in for the Facebook SDK's Facebook.Unity.FB: one local user with friends (set by the host
-// or a test through FB.StandIn), Init, login, logout, Graph calls (me, friends, picture, likes,
-// photos), app requests, share and app links. Answers come on a later frame.
+// Stand-in for the Facebook SDK's Facebook.Unity.FB: one local user with friends (FB.StandIn); answers on a later frame.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,586 +8,579 @@ using UnityEngine;
 
 namespace Facebook.Unity
 {
-    public sealed class FB
-    {
-        private static bool _initialized;
-        private static bool _initializing;
-
-        static FB()
-        {
-            Host.Resetting += () =>
-            {
-                _initialized = false;
-                _initializing = false;
-            };
-        }
-
-        private FB()
-        {
-        }
-
-        public static bool IsInitialized
-        {
-            get { return _initialized; }
-        }
-
-        public static bool IsLoggedIn
-        {
-            get { return _initialized && StandIn.LoggedIn; }
-        }
-
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
-        {
-            Host.Record("Facebook Init");
-            // onHideUnity is never called: no Facebook UI covers the game here.
-            _initializing = true;
-            Host.RunLater(() =>
-            {
-                if (!_initializing && !_initialized) return; // reset meanwhile
-                _initializing = false;
-                _initialized = true;
-                if (onInitComplete != null)
-                {
-                    onInitComplete();
-                }
-            });
-        }
-
-        public static void ActivateApp()
-        {
-            Host.Record("Facebook ActivateApp");
-        }
-
-        public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-        {
-            LogIn("publish", permissions, callback);
-        }
-
-        public static void LogOut()
-        {
-            Host.Record("Facebook LogOut");
-            StandIn.LoggedIn = false;
-        }
-
-        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
-        {
-            var fields = new List<string>();
-            if (formData != null)
-            {
-                foreach (var pair in formData)
-                {
-                    fields.Add(pair.Key + "=" + pair.Value);
-                }
-            }
-            Graph(query, method, fields, callback);
-        }
-
-        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData)
-        {
-            Graph(query, method, formData == null ? new List<string>() : formData.Describe(), callback);
-        }
-
-        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null,
-            IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "",
-            FacebookDelegate<IAppRequestResult> callback = null)
-        {
-            Host.Record("Facebook AppRequest \"" + message + "\"");
-            RequireInit("AppRequest");
-            bool cancel = StandIn.TakeCancel();
-            List<string> toList = to == null ? null : to.ToList();
-            List<string> filterList = filters == null ? new List<string>() : filters.Select(f => Convert.ToString(f, CultureInfo.InvariantCulture)).ToList();
-            List<string> excluded = excludeIds == null ? new List<string>() : excludeIds.ToList();
-            Host.RunLater(() =>
-            {
-                var result = new FacebookResult();
-                if (!IsLoggedIn)
-                {
-                    result.Error = "User is not logged in";
-                    result.RawResult = ErrorJson(result.Error, "OAuthException", 190);
-                }
-                else if (cancel)
-                {
-                    result.Cancelled = true;
-                    result.RawResult = "{\"cancelled\":true}";
-                }
-                else
-                {
-                    List<string> recipients;
-                    if (toList != null && toList.Count > 0)
-                    {
-                        recipients = toList;
-                    }
-                    else
-                    {
-                        // The friend picker: the user picks every friend the filters let through.
-                        IEnumerable<StandIn.Friend> friends = StandIn.Friends;
-                        if (filterList.Contains("app_users")) friends = friends.Where(f => f.UsesApp);
-                        if (filterList.Contains("app_non_users")) friends = friends.Where(f => !f.UsesApp);
-                        recipients = friends.Select(f => f.Id).Where(id => !excluded.Contains(id)).ToList();
-                        if (maxRecipients.HasValue && recipients.Count > maxRecipients.Value)
-                        {
-                            recipients = recipients.Take(maxRecipients.Value).ToList();
-                        }
-                    }
-                    string requestId = StandIn.NextId();
-                    result.RequestID = requestId;
-                    result.To = recipients;
-                    result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "request", requestId }, { "to", recipients } });
-                    StandIn.RequestsSent.Add(new StandIn.AppRequestRecord(message, recipients, data, title));
-                    Host.Record("Facebook AppRequest sent to " + recipients.Count + " friend(s)");
-                }
-                if (callback != null) callback(result);
-            });
-        }
-
-        public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null,
-            FacebookDelegate<IShareResult> callback = null)
-        {
-            Host.Record("Facebook ShareLink " + (contentURL == null ? string.Empty : contentURL.ToString()));
-            RequireInit("ShareLink");
-            bool cancel = StandIn.TakeCancel();
-            Host.RunLater(() =>
-            {
-                var result = new FacebookResult();
-                if (StandInNetwork.Offline)
-                {
-                    result.Error = StandInNetwork.OfflineError;
-                    result.RawResult = ErrorJson(result.Error, "NetworkError", -1);
-                }
-                else if (cancel)
-                {
-                    result.Cancelled = true;
-                    result.RawResult = "{\"cancelled\":true}";
-                }
-                else
-                {
-                    string postId = StandIn.UserId + "_" + StandIn.NextId();
-                    result.PostId = postId;
-                    result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "postId", postId } });
-                    StandIn.Shares.Add(contentURL == null ? string.Empty : contentURL.ToString());
-                }
-                if (callback != null) callback(result);
-            });
-        }
-
-        public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback)
-        {
-            Host.Record("Facebook GetAppLink");
-            AnswerAppLink(callback);
-        }
-
-        public sealed class Mobile
-        {
-            private Mobile()
-            {
-            }
-
-            public static void FetchDeferredAppLinkData(FacebookDelegate<IAppLinkResult> callback = null)
-            {
-                Host.Record("Facebook FetchDeferredAppLinkData");
-                AnswerAppLink(callback);
-            }
-        }
-
-        private static void AnswerAppLink(FacebookDelegate<IAppLinkResult> callback)
-        {
-            RequireInit("app link");
-            string url = StandIn.AppLinkUrl;
-            Host.RunLater(() =>
-            {
-                var result = new FacebookResult();
-                if (string.IsNullOrEmpty(url))
-                {
-                    result.Url = string.Empty;
-                    result.RawResult = "{\"did_complete\":true}";
-                }
-                else
-                {
-                    result.Url = url;
-                    result.Ref = string.Empty;
-                    result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "url", url }, { "did_complete", true } });
-                }
-                if (callback != null) callback(result);
-            });
-        }
-
-        private static void RequireInit(string what)
-        {
-            if (!_initialized)
-            {
-                throw new InvalidOperationException("Facebook object is not yet loaded. Did you call FB.Init() before " + what + "?");
-            }
-        }
-
-        private static void LogIn(string kind, IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
-        {
-            List<string> asked = permissions == null ? new List<string>() : permissions.ToList();
-            Host.Record("Facebook LogIn (" + kind + ") " + string.Join(",", asked));
-            RequireInit("login");
-            Host.RunLater(() =>
-            {
-                var result = new FacebookResult();
-                if (StandInNetwork.Offline)
-                {
-                    result.Error = StandInNetwork.OfflineError;
-                    result.RawResult = ErrorJson(result.Error, "NetworkError", -1);
-                }
-                else if (!StandIn.ApprovesLogin)
-                {
-                    result.Cancelled = true;
-                    result.RawResult = "{\"cancelled\":true}";
-                    Host.Record("Facebook login cancelled by the user");
-                }
-                else
-                {
-                    var granted = new List<string> { "public_profile", "user_friends" };
-                    foreach (string p in StandIn.Permissions.Concat(asked))
-                    {
-                        if (!granted.Contains(p)) granted.Add(p);
-                    }
-                    StandIn.Permissions = granted;
-                    StandIn.LoggedIn = true;
-                    AccessToken token = StandIn.CurrentToken;
-                    result.AccessToken = token;
-                    result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object>
-                    {
-                        { "user_id", token.UserId },
-                        { "access_token", token.TokenString },
-                        { "granted_permissions", string.Join(",", granted) },
-                        { "expiration_timestamp", ((long)(token.ExpirationTime - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds).ToString(CultureInfo.InvariantCulture) }
-                    });
-                    Host.Record("Facebook logged in as " + StandIn.UserName + " (" + StandIn.UserId + ")");
-                }
-                if (callback != null) callback(result);
-            });
-        }
-
-        private static void Graph(string query, HttpMethod method, List<string> fields, FacebookDelegate<IGraphResult> callback)
-        {
-            Host.Record("Facebook API " + method + " " + query + (fields.Count > 0 ? " (" + string.Join(", ", fields) + ")" : string.Empty));
-            RequireInit("API");
-            Host.RunLater(() =>
-            {
-                var result = new FacebookResult();
-                string error;
-                string raw = AnswerGraph(query, method, fields, out error);
-                result.RawResult = raw;
-                result.Error = error;
-                if (callback != null) callback(result);
-            });
-        }
-
-        /// <summary>The Graph API's answer to one call, as JSON; error is set for an error answer.</summary>
-        private static string AnswerGraph(string query, HttpMethod method, List<string> fields, out string error)
-        {
-            error = null;
-            if (StandInNetwork.Offline)
-            {
-                error = StandInNetwork.OfflineError;
-                return ErrorJson(error, "NetworkError", -1);
-            }
-
-            string path = query ?? string.Empty;
-            string queryString = string.Empty;
-            if (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-            {
-                var uri = new Uri(path);
-                path = uri.AbsolutePath;
-                queryString = uri.Query.TrimStart('?');
-            }
-            else
-            {
-                int q = path.IndexOf('?');
-                if (q >= 0)
-                {
-                    queryString = path.Substring(q + 1);
-                    path = path.Substring(0, q);
-                }
-            }
-            var segments = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList();
-            if (segments.Count > 0 && segments[0].Length > 1 && segments[0][0] == 'v' && char.IsDigit(segments[0][1]))
-            {
-                segments.RemoveAt(0); // version prefix, e.g. v2.8
-            }
-            var args = ParseQuery(queryString);
-
-            if (segments.Count == 0)
-            {
-                return Unsupported(method, path, out error);
-            }
-
-            string node = segments[0];
-            string edge = segments.Count > 1 ? segments[1] : null;
-            bool isMe = node == "me" || node == StandIn.UserId;
-            if (node == "me" && !IsLoggedIn)
-            {
-                error = "An active access token must be used to query information about the current user.";
-                return ErrorJson(error, "OAuthException", 2500);
-            }
-            if (node == "me") node = StandIn.UserId;
-
-            if (edge == "picture" && method == HttpMethod.GET && segments.Count == 2)
-            {
-                if (!isMe && StandIn.FindFriend(node) == null)
-                {
-                    return Unsupported(method, path, out error);
-                }
-                int size = 50;
-                string type;
-                if (args.TryGetValue("type", out type))
-                {
-                    size = type == "large" ? 200 : type == "normal" ? 100 : type == "small" ? 50 : 50;
-                }
-                string w;
-                if (args.TryGetValue("width", out w)) int.TryParse(w, out size);
-                string url = (WebStandIn.BaseAddress ?? "http://127.0.0.1") + "/picture/" + Uri.EscapeDataString(node) + ".png";
-                var picture = new Dictionary<string, object> { { "height", size }, { "is_silhouette", false }, { "url", url }, { "width", size } };
-                return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", picture } });
-            }
-
-            if (method == HttpMethod.GET && segments.Count == 1)
-            {
-                if (isMe)
-                {
-                    return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", StandIn.UserId }, { "name", StandIn.UserName } });
-                }
-                StandIn.Friend friend = StandIn.FindFriend(node);
-                if (friend != null)
-                {
-                    return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", friend.Id }, { "name", friend.Name } });
-                }
-                return Unsupported(method, path, out error);
-            }
-
-            if (isMe && method == HttpMethod.GET && segments.Count == 2 && edge == "friends")
-            {
-                // The Graph API lists the friends who use the app.
-                var data = StandIn.Friends.Where(f => f.UsesApp)
-                    .Select(f => new Dictionary<string, object> { { "id", f.Id }, { "name", f.Name } }).ToList();
-                var summary = new Dictionary<string, object> { { "total_count", StandIn.Friends.Count } };
-                return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", data }, { "summary", summary } });
-            }
-
-            if (isMe && method == HttpMethod.GET && segments.Count == 2 && edge == "likes")
-            {
-                var data = StandIn.Likes.Select(l => new Dictionary<string, object> { { "name", l.Value }, { "id", l.Key } }).ToList();
-                return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", data } });
-            }
-
-            if (isMe && method == HttpMethod.POST && segments.Count == 2 && (edge == "photos" || edge == "feed"))
-            {
-                if (!IsLoggedIn || !StandIn.Permissions.Contains("publish_actions"))
-                {
-                    error = "(#200) Requires extended permission: publish_actions";
-                    return ErrorJson(error, "OAuthException", 200);
-                }
-                string id = StandIn.NextId();
-                string postId = StandIn.UserId + "_" + id;
-                StandIn.Posts.Add(new StandIn.PostRecord(edge, fields));
-                Host.Record("Facebook posted to me/" + edge + " as " + postId);
-                return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", id }, { "post_id", postId } });
-            }
-
-            return Unsupported(method, path, out error);
-        }
-
-        private static string Unsupported(HttpMethod method, string path, out string error)
-        {
-            error = "Unsupported " + method.ToString().ToLowerInvariant() + " request: " + path;
-            return ErrorJson(error, "GraphMethodException", 100);
-        }
-
-        private static string ErrorJson(string message, string type, int code)
-        {
-            var body = new Dictionary<string, object> { { "message", message }, { "type", type }, { "code", code } };
-            return JsonConvert.SerializeObject(new Dictionary<string, object> { { "error", body } });
-        }
-
-        private static Dictionary<string, string> ParseQuery(string query)
-        {
-            var result = new Dictionary<string, string>();
-            foreach (string part in query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                int eq = part.IndexOf('=');
-                string key = Uri.UnescapeDataString(eq < 0 ? part : part.Substring(0, eq));
-                string value = eq < 0 ? string.Empty : Uri.UnescapeDataString(part.Substring(eq + 1));
-                result[key] = value;
-            }
-            return result;
-        }
-
-        /// <summary>
-        /// Stand-in extras: the local Facebook user, their friends and likes, whether they approve
-        /// the login dialog, and what the game posted, requested and shared.
-        /// </summary>
-        public static class StandIn
-        {
-            public const string DefaultUserId = "100000000000001";
-            public const string DefaultUserName = "Player";
-            public const string DefaultToken = "EAAStandInToken100000000000001";
-
-            private static bool _loggedIn;
-            private static AccessToken _token;
-            private static int _nextId = 1000;
-            private static bool _cancelNextDialog;
-            private static readonly List<Friend> _friends = new List<Friend>();
-
-            public sealed class Friend
-            {
-                public Friend(string id, string name, bool usesApp)
-                {
-                    Id = id;
-                    Name = name;
-                    UsesApp = usesApp;
-                }
-
-                public string Id { get; private set; }
-
-                public string Name { get; private set; }
-
-                /// <summary>The friend has the game (Graph "me/friends" lists only those).</summary>
-                public bool UsesApp { get; private set; }
-            }
-
-            public sealed class PostRecord
-            {
-                public PostRecord(string edge, List<string> fields)
-                {
-                    Edge = edge;
-                    Fields = fields;
-                }
-
-                /// <summary>"photos" or "feed".</summary>
-                public string Edge { get; private set; }
-
-                /// <summary>The form fields, "name=value" (binary data as "name=&lt;file, N bytes&gt;").</summary>
-                public List<string> Fields { get; private set; }
-            }
-
-            public sealed class AppRequestRecord
-            {
-                public AppRequestRecord(string message, List<string> to, string data, string title)
-                {
-                    Message = message;
-                    To = to;
-                    Data = data;
-                    Title = title;
-                }
-
-                public string Message { get; private set; }
-
-                public List<string> To { get; private set; }
-
-                public string Data { get; private set; }
-
-                public string Title { get; private set; }
-            }
-
-            public static string UserId { get; private set; }
-
-            public static string UserName { get; private set; }
-
-            /// <summary>The user's access token string (PlayFab accepts only this one).</summary>
-            public static string TokenString { get; private set; }
-
-            /// <summary>Whether the user approves the login dialog (true by default); false cancels it.</summary>
-            public static bool ApprovesLogin { get; set; }
-
-            /// <summary>
-            /// The user's session. A login sets it; LogOut and Host.Reset clear it. The host may set it
-            /// before a start to say that the previous session's login is remembered: FB.IsLoggedIn is
-            /// then true once FB.Init has completed.
-            /// </summary>
-            public static bool LoggedIn
-            {
-                get { return _loggedIn; }
-                set
-                {
-                    _loggedIn = value;
-                    if (value && Permissions.Count == 0)
-                    {
-                        // A remembered session from the game's own login (which asks publish_actions).
-                        Permissions = new List<string> { "public_profile", "user_friends", "publish_actions" };
-                    }
-                    _token = value ? new AccessToken(TokenString, UserId, Permissions, DateTime.UtcNow.AddDays(60)) : null;
-                }
-            }
-
-            /// <summary>The permissions granted at the last login.</summary>
-            public static List<string> Permissions { get; internal set; }
-
-            public static IReadOnlyList<Friend> Friends
-            {
-                get { return _friends.AsReadOnly(); }
-            }
-
-            /// <summary>The pages the user likes (id to name), answered by Graph "me/likes".</summary>
-            public static Dictionary<string, string> Likes { get; private set; }
-
-            /// <summary>The link that GetAppLink and FetchDeferredAppLinkData answer (none when null).</summary>
-            public static string AppLinkUrl { get; set; }
-
-            /// <summary>What the game posted through Graph POST me/photos or me/feed.</summary>
-            public static List<PostRecord> Posts { get; private set; }
-
-            /// <summary>The app requests sent (invites, gifts, brags).</summary>
-            public static List<AppRequestRecord> RequestsSent { get; private set; }
-
-            /// <summary>The links shared with ShareLink.</summary>
-            public static List<string> Shares { get; private set; }
-
-            internal static AccessToken CurrentToken
-            {
-                get { return _token; }
-            }
-
-            static StandIn()
-            {
-                Clear();
-                Host.Resetting += Clear;
-            }
-
-            public static void AddFriend(string id, string name, bool usesApp = true)
-            {
-                _friends.RemoveAll(f => f.Id == id);
-                _friends.Add(new Friend(id, name, usesApp));
-            }
-
-            public static Friend FindFriend(string id)
-            {
-                return _friends.FirstOrDefault(f => f.Id == id);
-            }
-
-            internal static bool TakeCancel()
-            {
-                bool cancel = _cancelNextDialog;
-                _cancelNextDialog = false;
-                return cancel;
-            }
-
-            internal static string NextId()
-            {
-                _nextId++;
-                return _nextId.ToString(CultureInfo.InvariantCulture);
-            }
-
-            internal static void Clear()
-            {
-                UserId = DefaultUserId;
-                UserName = DefaultUserName;
-                TokenString = DefaultToken;
-                ApprovesLogin = true;
-                Permissions = new List<string>();
-                _friends.Clear();
-                Likes = new Dictionary<string, string>();
-                AppLinkUrl = null;
-                Posts = new List<PostRecord>();
-                RequestsSent = new List<AppRequestRecord>();
-                Shares = new List<string>();
-                _cancelNextDialog = false;
-                _nextId = 1000;
-                LoggedIn = false;
-            }
-        }
-    }
+	public sealed class FB
+	{
+		private static bool _initialized;
+		private static bool _initializing;
+
+		static FB()
+		{
+			Host.Resetting += () =>
+			{
+				_initialized = false;
+				_initializing = false;
+			};
+		}
+
+		private FB()
+		{
+		}
+
+		public static bool IsInitialized
+		{
+			get { return _initialized; }
+		}
+
+		public static bool IsLoggedIn
+		{
+			get { return _initialized && StandIn.LoggedIn; }
+		}
+
+		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+		{
+			Host.Record("Facebook Init");
+			// onHideUnity is never called: no Facebook UI covers the game here.
+			_initializing = true;
+			Host.RunLater(() =>
+			{
+				if (!_initializing && !_initialized) return; // reset meanwhile
+				_initializing = false;
+				_initialized = true;
+				if (onInitComplete != null)
+				{
+					onInitComplete();
+				}
+			});
+		}
+
+		public static void ActivateApp()
+		{
+			Host.Record("Facebook ActivateApp");
+		}
+
+		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+		{
+			LogIn("publish", permissions, callback);
+		}
+
+		public static void LogOut()
+		{
+			Host.Record("Facebook LogOut");
+			StandIn.LoggedIn = false;
+		}
+
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+		{
+			var fields = new List<string>();
+			if (formData != null)
+			{
+				foreach (var pair in formData)
+				{
+					fields.Add(pair.Key + "=" + pair.Value);
+				}
+			}
+			Graph(query, method, fields, callback);
+		}
+
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData)
+		{
+			Graph(query, method, formData == null ? new List<string>() : formData.Describe(), callback);
+		}
+
+		public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null,
+			IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "",
+			FacebookDelegate<IAppRequestResult> callback = null)
+		{
+			Host.Record("Facebook AppRequest \"" + message + "\"");
+			RequireInit("AppRequest");
+			bool cancel = StandIn.TakeCancel();
+			List<string> toList = to == null ? null : to.ToList();
+			List<string> filterList = filters == null ? new List<string>() : filters.Select(f => Convert.ToString(f, CultureInfo.InvariantCulture)).ToList();
+			List<string> excluded = excludeIds == null ? new List<string>() : excludeIds.ToList();
+			Host.RunLater(() =>
+			{
+				var result = new FacebookResult();
+				if (!IsLoggedIn)
+				{
+					result.Error = "User is not logged in";
+					result.RawResult = ErrorJson(result.Error, "OAuthException", 190);
+				}
+				else if (cancel)
+				{
+					result.Cancelled = true;
+					result.RawResult = "{\"cancelled\":true}";
+				}
+				else
+				{
+					List<string> recipients;
+					if (toList != null && toList.Count > 0)
+					{
+						recipients = toList;
+					}
+					else
+					{
+						// The friend picker: the user picks every friend the filters let through.
+						IEnumerable<StandIn.Friend> friends = StandIn.Friends;
+						if (filterList.Contains("app_users")) friends = friends.Where(f => f.UsesApp);
+						if (filterList.Contains("app_non_users")) friends = friends.Where(f => !f.UsesApp);
+						recipients = friends.Select(f => f.Id).Where(id => !excluded.Contains(id)).ToList();
+						if (maxRecipients.HasValue && recipients.Count > maxRecipients.Value)
+						{
+							recipients = recipients.Take(maxRecipients.Value).ToList();
+						}
+					}
+					string requestId = StandIn.NextId();
+					result.RequestID = requestId;
+					result.To = recipients;
+					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "request", requestId }, { "to", recipients } });
+					StandIn.RequestsSent.Add(new StandIn.AppRequestRecord(message, recipients, data, title));
+					Host.Record("Facebook AppRequest sent to " + recipients.Count + " friend(s)");
+				}
+				if (callback != null) callback(result);
+			});
+		}
+
+		public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null,
+			FacebookDelegate<IShareResult> callback = null)
+		{
+			Host.Record("Facebook ShareLink " + (contentURL == null ? string.Empty : contentURL.ToString()));
+			RequireInit("ShareLink");
+			bool cancel = StandIn.TakeCancel();
+			Host.RunLater(() =>
+			{
+				var result = new FacebookResult();
+				if (StandInNetwork.Offline)
+				{
+					result.Error = StandInNetwork.OfflineError;
+					result.RawResult = ErrorJson(result.Error, "NetworkError", -1);
+				}
+				else if (cancel)
+				{
+					result.Cancelled = true;
+					result.RawResult = "{\"cancelled\":true}";
+				}
+				else
+				{
+					string postId = StandIn.UserId + "_" + StandIn.NextId();
+					result.PostId = postId;
+					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "postId", postId } });
+					StandIn.Shares.Add(contentURL == null ? string.Empty : contentURL.ToString());
+				}
+				if (callback != null) callback(result);
+			});
+		}
+
+		public static void GetAppLink(FacebookDelegate<IAppLinkResult> callback)
+		{
+			Host.Record("Facebook GetAppLink");
+			AnswerAppLink(callback);
+		}
+
+		public sealed class Mobile
+		{
+			private Mobile()
+			{
+			}
+
+			public static void FetchDeferredAppLinkData(FacebookDelegate<IAppLinkResult> callback = null)
+			{
+				Host.Record("Facebook FetchDeferredAppLinkData");
+				AnswerAppLink(callback);
+			}
+		}
+
+		private static void AnswerAppLink(FacebookDelegate<IAppLinkResult> callback)
+		{
+			RequireInit("app link");
+			string url = StandIn.AppLinkUrl;
+			Host.RunLater(() =>
+			{
+				var result = new FacebookResult();
+				if (string.IsNullOrEmpty(url))
+				{
+					result.Url = string.Empty;
+					result.RawResult = "{\"did_complete\":true}";
+				}
+				else
+				{
+					result.Url = url;
+					result.Ref = string.Empty;
+					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "url", url }, { "did_complete", true } });
+				}
+				if (callback != null) callback(result);
+			});
+		}
+
+		private static void RequireInit(string what)
+		{
+			if (!_initialized)
+			{
+				throw new InvalidOperationException("Facebook object is not yet loaded. Did you call FB.Init() before " + what + "?");
+			}
+		}
+
+		private static void LogIn(string kind, IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+		{
+			List<string> asked = permissions == null ? new List<string>() : permissions.ToList();
+			Host.Record("Facebook LogIn (" + kind + ") " + string.Join(",", asked));
+			RequireInit("login");
+			Host.RunLater(() =>
+			{
+				var result = new FacebookResult();
+				if (StandInNetwork.Offline)
+				{
+					result.Error = StandInNetwork.OfflineError;
+					result.RawResult = ErrorJson(result.Error, "NetworkError", -1);
+				}
+				else if (!StandIn.ApprovesLogin)
+				{
+					result.Cancelled = true;
+					result.RawResult = "{\"cancelled\":true}";
+					Host.Record("Facebook login cancelled by the user");
+				}
+				else
+				{
+					var granted = new List<string> { "public_profile", "user_friends" };
+					foreach (string p in StandIn.Permissions.Concat(asked))
+					{
+						if (!granted.Contains(p)) granted.Add(p);
+					}
+					StandIn.Permissions = granted;
+					StandIn.LoggedIn = true;
+					AccessToken token = StandIn.CurrentToken;
+					result.AccessToken = token;
+					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object>
+					{
+						{ "user_id", token.UserId },
+						{ "access_token", token.TokenString },
+						{ "granted_permissions", string.Join(",", granted) },
+						{ "expiration_timestamp", ((long)(token.ExpirationTime - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds).ToString(CultureInfo.InvariantCulture) }
+					});
+					Host.Record("Facebook logged in as " + StandIn.UserName + " (" + StandIn.UserId + ")");
+				}
+				if (callback != null) callback(result);
+			});
+		}
+
+		private static void Graph(string query, HttpMethod method, List<string> fields, FacebookDelegate<IGraphResult> callback)
+		{
+			Host.Record("Facebook API " + method + " " + query + (fields.Count > 0 ? " (" + string.Join(", ", fields) + ")" : string.Empty));
+			RequireInit("API");
+			Host.RunLater(() =>
+			{
+				var result = new FacebookResult();
+				string error;
+				string raw = AnswerGraph(query, method, fields, out error);
+				result.RawResult = raw;
+				result.Error = error;
+				if (callback != null) callback(result);
+			});
+		}
+
+		/// <summary>The Graph API's answer to one call, as JSON; error is set for an error answer.</summary>
+		private static string AnswerGraph(string query, HttpMethod method, List<string> fields, out string error)
+		{
+			error = null;
+			if (StandInNetwork.Offline)
+			{
+				error = StandInNetwork.OfflineError;
+				return ErrorJson(error, "NetworkError", -1);
+			}
+
+			string path = query ?? string.Empty;
+			string queryString = string.Empty;
+			if (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+			{
+				var uri = new Uri(path);
+				path = uri.AbsolutePath;
+				queryString = uri.Query.TrimStart('?');
+			}
+			else
+			{
+				int q = path.IndexOf('?');
+				if (q >= 0)
+				{
+					queryString = path.Substring(q + 1);
+					path = path.Substring(0, q);
+				}
+			}
+			var segments = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+			if (segments.Count > 0 && segments[0].Length > 1 && segments[0][0] == 'v' && char.IsDigit(segments[0][1]))
+			{
+				segments.RemoveAt(0); // version prefix, e.g. v2.8
+			}
+			var args = ParseQuery(queryString);
+
+			if (segments.Count == 0)
+			{
+				return Unsupported(method, path, out error);
+			}
+
+			string node = segments[0];
+			string edge = segments.Count > 1 ? segments[1] : null;
+			bool isMe = node == "me" || node == StandIn.UserId;
+			if (node == "me" && !IsLoggedIn)
+			{
+				error = "An active access token must be used to query information about the current user.";
+				return ErrorJson(error, "OAuthException", 2500);
+			}
+			if (node == "me") node = StandIn.UserId;
+
+			if (edge == "picture" && method == HttpMethod.GET && segments.Count == 2)
+			{
+				if (!isMe && StandIn.FindFriend(node) == null)
+				{
+					return Unsupported(method, path, out error);
+				}
+				int size = 50;
+				string type;
+				if (args.TryGetValue("type", out type))
+				{
+					size = type == "large" ? 200 : type == "normal" ? 100 : type == "small" ? 50 : 50;
+				}
+				string w;
+				if (args.TryGetValue("width", out w)) int.TryParse(w, out size);
+				string url = (WebStandIn.BaseAddress ?? "http://127.0.0.1") + "/picture/" + Uri.EscapeDataString(node) + ".png";
+				var picture = new Dictionary<string, object> { { "height", size }, { "is_silhouette", false }, { "url", url }, { "width", size } };
+				return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", picture } });
+			}
+
+			if (method == HttpMethod.GET && segments.Count == 1)
+			{
+				if (isMe)
+				{
+					return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", StandIn.UserId }, { "name", StandIn.UserName } });
+				}
+				StandIn.Friend friend = StandIn.FindFriend(node);
+				if (friend != null)
+				{
+					return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", friend.Id }, { "name", friend.Name } });
+				}
+				return Unsupported(method, path, out error);
+			}
+
+			if (isMe && method == HttpMethod.GET && segments.Count == 2 && edge == "friends")
+			{
+				// The Graph API lists the friends who use the app.
+				var data = StandIn.Friends.Where(f => f.UsesApp)
+					.Select(f => new Dictionary<string, object> { { "id", f.Id }, { "name", f.Name } }).ToList();
+				var summary = new Dictionary<string, object> { { "total_count", StandIn.Friends.Count } };
+				return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", data }, { "summary", summary } });
+			}
+
+			if (isMe && method == HttpMethod.GET && segments.Count == 2 && edge == "likes")
+			{
+				var data = StandIn.Likes.Select(l => new Dictionary<string, object> { { "name", l.Value }, { "id", l.Key } }).ToList();
+				return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", data } });
+			}
+
+			if (isMe && method == HttpMethod.POST && segments.Count == 2 && (edge == "photos" || edge == "feed"))
+			{
+				if (!IsLoggedIn || !StandIn.Permissions.Contains("publish_actions"))
+				{
+					error = "(#200) Requires extended permission: publish_actions";
+					return ErrorJson(error, "OAuthException", 200);
+				}
+				string id = StandIn.NextId();
+				string postId = StandIn.UserId + "_" + id;
+				StandIn.Posts.Add(new StandIn.PostRecord(edge, fields));
+				Host.Record("Facebook posted to me/" + edge + " as " + postId);
+				return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", id }, { "post_id", postId } });
+			}
+
+			return Unsupported(method, path, out error);
+		}
+
+		private static string Unsupported(HttpMethod method, string path, out string error)
+		{
+			error = "Unsupported " + method.ToString().ToLowerInvariant() + " request: " + path;
+			return ErrorJson(error, "GraphMethodException", 100);
+		}
+
+		private static string ErrorJson(string message, string type, int code)
+		{
+			var body = new Dictionary<string, object> { { "message", message }, { "type", type }, { "code", code } };
+			return JsonConvert.SerializeObject(new Dictionary<string, object> { { "error", body } });
+		}
+
+		private static Dictionary<string, string> ParseQuery(string query)
+		{
+			var result = new Dictionary<string, string>();
+			foreach (string part in query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				int eq = part.IndexOf('=');
+				string key = Uri.UnescapeDataString(eq < 0 ? part : part.Substring(0, eq));
+				string value = eq < 0 ? string.Empty : Uri.UnescapeDataString(part.Substring(eq + 1));
+				result[key] = value;
+			}
+			return result;
+		}
+
+		/// <summary>Stand-in extras: the local user, friends, login approval, and what the game posted and shared.</summary>
+		public static class StandIn
+		{
+			public const string DefaultUserId = "100000000000001";
+			public const string DefaultUserName = "Player";
+			public const string DefaultToken = "EAAStandInToken100000000000001";
+
+			private static bool _loggedIn;
+			private static AccessToken _token;
+			private static int _nextId = 1000;
+			private static bool _cancelNextDialog;
+			private static readonly List<Friend> _friends = new List<Friend>();
+
+			public sealed class Friend
+			{
+				public Friend(string id, string name, bool usesApp)
+				{
+					Id = id;
+					Name = name;
+					UsesApp = usesApp;
+				}
+
+				public string Id { get; private set; }
+
+				public string Name { get; private set; }
+
+				/// <summary>The friend has the game (Graph "me/friends" lists only those).</summary>
+				public bool UsesApp { get; private set; }
+			}
+
+			public sealed class PostRecord
+			{
+				public PostRecord(string edge, List<string> fields)
+				{
+					Edge = edge;
+					Fields = fields;
+				}
+
+				/// <summary>"photos" or "feed".</summary>
+				public string Edge { get; private set; }
+
+				/// <summary>The form fields, "name=value" (binary data as "name=&lt;file, N bytes&gt;").</summary>
+				public List<string> Fields { get; private set; }
+			}
+
+			public sealed class AppRequestRecord
+			{
+				public AppRequestRecord(string message, List<string> to, string data, string title)
+				{
+					Message = message;
+					To = to;
+					Data = data;
+					Title = title;
+				}
+
+				public string Message { get; private set; }
+
+				public List<string> To { get; private set; }
+
+				public string Data { get; private set; }
+
+				public string Title { get; private set; }
+			}
+
+			public static string UserId { get; private set; }
+
+			public static string UserName { get; private set; }
+
+			/// <summary>The user's access token string (PlayFab accepts only this one).</summary>
+			public static string TokenString { get; private set; }
+
+			/// <summary>Whether the user approves the login dialog (true by default); false cancels it.</summary>
+			public static bool ApprovesLogin { get; set; }
+
+			/// <summary>The user's session: set by a login (or by the host for a remembered one), cleared by LogOut and Reset.</summary>
+			public static bool LoggedIn
+			{
+				get { return _loggedIn; }
+				set
+				{
+					_loggedIn = value;
+					if (value && Permissions.Count == 0)
+					{
+						// A remembered session from the game's own login (which asks publish_actions).
+						Permissions = new List<string> { "public_profile", "user_friends", "publish_actions" };
+					}
+					_token = value ? new AccessToken(TokenString, UserId, Permissions, DateTime.UtcNow.AddDays(60)) : null;
+				}
+			}
+
+			/// <summary>The permissions granted at the last login.</summary>
+			public static List<string> Permissions { get; internal set; }
+
+			public static IReadOnlyList<Friend> Friends
+			{
+				get { return _friends.AsReadOnly(); }
+			}
+
+			/// <summary>The pages the user likes (id to name), answered by Graph "me/likes".</summary>
+			public static Dictionary<string, string> Likes { get; private set; }
+
+			/// <summary>The link that GetAppLink and FetchDeferredAppLinkData answer (none when null).</summary>
+			public static string AppLinkUrl { get; set; }
+
+			/// <summary>What the game posted through Graph POST me/photos or me/feed.</summary>
+			public static List<PostRecord> Posts { get; private set; }
+
+			/// <summary>The app requests sent (invites, gifts, brags).</summary>
+			public static List<AppRequestRecord> RequestsSent { get; private set; }
+
+			/// <summary>The links shared with ShareLink.</summary>
+			public static List<string> Shares { get; private set; }
+
+			internal static AccessToken CurrentToken
+			{
+				get { return _token; }
+			}
+
+			static StandIn()
+			{
+				Clear();
+				Host.Resetting += Clear;
+			}
+
+			public static void AddFriend(string id, string name, bool usesApp = true)
+			{
+				_friends.RemoveAll(f => f.Id == id);
+				_friends.Add(new Friend(id, name, usesApp));
+			}
+
+			public static Friend FindFriend(string id)
+			{
+				return _friends.FirstOrDefault(f => f.Id == id);
+			}
+
+			internal static bool TakeCancel()
+			{
+				bool cancel = _cancelNextDialog;
+				_cancelNextDialog = false;
+				return cancel;
+			}
+
+			internal static string NextId()
+			{
+				_nextId++;
+				return _nextId.ToString(CultureInfo.InvariantCulture);
+			}
+
+			internal static void Clear()
+			{
+				UserId = DefaultUserId;
+				UserName = DefaultUserName;
+				TokenString = DefaultToken;
+				ApprovesLogin = true;
+				Permissions = new List<string>();
+				_friends.Clear();
+				Likes = new Dictionary<string, string>();
+				AppLinkUrl = null;
+				Posts = new List<PostRecord>();
+				RequestsSent = new List<AppRequestRecord>();
+				Shares = new List<string>();
+				_cancelNextDialog = false;
+				_nextId = 1000;
+				LoggedIn = false;
+			}
+		}
+	}
 }

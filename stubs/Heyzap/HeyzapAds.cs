@@ -1,272 +1,260 @@
-// Stand-in for the Heyzap ads SDK (Heyzap.HeyzapAds, HZVideoAd, HZIncentivizedAd, HZInterstitialAd):
-// in memory. Fetch (after Start) makes an ad available on a later frame; Show raises the display listener's
-// "show", then "incentivized_result_complete" (rewarded ads only), then "hide", one frame apart.
+// Stand-in for the Heyzap ads SDK: Fetch makes an ad available; Show raises "show", ("incentivized_result_complete"), "hide".
 using System;
 using UnityEngine;
 
 namespace Heyzap
 {
-    public class HeyzapAds
-    {
-        public const int FLAG_NO_OPTIONS = 0;
+	public class HeyzapAds
+	{
+		public const int FLAG_NO_OPTIONS = 0;
 
-        static HeyzapAds()
-        {
-            Host.Resetting += () => { IsStarted = false; PublisherId = null; };
-        }
+		static HeyzapAds()
+		{
+			Host.Resetting += () => { IsStarted = false; PublisherId = null; };
+		}
 
-        /// <summary>Stand-in extra: true once Start was called.</summary>
-        public static bool IsStarted { get; private set; }
+		/// <summary>Stand-in extra: true once Start was called.</summary>
+		public static bool IsStarted { get; private set; }
 
-        /// <summary>Stand-in extra: the publisher id given to Start.</summary>
-        public static string PublisherId { get; private set; }
+		/// <summary>Stand-in extra: the publisher id given to Start.</summary>
+		public static string PublisherId { get; private set; }
 
-        public static void Start(string publisher_id, int options)
-        {
-            IsStarted = true;
-            PublisherId = publisher_id;
-            Host.Record("Heyzap Start " + publisher_id);
-            // Interstitials are fetched by the SDK itself: once it starts and after each one shown.
-            HZInterstitialAd.Fetch();
-        }
-    }
+		public static void Start(string publisher_id, int options)
+		{
+			IsStarted = true;
+			PublisherId = publisher_id;
+			Host.Record("Heyzap Start " + publisher_id);
+			// Interstitials are fetched by the SDK itself: once it starts and after each one shown.
+			HZInterstitialAd.Fetch();
+		}
+	}
 
-    /// <summary>
-    /// Stand-in helper: the state of one ad kind (availability, listener, the next show's outcome).
-    /// </summary>
-    internal sealed class HZAdUnit
-    {
-        internal const string DefaultTag = "default";
+	/// <summary>Stand-in helper: the state of one ad kind.</summary>
+	internal sealed class HZAdUnit
+	{
+		internal const string DefaultTag = "default";
 
-        private readonly string _name;
-        private readonly bool _rewarded;
-        private readonly bool _autoFetch;
-        private bool _available;
-        private bool _fetching;
-        private bool _showing;
-        private bool _failNextShow;
-        private bool _skipNextReward;
-        private Action<string, string> _listener;
+		private readonly string _name;
+		private readonly bool _rewarded;
+		private readonly bool _autoFetch;
+		private bool _available;
+		private bool _fetching;
+		private bool _showing;
+		private bool _failNextShow;
+		private bool _skipNextReward;
+		private Action<string, string> _listener;
 
-        internal HZAdUnit(string name, bool rewarded, bool autoFetch)
-        {
-            _name = name;
-            _rewarded = rewarded;
-            _autoFetch = autoFetch;
-            Host.Resetting += Clear;
-        }
+		internal HZAdUnit(string name, bool rewarded, bool autoFetch)
+		{
+			_name = name;
+			_rewarded = rewarded;
+			_autoFetch = autoFetch;
+			Host.Resetting += Clear;
+		}
 
-        internal bool IsAvailable { get { return _available && !_showing; } }
+		internal bool IsAvailable { get { return _available && !_showing; } }
 
-        internal bool IsShowing { get { return _showing; } }
+		internal bool IsShowing { get { return _showing; } }
 
-        internal void SetListener(Action<string, string> listener)
-        {
-            _listener = listener;
-        }
+		internal void SetListener(Action<string, string> listener)
+		{
+			_listener = listener;
+		}
 
-        internal void Fetch(string tag)
-        {
-            Host.Record("Heyzap " + _name + " fetch");
-            // Before HeyzapAds.Start the SDK is not running and fetches nothing.
-            if (_available || _fetching || !HeyzapAds.IsStarted)
-            {
-                return;
-            }
-            _fetching = true;
-            Host.RunLater(() =>
-            {
-                if (!_fetching)
-                {
-                    return; // reset meanwhile
-                }
-                _fetching = false;
-                _available = true;
-                Raise("available", tag);
-            });
-        }
+		internal void Fetch(string tag)
+		{
+			Host.Record("Heyzap " + _name + " fetch");
+			// Before HeyzapAds.Start the SDK is not running and fetches nothing.
+			if (_available || _fetching || !HeyzapAds.IsStarted)
+			{
+				return;
+			}
+			_fetching = true;
+			Host.RunLater(() =>
+			{
+				if (!_fetching)
+				{
+					return; // reset meanwhile
+				}
+				_fetching = false;
+				_available = true;
+				Raise("available", tag);
+			});
+		}
 
-        internal void Show(string tag)
-        {
-            tag = string.IsNullOrEmpty(tag) ? DefaultTag : tag;
-            Host.Record("Heyzap " + _name + " show " + tag);
+		internal void Show(string tag)
+		{
+			tag = string.IsNullOrEmpty(tag) ? DefaultTag : tag;
+			Host.Record("Heyzap " + _name + " show " + tag);
 
-            if (!_available || _showing || _failNextShow)
-            {
-                _failNextShow = false;
-                _available = false;
-                Host.Record("Heyzap " + _name + " failed " + tag);
-                Host.RunLater(() => Raise("failed", tag));
-                return;
-            }
+			if (!_available || _showing || _failNextShow)
+			{
+				_failNextShow = false;
+				_available = false;
+				Host.Record("Heyzap " + _name + " failed " + tag);
+				Host.RunLater(() => Raise("failed", tag));
+				return;
+			}
 
-            _showing = true;
-            bool complete = !_skipNextReward;
-            _skipNextReward = false;
-            Host.RunLater(() =>
-            {
-                if (!_showing) return;
-                Raise("show", tag);
-                Host.RunLater(() =>
-                {
-                    if (!_showing) return;
-                    if (_rewarded)
-                    {
-                        string result = complete ? "incentivized_result_complete" : "incentivized_result_incomplete";
-                        Host.Record("Heyzap " + _name + " " + result + " " + tag);
-                        Raise(result, tag);
-                    }
-                    Host.RunLater(() =>
-                    {
-                        if (!_showing) return;
-                        _showing = false;
-                        _available = false;
-                        Host.Record("Heyzap " + _name + " hide " + tag);
-                        Raise("hide", tag);
-                        if (_autoFetch)
-                        {
-                            Fetch(DefaultTag);
-                        }
-                    });
-                });
-            });
-        }
+			_showing = true;
+			bool complete = !_skipNextReward;
+			_skipNextReward = false;
+			Host.RunLater(() =>
+			{
+				if (!_showing) return;
+				Raise("show", tag);
+				Host.RunLater(() =>
+				{
+					if (!_showing) return;
+					if (_rewarded)
+					{
+						string result = complete ? "incentivized_result_complete" : "incentivized_result_incomplete";
+						Host.Record("Heyzap " + _name + " " + result + " " + tag);
+						Raise(result, tag);
+					}
+					Host.RunLater(() =>
+					{
+						if (!_showing) return;
+						_showing = false;
+						_available = false;
+						Host.Record("Heyzap " + _name + " hide " + tag);
+						Raise("hide", tag);
+						if (_autoFetch)
+						{
+							Fetch(DefaultTag);
+						}
+					});
+				});
+			});
+		}
 
-        internal void FailNextShow()
-        {
-            _failNextShow = true;
-        }
+		internal void FailNextShow()
+		{
+			_failNextShow = true;
+		}
 
-        internal void SkipNextReward()
-        {
-            _skipNextReward = true;
-        }
+		internal void SkipNextReward()
+		{
+			_skipNextReward = true;
+		}
 
-        private void Raise(string state, string tag)
-        {
-            if (_listener != null)
-            {
-                _listener(state, tag);
-            }
-        }
+		private void Raise(string state, string tag)
+		{
+			if (_listener != null)
+			{
+				_listener(state, tag);
+			}
+		}
 
-        private void Clear()
-        {
-            _available = false;
-            _fetching = false;
-            _showing = false;
-            _failNextShow = false;
-            _skipNextReward = false;
-            _listener = null;
-        }
-    }
+		private void Clear()
+		{
+			_available = false;
+			_fetching = false;
+			_showing = false;
+			_failNextShow = false;
+			_skipNextReward = false;
+			_listener = null;
+		}
+	}
 
-    public class HZVideoAd
-    {
-        public delegate void AdDisplayListener(string state, string tag);
+	public class HZVideoAd
+	{
+		public delegate void AdDisplayListener(string state, string tag);
 
-        private static readonly HZAdUnit Unit = new HZAdUnit("video", false, false);
+		private static readonly HZAdUnit Unit = new HZAdUnit("video", false, false);
 
-        public static void SetDisplayListener(AdDisplayListener listener)
-        {
-            Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
-        }
+		public static void SetDisplayListener(AdDisplayListener listener)
+		{
+			Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
+		}
 
-        public static void Fetch()
-        {
-            Unit.Fetch(HZAdUnit.DefaultTag);
-        }
+		public static void Fetch()
+		{
+			Unit.Fetch(HZAdUnit.DefaultTag);
+		}
 
-        public static bool IsAvailable()
-        {
-            return Unit.IsAvailable;
-        }
+		public static bool IsAvailable()
+		{
+			return Unit.IsAvailable;
+		}
 
-        public static void Show()
-        {
-            Unit.Show(HZAdUnit.DefaultTag);
-        }
+		public static void Show()
+		{
+			Unit.Show(HZAdUnit.DefaultTag);
+		}
 
-        /// <summary>Stand-in extra: an ad is on screen (between Show and "hide").</summary>
-        public static bool StandInIsShowing { get { return Unit.IsShowing; } }
-    }
+		/// <summary>Stand-in extra: an ad is on screen (between Show and "hide").</summary>
+		public static bool StandInIsShowing { get { return Unit.IsShowing; } }
+	}
 
-    public class HZIncentivizedShowOptions
-    {
-        public string Tag { get; set; }
-    }
+	public class HZIncentivizedShowOptions
+	{
+		public string Tag { get; set; }
+	}
 
-    public class HZIncentivizedAd
-    {
-        public delegate void AdDisplayListener(string state, string tag);
+	public class HZIncentivizedAd
+	{
+		public delegate void AdDisplayListener(string state, string tag);
 
-        private static readonly HZAdUnit Unit = new HZAdUnit("incentivized", true, false);
+		private static readonly HZAdUnit Unit = new HZAdUnit("incentivized", true, false);
 
-        public static void SetDisplayListener(AdDisplayListener listener)
-        {
-            Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
-        }
+		public static void SetDisplayListener(AdDisplayListener listener)
+		{
+			Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
+		}
 
-        public static void Fetch()
-        {
-            Unit.Fetch(HZAdUnit.DefaultTag);
-        }
+		public static void Fetch()
+		{
+			Unit.Fetch(HZAdUnit.DefaultTag);
+		}
 
-        public static bool IsAvailable()
-        {
-            return Unit.IsAvailable;
-        }
+		public static bool IsAvailable()
+		{
+			return Unit.IsAvailable;
+		}
 
-        public static void Show()
-        {
-            Unit.Show(HZAdUnit.DefaultTag);
-        }
+		public static void ShowWithOptions(HZIncentivizedShowOptions showOptions)
+		{
+			Unit.Show(showOptions == null ? null : showOptions.Tag);
+		}
 
-        public static void ShowWithOptions(HZIncentivizedShowOptions showOptions)
-        {
-            Unit.Show(showOptions == null ? null : showOptions.Tag);
-        }
+		/// <summary>Stand-in extra: the next Show fails (the listener gets "failed").</summary>
+		public static void StandInFailNextShow()
+		{
+			Unit.FailNextShow();
+		}
 
-        /// <summary>Stand-in extra: the next Show fails (the listener gets "failed").</summary>
-        public static void StandInFailNextShow()
-        {
-            Unit.FailNextShow();
-        }
+		/// <summary>Stand-in extra: the viewer closes the next ad early ("incentivized_result_incomplete").</summary>
+		public static void StandInSkipNextReward()
+		{
+			Unit.SkipNextReward();
+		}
+	}
 
-        /// <summary>
-        /// Stand-in extra: the viewer closes the next ad early, so the listener gets
-        /// "incentivized_result_incomplete" instead of "incentivized_result_complete".
-        /// </summary>
-        public static void StandInSkipNextReward()
-        {
-            Unit.SkipNextReward();
-        }
-    }
+	public class HZInterstitialAd
+	{
+		public delegate void AdDisplayListener(string state, string tag);
 
-    public class HZInterstitialAd
-    {
-        public delegate void AdDisplayListener(string state, string tag);
+		private static readonly HZAdUnit Unit = new HZAdUnit("interstitial", false, true);
 
-        private static readonly HZAdUnit Unit = new HZAdUnit("interstitial", false, true);
+		public static void SetDisplayListener(AdDisplayListener listener)
+		{
+			Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
+		}
 
-        public static void SetDisplayListener(AdDisplayListener listener)
-        {
-            Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
-        }
+		public static void Fetch()
+		{
+			Unit.Fetch(HZAdUnit.DefaultTag);
+		}
 
-        public static void Fetch()
-        {
-            Unit.Fetch(HZAdUnit.DefaultTag);
-        }
+		public static bool IsAvailable()
+		{
+			return Unit.IsAvailable;
+		}
 
-        public static bool IsAvailable()
-        {
-            return Unit.IsAvailable;
-        }
-
-        public static void Show()
-        {
-            Unit.Show(HZAdUnit.DefaultTag);
-        }
-    }
+		public static void Show()
+		{
+			Unit.Show(HZAdUnit.DefaultTag);
+		}
+	}
 }

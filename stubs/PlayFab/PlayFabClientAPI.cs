@@ -1,7 +1,4 @@
-// Stand-in for the PlayFab client SDK (PlayFab.PlayFabClientAPI, PlayFabSettings, PlayFabError): an
-// in-memory title. Login with Facebook (a player per Facebook id, the token checked against the
-// Facebook stand-in), account info, Facebook friends who have played, player statistics and friend
-// leaderboards. Every answer comes on a later frame; calls other than login need a login.
+// Stand-in for the PlayFab client SDK: an in-memory title (Facebook login, friends, statistics); answers on a later frame.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,356 +9,344 @@ using UnityEngine;
 
 namespace PlayFab
 {
-    public static class PlayFabSettings
-    {
-        static PlayFabSettings()
-        {
-            Host.Resetting += () => TitleId = null;
-        }
+	public static class PlayFabSettings
+	{
+		static PlayFabSettings()
+		{
+			Host.Resetting += () => TitleId = null;
+		}
 
-        public static string TitleId { get; set; }
-    }
+		public static string TitleId { get; set; }
+	}
 
-    public class PlayFabError
-    {
-        public PlayFabError(int httpCode, string httpStatus, string errorMessage)
-        {
-            HttpCode = httpCode;
-            HttpStatus = httpStatus;
-            ErrorMessage = errorMessage;
-        }
+	public class PlayFabError
+	{
+		public PlayFabError(int httpCode, string httpStatus, string errorMessage)
+		{
+			HttpCode = httpCode;
+			HttpStatus = httpStatus;
+			ErrorMessage = errorMessage;
+		}
 
-        public int HttpCode;
-        public string HttpStatus;
-        public string ErrorMessage;
+		public int HttpCode;
+		public string HttpStatus;
+		public string ErrorMessage;
 
-        public override string ToString()
-        {
-            return HttpCode + " " + HttpStatus + ": " + ErrorMessage;
-        }
-    }
+		public override string ToString()
+		{
+			return HttpCode + " " + HttpStatus + ": " + ErrorMessage;
+		}
+	}
 
-    public static class PlayFabClientAPI
-    {
-        public static bool IsClientLoggedIn()
-        {
-            return PlayFabStandIn.LoggedInPlayer != null;
-        }
+	public static class PlayFabClientAPI
+	{
+		public static bool IsClientLoggedIn()
+		{
+			return PlayFabStandIn.LoggedInPlayer != null;
+		}
 
-        public static void LoginWithFacebook(LoginWithFacebookRequest request, Action<LoginResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null)
-        {
-            Host.Record("PlayFab LoginWithFacebook");
-            string titleId = request == null || string.IsNullOrEmpty(request.TitleId) ? PlayFabSettings.TitleId : request.TitleId;
-            string token = request == null ? null : request.AccessToken;
-            bool create = request != null && request.CreateAccount == true;
-            Answer(errorCallback, false, () =>
-            {
-                if (string.IsNullOrEmpty(titleId))
-                {
-                    return new PlayFabError(400, "BadRequest", "Must have PlayFabSettings.TitleId set to call this method");
-                }
-                if (string.IsNullOrEmpty(token) || token != FB.StandIn.TokenString)
-                {
-                    return new PlayFabError(400, "BadRequest", "Invalid Facebook access token");
-                }
-                string facebookId = FB.StandIn.UserId;
-                PlayFabStandIn.Player player = PlayFabStandIn.FindByFacebookId(facebookId);
-                bool created = false;
-                if (player == null)
-                {
-                    if (!create)
-                    {
-                        return new PlayFabError(400, "BadRequest", "User not found");
-                    }
-                    player = PlayFabStandIn.Create(facebookId, FB.StandIn.UserName);
-                    created = true;
-                }
-                PlayFabStandIn.LoggedInPlayer = player;
-                string ticket = player.PlayFabId + "-" + PlayFabStandIn.NextTicket() + "-" + titleId;
-                Host.Record("PlayFab logged in " + player.PlayFabId + (created ? " (new account)" : string.Empty));
-                if (resultCallback != null)
-                {
-                    resultCallback(new LoginResult { SessionTicket = ticket, PlayFabId = player.PlayFabId, NewlyCreated = created });
-                }
-                return null;
-            });
-        }
+		public static void LoginWithFacebook(LoginWithFacebookRequest request, Action<LoginResult> resultCallback,
+			Action<PlayFabError> errorCallback, object customData = null)
+		{
+			Host.Record("PlayFab LoginWithFacebook");
+			string titleId = request == null || string.IsNullOrEmpty(request.TitleId) ? PlayFabSettings.TitleId : request.TitleId;
+			string token = request == null ? null : request.AccessToken;
+			bool create = request != null && request.CreateAccount == true;
+			Answer(errorCallback, false, () =>
+			{
+				if (string.IsNullOrEmpty(titleId))
+				{
+					return new PlayFabError(400, "BadRequest", "Must have PlayFabSettings.TitleId set to call this method");
+				}
+				if (string.IsNullOrEmpty(token) || token != FB.StandIn.TokenString)
+				{
+					return new PlayFabError(400, "BadRequest", "Invalid Facebook access token");
+				}
+				string facebookId = FB.StandIn.UserId;
+				PlayFabStandIn.Player player = PlayFabStandIn.FindByFacebookId(facebookId);
+				bool created = false;
+				if (player == null)
+				{
+					if (!create)
+					{
+						return new PlayFabError(400, "BadRequest", "User not found");
+					}
+					player = PlayFabStandIn.Create(facebookId, FB.StandIn.UserName);
+					created = true;
+				}
+				PlayFabStandIn.LoggedInPlayer = player;
+				string ticket = player.PlayFabId + "-" + PlayFabStandIn.NextTicket() + "-" + titleId;
+				Host.Record("PlayFab logged in " + player.PlayFabId + (created ? " (new account)" : string.Empty));
+				if (resultCallback != null)
+				{
+					resultCallback(new LoginResult { SessionTicket = ticket });
+				}
+				return null;
+			});
+		}
 
-        public static void GetAccountInfo(GetAccountInfoRequest request, Action<GetAccountInfoResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null)
-        {
-            Host.Record("PlayFab GetAccountInfo");
-            Answer(errorCallback, true, () =>
-            {
-                PlayFabStandIn.Player me = PlayFabStandIn.LoggedInPlayer;
-                var info = new UserAccountInfo
-                {
-                    PlayFabId = me.PlayFabId,
-                    Created = me.Created,
-                    FacebookInfo = new UserFacebookInfo { FacebookId = me.FacebookId, FullName = me.Name }
-                };
-                if (resultCallback != null)
-                {
-                    resultCallback(new GetAccountInfoResult { AccountInfo = info });
-                }
-                return null;
-            });
-        }
+		public static void GetAccountInfo(GetAccountInfoRequest request, Action<GetAccountInfoResult> resultCallback,
+			Action<PlayFabError> errorCallback, object customData = null)
+		{
+			Host.Record("PlayFab GetAccountInfo");
+			Answer(errorCallback, true, () =>
+			{
+				PlayFabStandIn.Player me = PlayFabStandIn.LoggedInPlayer;
+				var info = new UserAccountInfo
+				{
+					PlayFabId = me.PlayFabId,
+					Created = me.Created,
+					FacebookInfo = new UserFacebookInfo { FacebookId = me.FacebookId, FullName = me.Name }
+				};
+				if (resultCallback != null)
+				{
+					resultCallback(new GetAccountInfoResult { AccountInfo = info });
+				}
+				return null;
+			});
+		}
 
-        public static void GetFriendsList(GetFriendsListRequest request, Action<GetFriendsListResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null)
-        {
-            Host.Record("PlayFab GetFriendsList");
-            bool facebook = request != null && request.IncludeFacebookFriends == true;
-            Answer(errorCallback, true, () =>
-            {
-                var friends = new List<FriendInfo>();
-                if (facebook)
-                {
-                    foreach (PlayFabStandIn.Player friend in PlayFabStandIn.FacebookFriendsOfLoggedInPlayer())
-                    {
-                        friends.Add(new FriendInfo
-                        {
-                            FriendPlayFabId = friend.PlayFabId,
-                            TitleDisplayName = friend.Name,
-                            FacebookInfo = new UserFacebookInfo { FacebookId = friend.FacebookId, FullName = friend.Name }
-                        });
-                    }
-                }
-                if (resultCallback != null)
-                {
-                    resultCallback(new GetFriendsListResult { Friends = friends });
-                }
-                return null;
-            });
-        }
+		public static void GetFriendsList(GetFriendsListRequest request, Action<GetFriendsListResult> resultCallback,
+			Action<PlayFabError> errorCallback, object customData = null)
+		{
+			Host.Record("PlayFab GetFriendsList");
+			bool facebook = request != null && request.IncludeFacebookFriends == true;
+			Answer(errorCallback, true, () =>
+			{
+				var friends = new List<FriendInfo>();
+				if (facebook)
+				{
+					foreach (PlayFabStandIn.Player friend in PlayFabStandIn.FacebookFriendsOfLoggedInPlayer())
+					{
+						friends.Add(new FriendInfo
+						{
+							FriendPlayFabId = friend.PlayFabId,
+							FacebookInfo = new UserFacebookInfo { FacebookId = friend.FacebookId, FullName = friend.Name }
+						});
+					}
+				}
+				if (resultCallback != null)
+				{
+					resultCallback(new GetFriendsListResult { Friends = friends });
+				}
+				return null;
+			});
+		}
 
-        public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback,
-            Action<PlayFabError> errorCallback, object customData = null)
-        {
-            List<StatisticUpdate> updates = request == null || request.Statistics == null ? new List<StatisticUpdate>() : request.Statistics.ToList();
-            Host.Record("PlayFab UpdatePlayerStatistics " + string.Join(", ", updates.Select(u => u.StatisticName + "=" + u.Value.ToString(CultureInfo.InvariantCulture))));
-            Answer(errorCallback, true, () =>
-            {
-                if (updates.Any(u => string.IsNullOrEmpty(u.StatisticName)))
-                {
-                    return new PlayFabError(400, "BadRequest", "Invalid statistic name");
-                }
-                foreach (StatisticUpdate update in updates)
-                {
-                    PlayFabStandIn.LoggedInPlayer.Statistics[update.StatisticName] = update.Value;
-                }
-                if (resultCallback != null)
-                {
-                    resultCallback(new UpdatePlayerStatisticsResult());
-                }
-                return null;
-            });
-        }
+		public static void UpdatePlayerStatistics(UpdatePlayerStatisticsRequest request, Action<UpdatePlayerStatisticsResult> resultCallback,
+			Action<PlayFabError> errorCallback, object customData = null)
+		{
+			List<StatisticUpdate> updates = request == null || request.Statistics == null ? new List<StatisticUpdate>() : request.Statistics.ToList();
+			Host.Record("PlayFab UpdatePlayerStatistics " + string.Join(", ", updates.Select(u => u.StatisticName + "=" + u.Value.ToString(CultureInfo.InvariantCulture))));
+			Answer(errorCallback, true, () =>
+			{
+				if (updates.Any(u => string.IsNullOrEmpty(u.StatisticName)))
+				{
+					return new PlayFabError(400, "BadRequest", "Invalid statistic name");
+				}
+				foreach (StatisticUpdate update in updates)
+				{
+					PlayFabStandIn.LoggedInPlayer.Statistics[update.StatisticName] = update.Value;
+				}
+				if (resultCallback != null)
+				{
+					resultCallback(new UpdatePlayerStatisticsResult());
+				}
+				return null;
+			});
+		}
 
-        public static void GetFriendLeaderboardAroundPlayer(GetFriendLeaderboardAroundPlayerRequest request,
-            Action<GetFriendLeaderboardAroundPlayerResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
-        {
-            string statistic = request == null ? null : request.StatisticName;
-            bool facebook = request != null && request.IncludeFacebookFriends == true;
-            int max = request != null && request.MaxResultsCount.HasValue ? request.MaxResultsCount.Value : 10;
-            Host.Record("PlayFab GetFriendLeaderboardAroundPlayer " + statistic);
-            Answer(errorCallback, true, () =>
-            {
-                if (string.IsNullOrEmpty(statistic))
-                {
-                    return new PlayFabError(400, "BadRequest", "StatisticName is required");
-                }
-                PlayFabStandIn.Player me = PlayFabStandIn.LoggedInPlayer;
-                // The player is always listed (0 without a value); friends only with a value.
-                var players = new List<PlayFabStandIn.Player> { me };
-                if (facebook)
-                {
-                    players.AddRange(PlayFabStandIn.FacebookFriendsOfLoggedInPlayer().Where(f => f.Statistics.ContainsKey(statistic)));
-                }
-                List<PlayFabStandIn.Player> sorted = players.OrderByDescending(p => Value(p, statistic)).ToList();
-                int myIndex = sorted.IndexOf(me);
-                int count = Math.Max(1, Math.Min(max, sorted.Count));
-                int first = Math.Max(0, Math.Min(myIndex - (count - 1) / 2, sorted.Count - count));
-                var board = new List<PlayerLeaderboardEntry>();
-                for (int i = first; i < first + count; i++)
-                {
-                    board.Add(new PlayerLeaderboardEntry
-                    {
-                        PlayFabId = sorted[i].PlayFabId,
-                        DisplayName = sorted[i].Name,
-                        StatValue = Value(sorted[i], statistic),
-                        Position = i
-                    });
-                }
-                if (resultCallback != null)
-                {
-                    resultCallback(new GetFriendLeaderboardAroundPlayerResult { Leaderboard = board });
-                }
-                return null;
-            });
-        }
+		public static void GetFriendLeaderboardAroundPlayer(GetFriendLeaderboardAroundPlayerRequest request,
+			Action<GetFriendLeaderboardAroundPlayerResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
+		{
+			string statistic = request == null ? null : request.StatisticName;
+			bool facebook = request != null && request.IncludeFacebookFriends == true;
+			int max = request != null && request.MaxResultsCount.HasValue ? request.MaxResultsCount.Value : 10;
+			Host.Record("PlayFab GetFriendLeaderboardAroundPlayer " + statistic);
+			Answer(errorCallback, true, () =>
+			{
+				if (string.IsNullOrEmpty(statistic))
+				{
+					return new PlayFabError(400, "BadRequest", "StatisticName is required");
+				}
+				PlayFabStandIn.Player me = PlayFabStandIn.LoggedInPlayer;
+				// The player is always listed (0 without a value); friends only with a value.
+				var players = new List<PlayFabStandIn.Player> { me };
+				if (facebook)
+				{
+					players.AddRange(PlayFabStandIn.FacebookFriendsOfLoggedInPlayer().Where(f => f.Statistics.ContainsKey(statistic)));
+				}
+				List<PlayFabStandIn.Player> sorted = players.OrderByDescending(p => Value(p, statistic)).ToList();
+				int myIndex = sorted.IndexOf(me);
+				int count = Math.Max(1, Math.Min(max, sorted.Count));
+				int first = Math.Max(0, Math.Min(myIndex - (count - 1) / 2, sorted.Count - count));
+				var board = new List<PlayerLeaderboardEntry>();
+				for (int i = first; i < first + count; i++)
+				{
+					board.Add(new PlayerLeaderboardEntry
+					{
+						PlayFabId = sorted[i].PlayFabId,
+						StatValue = Value(sorted[i], statistic),
+						Position = i
+					});
+				}
+				if (resultCallback != null)
+				{
+					resultCallback(new GetFriendLeaderboardAroundPlayerResult { Leaderboard = board });
+				}
+				return null;
+			});
+		}
 
-        private static int Value(PlayFabStandIn.Player player, string statistic)
-        {
-            int value;
-            return player.Statistics.TryGetValue(statistic, out value) ? value : 0;
-        }
+		private static int Value(PlayFabStandIn.Player player, string statistic)
+		{
+			int value;
+			return player.Statistics.TryGetValue(statistic, out value) ? value : 0;
+		}
 
-        /// <summary>
-        /// Runs the call on a later frame: an error when offline or (for calls that need one) not
-        /// logged in, else the call's own work, which may answer an error.
-        /// </summary>
-        private static void Answer(Action<PlayFabError> errorCallback, bool needsLogin, Func<PlayFabError> work)
-        {
-            int generation = PlayFabStandIn.Generation;
-            Host.RunLater(() =>
-            {
-                if (generation != PlayFabStandIn.Generation) return; // reset meanwhile
-                PlayFabError error;
-                if (StandInNetwork.Offline)
-                {
-                    error = new PlayFabError(0, "ConnectionError", StandInNetwork.OfflineError);
-                }
-                else if (needsLogin && PlayFabStandIn.LoggedInPlayer == null)
-                {
-                    error = new PlayFabError(401, "Unauthorized", "Must be logged in to call this method");
-                }
-                else
-                {
-                    error = work();
-                }
-                if (error != null)
-                {
-                    Host.Record("PlayFab error " + error);
-                    if (errorCallback != null)
-                    {
-                        errorCallback(error);
-                    }
-                }
-            });
-        }
-    }
+		/// <summary>Runs the call on a later frame: an error when offline or not logged in, else the call's work.</summary>
+		private static void Answer(Action<PlayFabError> errorCallback, bool needsLogin, Func<PlayFabError> work)
+		{
+			int generation = PlayFabStandIn.Generation;
+			Host.RunLater(() =>
+			{
+				if (generation != PlayFabStandIn.Generation) return; // reset meanwhile
+				PlayFabError error;
+				if (StandInNetwork.Offline)
+				{
+					error = new PlayFabError(0, "ConnectionError", StandInNetwork.OfflineError);
+				}
+				else if (needsLogin && PlayFabStandIn.LoggedInPlayer == null)
+				{
+					error = new PlayFabError(401, "Unauthorized", "Must be logged in to call this method");
+				}
+				else
+				{
+					error = work();
+				}
+				if (error != null)
+				{
+					Host.Record("PlayFab error " + error);
+					if (errorCallback != null)
+					{
+						errorCallback(error);
+					}
+				}
+			});
+		}
+	}
 
-    /// <summary>
-    /// Stand-in extras: the in-memory title's players. Tests and the host seed friends' accounts and
-    /// statistics here and read what the game stored.
-    /// </summary>
-    public static class PlayFabStandIn
-    {
-        private static readonly List<Player> _players = new List<Player>();
-        private static int _nextPlayer;
-        private static int _nextTicket;
+	/// <summary>Stand-in extras: the in-memory title's players, seeded by tests and the host.</summary>
+	public static class PlayFabStandIn
+	{
+		private static readonly List<Player> _players = new List<Player>();
+		private static int _nextPlayer;
+		private static int _nextTicket;
 
-        public sealed class Player
-        {
-            internal Player(string playFabId, string facebookId, string name, DateTime created)
-            {
-                PlayFabId = playFabId;
-                FacebookId = facebookId;
-                Name = name;
-                Created = created;
-                Statistics = new Dictionary<string, int>();
-            }
+		public sealed class Player
+		{
+			internal Player(string playFabId, string facebookId, string name, DateTime created)
+			{
+				PlayFabId = playFabId;
+				FacebookId = facebookId;
+				Name = name;
+				Created = created;
+				Statistics = new Dictionary<string, int>();
+			}
 
-            public string PlayFabId { get; private set; }
+			public string PlayFabId { get; private set; }
 
-            public string FacebookId { get; private set; }
+			public string FacebookId { get; private set; }
 
-            public string Name { get; internal set; }
+			public string Name { get; internal set; }
 
-            public DateTime Created { get; private set; }
+			public DateTime Created { get; private set; }
 
-            public Dictionary<string, int> Statistics { get; private set; }
-        }
+			public Dictionary<string, int> Statistics { get; private set; }
+		}
 
-        static PlayFabStandIn()
-        {
-            Host.Resetting += Clear;
-        }
+		static PlayFabStandIn()
+		{
+			Host.Resetting += Clear;
+		}
 
-        /// <summary>The player logged in with LoginWithFacebook (null before).</summary>
-        public static Player LoggedInPlayer { get; internal set; }
+		/// <summary>The player logged in with LoginWithFacebook (null before).</summary>
+		public static Player LoggedInPlayer { get; internal set; }
 
-        public static IReadOnlyList<Player> Players
-        {
-            get { return _players.AsReadOnly(); }
-        }
+		public static IReadOnlyList<Player> Players
+		{
+			get { return _players.AsReadOnly(); }
+		}
 
-        internal static int Generation { get; private set; }
+		internal static int Generation { get; private set; }
 
-        /// <summary>
-        /// Seeds (or updates) the account of the player with this Facebook id, e.g. a friend who has
-        /// played, with statistics by name (the game's leaderboards are the level names, e.g.
-        /// "GameLevel1"). Returns the player's PlayFab id.
-        /// </summary>
-        public static string AddPlayer(string facebookId, string name, Dictionary<string, int> stats = null)
-        {
-            Player player = FindByFacebookId(facebookId);
-            if (player == null)
-            {
-                player = Create(facebookId, name);
-            }
-            player.Name = name;
-            if (stats != null)
-            {
-                foreach (var pair in stats)
-                {
-                    player.Statistics[pair.Key] = pair.Value;
-                }
-            }
-            return player.PlayFabId;
-        }
+		/// <summary>Seeds (or updates) the player with this Facebook id and statistics by name; returns the PlayFab id.</summary>
+		public static string AddPlayer(string facebookId, string name, Dictionary<string, int> stats = null)
+		{
+			Player player = FindByFacebookId(facebookId);
+			if (player == null)
+			{
+				player = Create(facebookId, name);
+			}
+			player.Name = name;
+			if (stats != null)
+			{
+				foreach (var pair in stats)
+				{
+					player.Statistics[pair.Key] = pair.Value;
+				}
+			}
+			return player.PlayFabId;
+		}
 
-        /// <summary>A statistic of the player with this Facebook id; null without an account or a value.</summary>
-        public static int? GetStatistic(string facebookId, string statistic)
-        {
-            Player player = FindByFacebookId(facebookId);
-            int value;
-            if (player == null || !player.Statistics.TryGetValue(statistic, out value))
-            {
-                return null;
-            }
-            return value;
-        }
+		/// <summary>A statistic of the player with this Facebook id; null without an account or a value.</summary>
+		public static int? GetStatistic(string facebookId, string statistic)
+		{
+			Player player = FindByFacebookId(facebookId);
+			int value;
+			if (player == null || !player.Statistics.TryGetValue(statistic, out value))
+			{
+				return null;
+			}
+			return value;
+		}
 
-        public static Player FindByFacebookId(string facebookId)
-        {
-            return _players.FirstOrDefault(p => p.FacebookId == facebookId);
-        }
+		public static Player FindByFacebookId(string facebookId)
+		{
+			return _players.FirstOrDefault(p => p.FacebookId == facebookId);
+		}
 
-        internal static Player Create(string facebookId, string name)
-        {
-            _nextPlayer++;
-            string id = (0x5F00000000000000UL + (ulong)_nextPlayer).ToString("X16", CultureInfo.InvariantCulture);
-            var player = new Player(id, facebookId, name, DateTime.UtcNow);
-            _players.Add(player);
-            return player;
-        }
+		internal static Player Create(string facebookId, string name)
+		{
+			_nextPlayer++;
+			string id = (0x5F00000000000000UL + (ulong)_nextPlayer).ToString("X16", CultureInfo.InvariantCulture);
+			var player = new Player(id, facebookId, name, DateTime.UtcNow);
+			_players.Add(player);
+			return player;
+		}
 
-        /// <summary>The Facebook stand-in's friends who have an account here.</summary>
-        internal static IEnumerable<Player> FacebookFriendsOfLoggedInPlayer()
-        {
-            if (LoggedInPlayer == null || LoggedInPlayer.FacebookId != FB.StandIn.UserId)
-            {
-                return new Player[0];
-            }
-            return FB.StandIn.Friends.Select(f => FindByFacebookId(f.Id)).Where(p => p != null).ToList();
-        }
+		/// <summary>The Facebook stand-in's friends who have an account here.</summary>
+		internal static IEnumerable<Player> FacebookFriendsOfLoggedInPlayer()
+		{
+			if (LoggedInPlayer == null || LoggedInPlayer.FacebookId != FB.StandIn.UserId)
+			{
+				return new Player[0];
+			}
+			return FB.StandIn.Friends.Select(f => FindByFacebookId(f.Id)).Where(p => p != null).ToList();
+		}
 
-        internal static int NextTicket()
-        {
-            return ++_nextTicket;
-        }
+		internal static int NextTicket()
+		{
+			return ++_nextTicket;
+		}
 
-        private static void Clear()
-        {
-            _players.Clear();
-            _nextPlayer = 0;
-            _nextTicket = 0;
-            LoggedInPlayer = null;
-            Generation++;
-        }
-    }
+		private static void Clear()
+		{
+			_players.Clear();
+			_nextPlayer = 0;
+			_nextTicket = 0;
+			LoggedInPlayer = null;
+			Generation++;
+		}
+	}
 }

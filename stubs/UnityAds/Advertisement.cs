@@ -1,112 +1,111 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): Initialize makes the SDK ready on a later
-// frame; Show plays an ad and answers the ShowOptions' resultCallback on a later frame.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): ready and ad results come on a later frame.
 using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult
-    {
-        Failed = 0,
-        Skipped = 1,
-        Finished = 2
-    }
+	public enum ShowResult
+	{
+		Failed = 0,
+		Skipped = 1,
+		Finished = 2
+	}
 
-    public class ShowOptions
-    {
-        public bool pause { get; set; }
+	public class ShowOptions
+	{
+		public bool pause { get; set; }
 
-        public Action<ShowResult> resultCallback { get; set; }
-    }
+		public Action<ShowResult> resultCallback { get; set; }
+	}
 
-    public static class Advertisement
-    {
-        private static bool _initialized;
-        private static bool _initializing;
-        private static bool _showing;
-        private static ShowResult _nextResult = ShowResult.Finished;
+	public static class Advertisement
+	{
+		private static bool _initialized;
+		private static bool _initializing;
+		private static bool _showing;
+		private static ShowResult _nextResult = ShowResult.Finished;
 
-        static Advertisement()
-        {
-            Host.Resetting += () =>
-            {
-                _initialized = false;
-                _initializing = false;
-                _showing = false;
-                _nextResult = ShowResult.Finished;
-                GameId = null;
-                TestMode = false;
-            };
-        }
+		static Advertisement()
+		{
+			Host.Resetting += () =>
+			{
+				_initialized = false;
+				_initializing = false;
+				_showing = false;
+				_nextResult = ShowResult.Finished;
+				GameId = null;
+				TestMode = false;
+			};
+		}
 
-        /// <summary>Unity Ads runs on the mobile players only.</summary>
-        public static bool isSupported
-        {
-            get { return Application.platform == RuntimePlatform.Android; }
-        }
+		/// <summary>Unity Ads runs on the mobile players only.</summary>
+		public static bool isSupported
+		{
+			get { return Application.platform == RuntimePlatform.Android; }
+		}
 
-        public static bool isInitialized
-        {
-            get { return _initialized; }
-        }
+		public static bool isInitialized
+		{
+			get { return _initialized; }
+		}
 
-        /// <summary>Stand-in extra: the game id given to Initialize.</summary>
-        public static string GameId { get; private set; }
+		/// <summary>Stand-in extra: the game id given to Initialize.</summary>
+		public static string GameId { get; private set; }
 
-        /// <summary>Stand-in extra: the test mode given to Initialize.</summary>
-        public static bool TestMode { get; private set; }
+		/// <summary>Stand-in extra: the test mode given to Initialize.</summary>
+		public static bool TestMode { get; private set; }
 
-        public static void Initialize(string appId, bool testMode)
-        {
-            Host.Record("UnityAds Initialize " + appId + (testMode ? " test" : string.Empty));
-            GameId = appId;
-            TestMode = testMode;
-            if (_initialized || _initializing)
-            {
-                return;
-            }
-            _initializing = true;
-            Host.RunLater(() =>
-            {
-                if (!_initializing) return;
-                _initializing = false;
-                _initialized = true;
-            });
-        }
+		public static void Initialize(string appId, bool testMode)
+		{
+			Host.Record("UnityAds Initialize " + appId + (testMode ? " test" : string.Empty));
+			GameId = appId;
+			TestMode = testMode;
+			if (_initialized || _initializing)
+			{
+				return;
+			}
+			_initializing = true;
+			Host.RunLater(() =>
+			{
+				if (!_initializing) return;
+				_initializing = false;
+				_initialized = true;
+			});
+		}
 
-        /// <summary>Every zone has an ad ready once the SDK is initialized and no ad is playing.</summary>
-        public static bool isReady(string zoneId)
-        {
-            return _initialized && !_showing;
-        }
+		/// <summary>Every zone has an ad ready once the SDK is initialized and no ad is playing.</summary>
+		public static bool isReady(string zoneId)
+		{
+			return _initialized && !_showing;
+		}
 
-        public static void Show(string zoneId, ShowOptions options)
-        {
-            Host.Record("UnityAds Show " + zoneId);
-            Action<ShowResult> callback = options == null ? null : options.resultCallback;
-            if (!isReady(zoneId))
-            {
-                Host.RunLater(() => Answer(callback, ShowResult.Failed, zoneId));
-                return;
-            }
+		public static void Show(string zoneId, ShowOptions options)
+		{
+			Host.Record("UnityAds Show " + zoneId);
+			Action<ShowResult> callback = options == null ? null : options.resultCallback;
+			if (!isReady(zoneId))
+			{
+				Host.RunLater(() => Answer(callback, ShowResult.Failed, zoneId));
+				return;
+			}
 
-            _showing = true;
-            ShowResult result = _nextResult;
-            _nextResult = ShowResult.Finished;
-            Host.RunLater(() =>
-            {
-                if (!_showing) return;
-                _showing = false;
-                Answer(callback, result, zoneId);
-            });
-        }
+			_showing = true;
+			ShowResult result = _nextResult;
+			_nextResult = ShowResult.Finished;
+			Host.RunLater(() =>
+			{
+				if (!_showing) return;
+				_showing = false;
+				Answer(callback, result, zoneId);
+			});
+		}
 
-        private static void Answer(Action<ShowResult> callback, ShowResult result, string zoneId)
-        {
-            Host.Record("UnityAds " + zoneId + " " + result);
-            if (callback != null)
-            {
-                callback(result);
-            }
-        }
-    }
+		private static void Answer(Action<ShowResult> callback, ShowResult result, string zoneId)
+		{
+			Host.Record("UnityAds " + zoneId + " " + result);
+			if (callback != null)
+			{
+				callback(result);
+			}
+		}
+	}
 }

@@ -1,8 +1,7 @@
-// Stand-in for 2D Toolkit's tk2dFontData: a font asset. Only its name matters here; Resources
-// creates one for a '.fontdata' placeholder file.
+// Stand-in for 2D Toolkit's tk2dFontData: a font asset (only its name matters).
 public class tk2dFontData : UnityEngine.Object
 {
-    public tk2dFontData()
-    {
-    }
+	public tk2dFontData()
+	{
+	}
 }

@@ -3,13 +3,13 @@ using UnityEngine;
 
 public class tk2dUIProgressBar : MonoBehaviour
 {
-    [SerializeField]
-    private float percent;
+	[SerializeField]
+	private float percent;
 
-    /// <summary>Progress, clamped to 0..1.</summary>
-    public float Value
-    {
-        get { return percent; }
-        set { percent = Mathf.Clamp01(value); }
-    }
+	/// <summary>Progress, clamped to 0..1.</summary>
+	public float Value
+	{
+		get { return percent; }
+		set { percent = Mathf.Clamp01(value); }
+	}
 }

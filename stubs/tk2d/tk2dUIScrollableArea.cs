@@ -3,12 +3,12 @@ using UnityEngine;
 
 public class tk2dUIScrollableArea : MonoBehaviour
 {
-    [SerializeField]
-    private float contentLength;
+	[SerializeField]
+	private float contentLength;
 
-    public float ContentLength
-    {
-        get { return contentLength; }
-        set { contentLength = Mathf.Max(0f, value); }
-    }
+	public float ContentLength
+	{
+		get { return contentLength; }
+		set { contentLength = Mathf.Max(0f, value); }
+	}
 }

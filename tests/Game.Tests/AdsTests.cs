@@ -9,19 +9,7 @@ public class AdsTests : GameTest
 {
     public AdsTests()
     {
-        // A fresh process: ads not started, no listeners left, no scene changes counted, nothing open.
-        foreach (string field in new[] { "_isRequestStarted", "_isAdInitialized" })
-            SetStatic(typeof(AdvertismentController), field, false);
-        foreach (string e in new[] { "onShowAd", "onFullScreenAdClosed", "onRewardAdRecieved", "onAdFailed" })
-            SetStatic(typeof(AdvertismentController), e, null);
-        SetStatic(typeof(LevelChanger), "_gameLevelTransitions", 0);
-        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
-        SetStatic(typeof(TimeService), "<IsPaused>k__BackingField", false);
-        SetStatic(typeof(TimeService), "OnPauseChanged", null);
-        SetStatic(typeof(GlobalValues), "globalValuesChanged", null);
-        SetStatic(typeof(MenuChooseMenuController), "_isFirst", true);
-        MenuChooseCameraSwype.IsSwypeActive = false;
-        MenuChooseCameraSwype.IsLoadToLevelAvalibal = true;
+        TutorialsSeen();
     }
 
     static bool Shows(string path) => GameObject.Find(path) != null;

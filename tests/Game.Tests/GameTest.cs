@@ -113,10 +113,12 @@ public abstract class GameTest
         return copy;
     }
 
-    /// <summary>Sets a static of the game, as a new process would have it.</summary>
-    protected static void SetStatic(Type type, string field, object value)
+    /// <summary>A player who has seen the first-time tutorials: the track's dangers stop no time.</summary>
+    protected static void TutorialsSeen()
     {
-        type.GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-            .SetValue(null, value);
+        foreach (string key in new[] { "BOMBTUTOR", "GENTLEMANTUTOR", "UFOTUTOR", "GUMTUTOR", "CHOCOTUTOR" })
+        {
+            PlayerPrefs.SetInt(key, 1);
+        }
     }
 }

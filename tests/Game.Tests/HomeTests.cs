@@ -5,11 +5,6 @@ using Xunit;
 /// <summary>Issue 2's jobs on the home screen: launch, daily bonus, daily goal teaser.</summary>
 public class HomeTests : GameTest
 {
-    public HomeTests()
-    {
-        SetStatic(typeof(HomeSceneMenuController), "_isFirstStart", true);
-        SetStatic(typeof(GlobalValues), "_cachedTime", DateTime.FromBinary(0));
-    }
 
     [Fact]
     public void LaunchTweensTheCameraDownThenLoadsLevelSelectAndALaterHomeLoadSkipsTheTween()

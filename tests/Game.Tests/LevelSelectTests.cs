@@ -6,15 +6,6 @@ using Xunit;
 /// <summary>Level select (MenuChoose), popups and localization.</summary>
 public class LevelSelectTests : GameTest
 {
-    public LevelSelectTests()
-    {
-        // A new process: first visit, no popups open, no swipe in progress.
-        SetStatic(typeof(MenuChooseMenuController), "_isFirst", true);
-        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
-        SetStatic(typeof(LocalizationLanguageChanger), "_font", null);
-        MenuChooseCameraSwype.IsSwypeActive = false;
-        MenuChooseCameraSwype.IsLoadToLevelAvalibal = true;
-    }
 
     static float MountainsX { get { return GameObject.Find("Mountains").transform.position.x; } }
 

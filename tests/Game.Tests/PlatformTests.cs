@@ -4,15 +4,11 @@ using Assets.Scripts.Com.Services.Voting;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10: the Android back key, no-connection alerts, push and rich media, rating, analytics of ads.</summary>
+/// <summary>Issue 10: the Android back key, no-connection alerts, push and rich media, rating (analytics of ads: AdsTests).</summary>
 public class PlatformTests : GameTest
 {
     const string RichMediaShow = "AndroidJava com.cytavan.sdk.richmedia.AMRichMedia.show()";
 
-    public PlatformTests()
-    {
-        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
-    }
 
     [Fact]
     public void BackClosesThePopupThenAsksToExitAndYesQuits()
@@ -55,7 +51,6 @@ public class PlatformTests : GameTest
     [Fact]
     public void PushSdkIsSetUpAtStartAndRichMediaShowsTwoSecondsIntoLevelSelect()
     {
-        SetStatic(typeof(HomeSceneMenuController), "_isFirstStart", true);
         Load("HomeScene");
         Assert.Contains("AndroidJava com.cytavan.sdk.general.CytaVanSdk.configure(\"323\", \"YOUR_SDK_API_KEY\")", Host.Events);
         Assert.Contains("AndroidJava com.cytavan.sdk.push.PushService.startSession(\"323\", \"YOUR_SDK_API_KEY\", \"YOUR_MARKET_APP_ID\")", Host.Events);
@@ -85,14 +80,6 @@ public class PlatformTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt(AbstractVotingManager.VotingAvalibalPrefsName));
         Wait(0.1f);
         Assert.Equal(1, PlayerPrefs.GetInt(AbstractVotingManager.VotingAvalibalPrefsName));
-    }
-
-    [Fact]
-    public void LogEventSendsToGoogleAnalytics()
-    {
-        Load("MenuChoose");
-        StatisticController.LogEvent("PROFIT", "show_ads", string.Empty, 0);
-        Assert.Contains("PROFIT/show_ads value=0 level=MenuChoose", GoogleAnalytics.Client.Hits.Select(h => h.ToString()));
     }
 
     [Fact]

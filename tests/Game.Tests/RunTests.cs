@@ -9,12 +9,7 @@ public class RunTests : GameTest
 {
     public RunTests()
     {
-        // A fresh process: no popups open, not paused, no listeners left from an earlier run.
-        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
-        SetStatic(typeof(TimeService), "<IsPaused>k__BackingField", false);
-        SetStatic(typeof(TimeService), "OnPauseChanged", null);
-        SetStatic(typeof(GlobalValues), "globalValuesChanged", null);
-        SetStatic(typeof(GlobalValues), "OnControlsChanged", null);
+        TutorialsSeen();
     }
 
     static Transform Ball => ProtoPlayer.instance.transform;

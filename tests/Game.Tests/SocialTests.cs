@@ -16,14 +16,6 @@ public class SocialTests : GameTest
 {
     const string Me = FB.StandIn.DefaultUserId;
 
-    public SocialTests()
-    {
-        // A new process: no popups open, first visit of level select.
-        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
-        SetStatic(typeof(MenuChooseMenuController), "_isFirst", true);
-        MenuChooseCameraSwype.IsSwypeActive = false;
-        MenuChooseCameraSwype.IsLoadToLevelAvalibal = true;
-    }
 
     /// <summary>Friends who play: Bob 900, Anna 500, Carl 100 on Trivor; Anna 400 on Rakaposhi.</summary>
     static void SeedFriends()

@@ -9,17 +9,6 @@ using Xunit;
 /// <summary>The upgrade store and the in-app store, from level select as a player.</summary>
 public class StoreTests : GameTest
 {
-    public StoreTests()
-    {
-        // A fresh process: no handlers of earlier tests' objects, billing not loaded, no popups open.
-        SetStatic(typeof(GlobalValues), "globalValuesChanged", null);
-        SetStatic(typeof(StoreManager), "OnAddItem", null);
-        SetStatic(typeof(AndroidStoreManagerBind), "OnSuccessPurchase", null);
-        SetStatic(typeof(AndroidStoreManagerBind), "OnFailedPurchase", null);
-        SetStatic(typeof(AndroidStoreManagerBind), "OnItemLoaded", null);
-        SetStatic(typeof(AndroidStoreManagerBind), "<IsStoreLoaded>k__BackingField", false);
-        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
-    }
 
     static bool Lit(string path)
     {

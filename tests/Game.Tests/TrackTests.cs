@@ -10,13 +10,6 @@ public class TrackTests : GameTest
 {
     static readonly string[] Tutorials = { "BOMBTUTOR", "GENTLEMANTUTOR", "UFOTUTOR", "GUMTUTOR", "CHOCOTUTOR" };
 
-    public TrackTests()
-    {
-        SetStatic(typeof(PopupManager), "_activePopups", new Stack<PopupActiveUnit>());
-        SetStatic(typeof(TimeService), "<IsPaused>k__BackingField", false);
-        SetStatic(typeof(GlobalValues), "globalValuesChanged", null);
-        SetStatic(typeof(GlobalValues), "OnControlsChanged", null);
-    }
 
     /// <summary>A level as a player who has seen every tutorial plays it (or not, to meet them).</summary>
     static void Play(string scene = "GameLevel1", bool tutorialsSeen = true)
@@ -195,11 +188,11 @@ public class TrackTests : GameTest
     {
         Play();
         for (int i = 0; i < 5; i++) Pool("Shard", 8 + 2 * i);
-        Put("Animals/Bomb", 25);
+        var bomb = Put("Animals/Bomb", 25);
         Put("Animals/Gentleman", 28);
         Past(Pool("Bomb", 32));
         Assert.Equal(2, Ball.PlayerStage);    // growing shields the ball for a while
-        Assert.Null(GameObject.Find("Bomb(Clone)"));
+        Assert.True(bomb == null);
         Assert.Contains("Tooltips/ScoreText(Clone): text \"40\"", Screen());
 
         Wait(8f);
@@ -279,11 +272,30 @@ public class TrackTests : GameTest
     }
 
     [Fact]
+    public void ARunOfTheLevelMeetsABombAndItsTutorialOpensOnce()
+    {
+        foreach (string key in Tutorials.Skip(1)) PlayerPrefs.SetInt(key, 1);
+        Load("GameLevel1");    // nothing put on the track: the level lays it
+        Assert.True(Host.RunUntil(() => Shows("DangerBombPopup"), 60f));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(1, PlayerPrefs.GetInt("BOMBTUTOR"));
+        Close("DangerBombPopup");
+        Assert.Equal(1f, Time.timeScale);
+
+        Transform next = null;   // the next bomb the level lays, not yet seen
+        Host.RunUntil(() => (next = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Bomb(Clone)"
+            && t.position.z > Ball.PlayerPosZ + 16f).OrderBy(t => t.position.z).FirstOrDefault()) != null, 30f);
+        Past(next);
+        Assert.False(Shows("DangerBombPopup"));
+        Assert.True(Ball.IsInGame);
+    }
+
+    [Fact]
     public void TutorialsOpenOnceEachResumeWhenNoneIsLeftAndStopWhenAllAreSeen()
     {
         Play(tutorialsSeen: false);
-        Pool("Gum", 20, 6f);
-        Put("Bonus/Chocolate0", 20, -6f);
+        Pool("Gum", 30, 6f);   // far enough to be full-grown, so both are seen at once
+        Put("Bonus/Chocolate0", 30, -6f);
         Host.RunUntil(() => Shows("TutorialChokoPopup"), 4f);
         Assert.True(Shows("TutorialGumPopup"));
         Close("TutorialChokoPopup");

@@ -1,202 +1,145 @@
-// Stand-in for Unity's legacy UnityEngine.Animation, AnimationState and AnimationClip: a play state per clip
-// that ends after the clip's length divided by its speed (scaled time); moves nothing.
+// Stand-in for Unity's legacy UnityEngine.Animation, AnimationState and AnimationClip: a timed play state per clip.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode
-    {
-        Default = 0,
-        Once = 1,
-        Clamp = 1,
-        Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
-    }
+	public class AnimationClip : Object
+	{
+		public AnimationClip()
+		{
+		}
+	}
 
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4
-    }
+	public class AnimationState
+	{
+		public AnimationState()
+		{
+			speed = 1f;
+			weight = 1f;
+		}
 
-    public class AnimationClip : Object
-    {
-        public AnimationClip()
-        {
-        }
-    }
+		public string name { get; set; }
+		public AnimationClip clip { get; internal set; }
+		public float speed { get; set; }
+		public float weight { get; set; }
+		public bool enabled { get; set; }
+		public int layer { get; set; }
+	}
 
-    public class AnimationState
-    {
-        internal Animation m_Owner;
-        internal bool m_Playing;
-        internal float m_StartTime;
+	public class Animation : Behaviour, IEnumerable
+	{
+		[SerializeField] private AnimationClip m_Clip;
+		[SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
 
-        public AnimationState()
-        {
-            speed = 1f;
-            weight = 1f;
-        }
+		[NonSerialized] private Dictionary<string, AnimationState> m_States;
 
-        public string name { get; set; }
-        public AnimationClip clip { get; internal set; }
-        public float speed { get; set; }
-        public float weight { get; set; }
-        public bool enabled { get; set; }
-        public int layer { get; set; }
+		public AnimationClip clip
+		{
+			get { return m_Clip; }
+			set { m_Clip = value; }
+		}
 
-        public float time
-        {
-            get { return m_Playing ? (Time.time - m_StartTime) * speed : 0f; }
-            set { m_StartTime = Time.time - (speed != 0f ? value / speed : 0f); }
-        }
-    }
+		public AnimationState this[string name]
+		{
+			get { return State(name, false); }
+		}
 
-    public class Animation : Behaviour, IEnumerable
-    {
-        [SerializeField] private AnimationClip m_Clip;
-        [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
+		public bool Play()
+		{
+			if (m_Clip == null)
+			{
+				return false;
+			}
+			return Play(m_Clip.name);
+		}
 
-        [NonSerialized] private Dictionary<string, AnimationState> m_States;
+		public bool Play(string animation)
+		{
+			AnimationState s = State(animation, false);
+			if (s == null)
+			{
+				return false;
+			}
+			StopAllStates();
+			s.enabled = true;
+			return true;
+		}
 
-        public AnimationClip clip
-        {
-            get { return m_Clip; }
-            set { m_Clip = value; }
-        }
+		public IEnumerator GetEnumerator()
+		{
+			return new List<AnimationState>(States().Values).GetEnumerator();
+		}
 
-        public AnimationState this[string name]
-        {
-            get { return State(name, false); }
-        }
+		private void StopAllStates()
+		{
+			if (m_States == null)
+			{
+				return;
+			}
+			foreach (AnimationState s in m_States.Values)
+			{
+				s.enabled = false;
+			}
+		}
 
-        public bool Play()
-        {
-            if (m_Clip == null)
-            {
-                return false;
-            }
-            return Play(m_Clip.name);
-        }
+		private Dictionary<string, AnimationState> States()
+		{
+			if (m_States == null)
+			{
+				m_States = new Dictionary<string, AnimationState>();
+				if (m_Clip != null)
+				{
+					Add(m_Clip);
+				}
+				if (m_Animations != null)
+				{
+					foreach (AnimationClip c in m_Animations)
+					{
+						if (c != null)
+						{
+							Add(c);
+						}
+					}
+				}
+			}
+			return m_States;
+		}
 
-        public bool Play(PlayMode mode)
-        {
-            return Play();
-        }
+		private void Add(AnimationClip c)
+		{
+			string key = c.name ?? "";
+			if (!m_States.ContainsKey(key))
+			{
+				AnimationState s = new AnimationState();
+				s.name = key;
+				s.clip = c;
+				m_States[key] = s;
+			}
+		}
 
-        public bool Play(string animation)
-        {
-            AnimationState s = State(animation, false);
-            if (s == null)
-            {
-                return false;
-            }
-            StopAllStates();
-            s.m_Playing = true;
-            s.enabled = true;
-            s.m_StartTime = Time.time;
-            return true;
-        }
-
-        public bool Play(string animation, PlayMode mode)
-        {
-            return Play(animation);
-        }
-
-        public void Stop()
-        {
-            StopAllStates();
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = State(name, false);
-            if (s != null)
-            {
-                s.m_Playing = false;
-                s.enabled = false;
-            }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<AnimationState>(States().Values).GetEnumerator();
-        }
-
-        private void StopAllStates()
-        {
-            if (m_States == null)
-            {
-                return;
-            }
-            foreach (AnimationState s in m_States.Values)
-            {
-                s.m_Playing = false;
-                s.enabled = false;
-            }
-        }
-
-        private Dictionary<string, AnimationState> States()
-        {
-            if (m_States == null)
-            {
-                m_States = new Dictionary<string, AnimationState>();
-                if (m_Clip != null)
-                {
-                    Add(m_Clip);
-                }
-                if (m_Animations != null)
-                {
-                    foreach (AnimationClip c in m_Animations)
-                    {
-                        if (c != null)
-                        {
-                            Add(c);
-                        }
-                    }
-                }
-            }
-            return m_States;
-        }
-
-        private void Add(AnimationClip c)
-        {
-            string key = c.name ?? "";
-            if (!m_States.ContainsKey(key))
-            {
-                AnimationState s = new AnimationState();
-                s.name = key;
-                s.clip = c;
-                s.m_Owner = this;
-                m_States[key] = s;
-            }
-        }
-
-        private AnimationState State(string name, bool create)
-        {
-            Dictionary<string, AnimationState> states = States();
-            AnimationState s;
-            if (name != null && states.TryGetValue(name, out s))
-            {
-                return s;
-            }
-            if (m_Clip != null && (m_Clip.name ?? "") == (name ?? "") && !states.ContainsKey(m_Clip.name ?? ""))
-            {
-                Add(m_Clip);
-                return states[m_Clip.name ?? ""];
-            }
-            if (!create || name == null)
-            {
-                return null;
-            }
-            s = new AnimationState();
-            s.name = name;
-            s.m_Owner = this;
-            states[name] = s;
-            return s;
-        }
-    }
+		private AnimationState State(string name, bool create)
+		{
+			Dictionary<string, AnimationState> states = States();
+			AnimationState s;
+			if (name != null && states.TryGetValue(name, out s))
+			{
+				return s;
+			}
+			if (m_Clip != null && (m_Clip.name ?? "") == (name ?? "") && !states.ContainsKey(m_Clip.name ?? ""))
+			{
+				Add(m_Clip);
+				return states[m_Clip.name ?? ""];
+			}
+			if (!create || name == null)
+			{
+				return null;
+			}
+			s = new AnimationState();
+			s.name = name;
+			states[name] = s;
+			return s;
+		}
+	}
 }

@@ -1,154 +1,147 @@
-// Stand-in for Unity's UnityEngine.Application (platform, reachability, paths, scene loading by name or
-// index, OpenURL, Quit) and UnityEngine.SceneManagement.SceneManager.
-using System;
+// Stand-in for Unity's UnityEngine.Application (platform, reachability, paths, scene loads, OpenURL, Quit) and SceneManager.
 using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        OSXWebPlayer = 3,
-        OSXDashboardPlayer = 4,
-        WindowsWebPlayer = 5,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17,
-        WSAPlayerX86 = 18,
-        WSAPlayerX64 = 19,
-        WSAPlayerARM = 20,
-        TizenPlayer = 23,
-        PSP2 = 24,
-        PS4 = 25,
-        XboxOne = 27,
-        SamsungTVPlayer = 28,
-        WiiU = 30,
-        tvOS = 31
-    }
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		OSXWebPlayer = 3,
+		OSXDashboardPlayer = 4,
+		WindowsWebPlayer = 5,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13,
+		LinuxEditor = 16,
+		WebGLPlayer = 17,
+		WSAPlayerX86 = 18,
+		WSAPlayerX64 = 19,
+		WSAPlayerARM = 20,
+		TizenPlayer = 23,
+		PSP2 = 24,
+		PS4 = 25,
+		XboxOne = 27,
+		SamsungTVPlayer = 28,
+		WiiU = 30,
+		tvOS = 31
+	}
 
-    public enum NetworkReachability
-    {
-        NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
-        ReachableViaLocalAreaNetwork = 2
-    }
+	public enum NetworkReachability
+	{
+		NotReachable = 0,
+		ReachableViaCarrierDataNetwork = 1,
+		ReachableViaLocalAreaNetwork = 2
+	}
 
-    public static class Application
-    {
-        internal static int s_LoadedLevel;
-        internal static string s_LoadedLevelName = "";
-        static string s_PersistentDataPath;
+	public static class Application
+	{
+		internal static string s_LoadedLevelName = "";
+		static string s_PersistentDataPath;
 
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        public static int targetFrameRate { get; set; } = -1;
+		public static int targetFrameRate { get; set; } = -1;
 
-        public static string version { get; set; } = "1.0";
+		public static string version { get; set; } = "1.0";
 
-        /// <summary>Where PlayerPrefs and caches are written. The host sets it (--data); unset, a temp folder
-        /// is reported and PlayerPrefs are not written.</summary>
-        public static string persistentDataPath
-        {
-            get { return s_PersistentDataPath ?? Path.Combine(Path.GetTempPath(), "unity-standin-data"); }
-            set { s_PersistentDataPath = string.IsNullOrEmpty(value) ? null : value; }
-        }
+		/// <summary>Where PlayerPrefs and caches are written (host setting); unset, a temp folder and no PlayerPrefs file.</summary>
+		public static string persistentDataPath
+		{
+			get { return s_PersistentDataPath ?? Path.Combine(Path.GetTempPath(), "unity-standin-data"); }
+			set { s_PersistentDataPath = string.IsNullOrEmpty(value) ? null : value; }
+		}
 
-        internal static bool PersistentDataPathSet
-        {
-            get { return s_PersistentDataPath != null; }
-        }
+		internal static bool PersistentDataPathSet
+		{
+			get { return s_PersistentDataPath != null; }
+		}
 
-        public static string loadedLevelName
-        {
-            get { return s_LoadedLevelName; }
-        }
+		public static string loadedLevelName
+		{
+			get { return s_LoadedLevelName; }
+		}
 
-        public static void LoadLevel(string name)
-        {
-            int index = Host.SceneIndex(name);
-            if (index < 0)
-            {
-                Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-                return;
-            }
-            Engine.RequestLoad(index);
-        }
+		public static void LoadLevel(string name)
+		{
+			int index = Host.SceneIndex(name);
+			if (index < 0)
+			{
+				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+				return;
+			}
+			Engine.RequestLoad(index);
+		}
 
-        public static AsyncOperation LoadLevelAsync(string levelName)
-        {
-            return LoadAsync(Host.SceneIndex(levelName), levelName);
-        }
+		public static AsyncOperation LoadLevelAsync(string levelName)
+		{
+			return LoadAsync(Host.SceneIndex(levelName), levelName);
+		}
 
-        static AsyncOperation LoadAsync(int index, string label)
-        {
-            var op = new AsyncOperation();
-            if (Host.GetScene(index) == null)
-            {
-                Debug.LogError("Level '" + label + "' couldn't be loaded because it has not been added to the build settings.");
-                op.m_IsDone = true;
-                op.m_Progress = 1f;
-                return op;
-            }
-            op.m_SceneIndex = index;
-            Engine.AddAsync(op);
-            return op;
-        }
+		static AsyncOperation LoadAsync(int index, string label)
+		{
+			var op = new AsyncOperation();
+			if (Host.GetScene(index) == null)
+			{
+				Debug.LogError("Level '" + label + "' couldn't be loaded because it has not been added to the build settings.");
+				op.m_IsDone = true;
+				op.m_Progress = 1f;
+				return op;
+			}
+			op.m_SceneIndex = index;
+			Engine.AddAsync(op);
+			return op;
+		}
 
-        public static void OpenURL(string url)
-        {
-            Host.Record("OpenURL " + url);
-        }
+		public static void OpenURL(string url)
+		{
+			Host.Record("OpenURL " + url);
+		}
 
-        public static void Quit()
-        {
-            PlayerPrefs.Save();
-            Engine.SendToAll("OnApplicationQuit", null);
-            Host.QuitRequested = true;
-            Host.Record("Quit");
-        }
+		public static void Quit()
+		{
+			PlayerPrefs.Save();
+			Engine.SendToAll("OnApplicationQuit", null);
+			Host.QuitRequested = true;
+			Host.Record("Quit");
+		}
 
-        internal static void Reset()
-        {
-            platform = RuntimePlatform.Android;
-            internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            targetFrameRate = -1;
-            s_LoadedLevel = 0;
-            s_LoadedLevelName = "";
-        }
-    }
+		internal static void Reset()
+		{
+			platform = RuntimePlatform.Android;
+			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			targetFrameRate = -1;
+			s_LoadedLevelName = "";
+		}
+	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        readonly int m_Index;
-        readonly string m_Name;
+	public struct Scene
+	{
+		readonly string m_Name;
 
-        internal Scene(int index, string name)
-        {
-            m_Index = index;
-            m_Name = name;
-        }
+		internal Scene(string name)
+		{
+			m_Name = name;
+		}
 
-        public string name
-        {
-            get { return m_Name ?? ""; }
-        }
-    }
+		public string name
+		{
+			get { return m_Name ?? ""; }
+		}
+	}
 
-    public static class SceneManager
-    {
-        public static Scene GetActiveScene()
-        {
-            return new Scene(Application.s_LoadedLevel, Application.s_LoadedLevelName);
-        }
-    }
+	public static class SceneManager
+	{
+		public static Scene GetActiveScene()
+		{
+			return new Scene(Application.s_LoadedLevelName);
+		}
+	}
 }

@@ -1,6 +1,4 @@
-// Stand-in for Unity's serialization rules: which fields are serialized (public or [SerializeField],
-// of a serializable type), the JSON reader used by prefabs, .asset files and Host.Set/SetJson, the deep
-// field copy used by Instantiate, and the "never null after deserialization" rule.
+// Stand-in for Unity's serialization rules: serialized fields, the JSON reader, Instantiate's deep copy, never-null fields.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,685 +10,680 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    /// <summary>How {"ref": path} values are resolved while reading JSON.</summary>
-    internal sealed class LoadContext
-    {
-        public GameObject Root;
-        public bool SceneFallback;
-        public string Source = "";
+	/// <summary>How {"ref": path} values are resolved while reading JSON.</summary>
+	internal sealed class LoadContext
+	{
+		public GameObject Root;
+		public bool SceneFallback;
+		public string Source = "";
 
-        public GameObject Resolve(string path)
-        {
-            path = path ?? "";
-            if (!Object.IsNull(Root))
-            {
-                Transform t = Root.m_Transform.Find(path);
-                if (t == null && path.StartsWith(Root.m_Name + "/"))
-                    t = Root.m_Transform.Find(path.Substring(Root.m_Name.Length + 1));
-                if (t == null && path == Root.m_Name)
-                    t = Root.m_Transform;
-                if (t != null)
-                    return t.m_GameObject;
-            }
-            if (SceneFallback && path.Length > 0)
-                return GameObject.Find(path);
-            return null;
-        }
-    }
+		public GameObject Resolve(string path)
+		{
+			path = path ?? "";
+			if (!Object.IsNull(Root))
+			{
+				Transform t = Root.m_Transform.Find(path);
+				if (t == null && path.StartsWith(Root.m_Name + "/"))
+					t = Root.m_Transform.Find(path.Substring(Root.m_Name.Length + 1));
+				if (t == null && path == Root.m_Name)
+					t = Root.m_Transform;
+				if (t != null)
+					return t.m_GameObject;
+			}
+			if (SceneFallback && path.Length > 0)
+				return GameObject.Find(path);
+			return null;
+		}
+	}
 
-    internal static class Serializer
-    {
-        const BindingFlags DeclaredInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly Assembly s_StubAssembly = typeof(Object).Assembly;
+	internal static class Serializer
+	{
+		const BindingFlags DeclaredInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		static readonly Assembly s_StubAssembly = typeof(Object).Assembly;
 
-        internal static bool IsStubType(Type t)
-        {
-            return t.Assembly == s_StubAssembly;
-        }
+		internal static bool IsStubType(Type t)
+		{
+			return t.Assembly == s_StubAssembly;
+		}
 
-        static bool IsCoreBase(Type t)
-        {
-            return t == null || t == typeof(object) || t == typeof(ValueType) || t == typeof(Object) || t == typeof(Component)
-                || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(ScriptableObject);
-        }
+		static bool IsCoreBase(Type t)
+		{
+			return t == null || t == typeof(object) || t == typeof(ValueType) || t == typeof(Object) || t == typeof(Component)
+				|| t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(ScriptableObject);
+		}
 
-        static bool IsFrameworkType(Type t)
-        {
-            if (t.Assembly == typeof(object).Assembly)
-                return true;
-            string ns = t.Namespace ?? "";
-            return ns.StartsWith("System") || ns.StartsWith("Microsoft") || ns.StartsWith("Newtonsoft");
-        }
+		static bool IsFrameworkType(Type t)
+		{
+			if (t.Assembly == typeof(object).Assembly)
+				return true;
+			string ns = t.Namespace ?? "";
+			return ns.StartsWith("System") || ns.StartsWith("Microsoft") || ns.StartsWith("Newtonsoft");
+		}
 
-        // ------------------------------------------------------------ which fields
+		// ------------------------------------------------------------ which fields
 
-        static readonly Dictionary<Type, bool> s_SerializableTypes = new Dictionary<Type, bool>();
+		static readonly Dictionary<Type, bool> s_SerializableTypes = new Dictionary<Type, bool>();
 
-        /// <summary>Unity's serializable field types.</summary>
-        internal static bool IsSerializableType(Type t)
-        {
-            bool result;
-            if (s_SerializableTypes.TryGetValue(t, out result))
-                return result;
-            s_SerializableTypes[t] = false; // guards recursion
-            result = ComputeSerializable(t);
-            s_SerializableTypes[t] = result;
-            return result;
-        }
+		/// <summary>Unity's serializable field types.</summary>
+		internal static bool IsSerializableType(Type t)
+		{
+			bool result;
+			if (s_SerializableTypes.TryGetValue(t, out result))
+				return result;
+			s_SerializableTypes[t] = false; // guards recursion
+			result = ComputeSerializable(t);
+			s_SerializableTypes[t] = result;
+			return result;
+		}
 
-        static bool ComputeSerializable(Type t)
-        {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string))
-                return t != typeof(IntPtr) && t != typeof(UIntPtr);
-            if (typeof(Object).IsAssignableFrom(t))
-                return true;
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t.IsByRef)
-                return false;
-            if (t.IsArray)
-            {
-                Type e = t.GetElementType();
-                return t.GetArrayRank() == 1 && !e.IsArray && !IsList(e) && IsSerializableType(e);
-            }
-            if (IsList(t))
-            {
-                Type e = t.GetGenericArguments()[0];
-                return !e.IsArray && !IsList(e) && IsSerializableType(e);
-            }
-            if (t.IsGenericType || t.IsAbstract || t.IsInterface || IsFrameworkType(t))
-                return false;
-            if (t.IsValueType)
-                return IsStubType(t) || t.IsDefined(typeof(SerializableAttribute), false);
-            return t.IsDefined(typeof(SerializableAttribute), false);
-        }
+		static bool ComputeSerializable(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string))
+				return t != typeof(IntPtr) && t != typeof(UIntPtr);
+			if (typeof(Object).IsAssignableFrom(t))
+				return true;
+			if (typeof(Delegate).IsAssignableFrom(t) || t.IsPointer || t.IsByRef)
+				return false;
+			if (t.IsArray)
+			{
+				Type e = t.GetElementType();
+				return t.GetArrayRank() == 1 && !e.IsArray && !IsList(e) && IsSerializableType(e);
+			}
+			if (IsList(t))
+			{
+				Type e = t.GetGenericArguments()[0];
+				return !e.IsArray && !IsList(e) && IsSerializableType(e);
+			}
+			if (t.IsGenericType || t.IsAbstract || t.IsInterface || IsFrameworkType(t))
+				return false;
+			if (t.IsValueType)
+				return IsStubType(t) || t.IsDefined(typeof(SerializableAttribute), false);
+			return t.IsDefined(typeof(SerializableAttribute), false);
+		}
 
-        internal static bool IsList(Type t)
-        {
-            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
-        }
+		internal static bool IsList(Type t)
+		{
+			return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+		}
 
-        static bool IsNonSerialized(FieldInfo f)
-        {
+		static bool IsNonSerialized(FieldInfo f)
+		{
 #pragma warning disable SYSLIB0050
-            return (f.Attributes & FieldAttributes.NotSerialized) != 0;
+			return (f.Attributes & FieldAttributes.NotSerialized) != 0;
 #pragma warning restore SYSLIB0050
-        }
+		}
 
-        static bool IsSerializedField(FieldInfo f)
-        {
-            return !f.IsStatic && !f.IsLiteral && !f.IsInitOnly && !IsNonSerialized(f)
-                && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
-                && IsSerializableType(f.FieldType);
-        }
+		static bool IsSerializedField(FieldInfo f)
+		{
+			return !f.IsStatic && !f.IsLiteral && !f.IsInitOnly && !IsNonSerialized(f)
+				&& (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+				&& IsSerializableType(f.FieldType);
+		}
 
-        static readonly Dictionary<Type, FieldInfo[]> s_CopyFields = new Dictionary<Type, FieldInfo[]>();
+		static readonly Dictionary<Type, FieldInfo[]> s_CopyFields = new Dictionary<Type, FieldInfo[]>();
 
-        /// <summary>The fields Instantiate copies: for stand-in types every instance field (but [NonSerialized]
-        /// and delegates), for game types the serialized ones; base classes too, engine core excluded.</summary>
-        internal static FieldInfo[] CopyFields(Type type)
-        {
-            FieldInfo[] result;
-            if (s_CopyFields.TryGetValue(type, out result))
-                return result;
-            var list = new List<FieldInfo>();
-            for (Type t = type; !IsCoreBase(t); t = t.BaseType)
-            {
-                bool stub = IsStubType(t);
-                foreach (FieldInfo f in t.GetFields(DeclaredInstance))
-                {
-                    if (f.IsLiteral || IsNonSerialized(f) || typeof(Delegate).IsAssignableFrom(f.FieldType))
-                        continue;
-                    if (stub || IsSerializedField(f))
-                        list.Add(f);
-                }
-            }
-            result = list.ToArray();
-            s_CopyFields[type] = result;
-            return result;
-        }
+		/// <summary>The fields Instantiate copies: all of a stand-in's (no delegates), a game type's serialized ones.</summary>
+		internal static FieldInfo[] CopyFields(Type type)
+		{
+			FieldInfo[] result;
+			if (s_CopyFields.TryGetValue(type, out result))
+				return result;
+			var list = new List<FieldInfo>();
+			for (Type t = type; !IsCoreBase(t); t = t.BaseType)
+			{
+				bool stub = IsStubType(t);
+				foreach (FieldInfo f in t.GetFields(DeclaredInstance))
+				{
+					if (f.IsLiteral || IsNonSerialized(f) || typeof(Delegate).IsAssignableFrom(f.FieldType))
+						continue;
+					if (stub || IsSerializedField(f))
+						list.Add(f);
+				}
+			}
+			result = list.ToArray();
+			s_CopyFields[type] = result;
+			return result;
+		}
 
-        static readonly Dictionary<Type, bool> s_PlainStruct = new Dictionary<Type, bool>();
+		static readonly Dictionary<Type, bool> s_PlainStruct = new Dictionary<Type, bool>();
 
-        static bool IsPlainStruct(Type t)
-        {
-            bool plain;
-            if (s_PlainStruct.TryGetValue(t, out plain))
-                return plain;
-            plain = true;
-            foreach (FieldInfo f in CopyFields(t))
-            {
-                Type ft = f.FieldType;
-                if (!(ft.IsPrimitive || ft.IsEnum || ft == typeof(string) || (ft.IsValueType && ft != t && IsPlainStruct(ft))))
-                {
-                    plain = false;
-                    break;
-                }
-            }
-            s_PlainStruct[t] = plain;
-            return plain;
-        }
+		static bool IsPlainStruct(Type t)
+		{
+			bool plain;
+			if (s_PlainStruct.TryGetValue(t, out plain))
+				return plain;
+			plain = true;
+			foreach (FieldInfo f in CopyFields(t))
+			{
+				Type ft = f.FieldType;
+				if (!(ft.IsPrimitive || ft.IsEnum || ft == typeof(string) || (ft.IsValueType && ft != t && IsPlainStruct(ft))))
+				{
+					plain = false;
+					break;
+				}
+			}
+			s_PlainStruct[t] = plain;
+			return plain;
+		}
 
-        static readonly Dictionary<string, MemberInfo> s_Settable = new Dictionary<string, MemberInfo>();
+		static readonly Dictionary<string, MemberInfo> s_Settable = new Dictionary<string, MemberInfo>();
 
-        /// <summary>A member JSON/Host.Set may write: a serialized field (game types), any instance field or
-        /// public settable property (stand-in types), or Behaviour.enabled.</summary>
-        internal static MemberInfo FindSettable(Type type, string name)
-        {
-            string key = type.AssemblyQualifiedName + "|" + name;
-            MemberInfo found;
-            if (s_Settable.TryGetValue(key, out found))
-                return found;
-            for (Type t = type; !IsCoreBase(t) && found == null; t = t.BaseType)
-            {
-                bool stub = IsStubType(t);
-                FieldInfo f = t.GetField(name, DeclaredInstance);
-                if (f != null && !f.IsLiteral && (stub || f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
-                {
-                    found = f;
-                    break;
-                }
-                if (stub)
-                {
-                    PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                    if (p != null && p.CanWrite && p.SetMethod != null && p.SetMethod.IsPublic && p.GetIndexParameters().Length == 0)
-                        found = p;
-                }
-            }
-            if (found == null && name == "enabled" && typeof(Behaviour).IsAssignableFrom(type))
-                found = typeof(Behaviour).GetProperty("enabled");
-            s_Settable[key] = found;
-            return found;
-        }
+		/// <summary>A member JSON/Host.Set may write (stand-ins: any field or public settable property).</summary>
+		internal static MemberInfo FindSettable(Type type, string name)
+		{
+			string key = type.AssemblyQualifiedName + "|" + name;
+			MemberInfo found;
+			if (s_Settable.TryGetValue(key, out found))
+				return found;
+			for (Type t = type; !IsCoreBase(t) && found == null; t = t.BaseType)
+			{
+				bool stub = IsStubType(t);
+				FieldInfo f = t.GetField(name, DeclaredInstance);
+				if (f != null && !f.IsLiteral && (stub || f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+				{
+					found = f;
+					break;
+				}
+				if (stub)
+				{
+					PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+					if (p != null && p.CanWrite && p.SetMethod != null && p.SetMethod.IsPublic && p.GetIndexParameters().Length == 0)
+						found = p;
+				}
+			}
+			if (found == null && name == "enabled" && typeof(Behaviour).IsAssignableFrom(type))
+				found = typeof(Behaviour).GetProperty("enabled");
+			s_Settable[key] = found;
+			return found;
+		}
 
-        // ------------------------------------------------------------ types by name
+		// ------------------------------------------------------------ types by name
 
-        static readonly Dictionary<string, Type> s_TypeCache = new Dictionary<string, Type>();
-        static bool s_LoadedBaseDirectory;
+		static readonly Dictionary<string, Type> s_TypeCache = new Dictionary<string, Type>();
+		static bool s_LoadedBaseDirectory;
 
-        /// <summary>A type by (namespace-qualified) name across the loaded assemblies; nested types may use '.'
-        /// or '+'; a unique simple name also works.</summary>
-        internal static Type FindType(string name)
-        {
-            if (string.IsNullOrEmpty(name))
-                return null;
-            Type t;
-            if (s_TypeCache.TryGetValue(name, out t))
-                return t;
-            t = SearchType(name);
-            if (t == null && !s_LoadedBaseDirectory)
-            {
-                s_LoadedBaseDirectory = true;
-                LoadBaseDirectoryAssemblies();
-                t = SearchType(name);
-            }
-            if (t != null)
-                s_TypeCache[name] = t;
-            return t;
-        }
+		/// <summary>A type by (namespace-qualified or unique simple) name across the loaded assemblies.</summary>
+		internal static Type FindType(string name)
+		{
+			if (string.IsNullOrEmpty(name))
+				return null;
+			Type t;
+			if (s_TypeCache.TryGetValue(name, out t))
+				return t;
+			t = SearchType(name);
+			if (t == null && !s_LoadedBaseDirectory)
+			{
+				s_LoadedBaseDirectory = true;
+				LoadBaseDirectoryAssemblies();
+				t = SearchType(name);
+			}
+			if (t != null)
+				s_TypeCache[name] = t;
+			return t;
+		}
 
-        static Type SearchType(string name)
-        {
-            Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
-            foreach (Assembly a in assemblies)
-            {
-                Type t = a.GetType(name, false);
-                if (t != null)
-                    return t;
-            }
-            // nested types written with dots
-            string n = name;
-            for (int i = n.LastIndexOf('.'); i > 0; i = n.LastIndexOf('.', i - 1))
-            {
-                string candidate = n.Substring(0, i) + "+" + n.Substring(i + 1).Replace('.', '+');
-                foreach (Assembly a in assemblies)
-                {
-                    Type t = a.GetType(candidate, false);
-                    if (t != null)
-                        return t;
-                }
-            }
-            // a unique simple name outside the framework
-            Type match = null;
-            foreach (Assembly a in assemblies)
-            {
-                if (a.IsDynamic || a == typeof(object).Assembly)
-                    continue;
-                string an = a.GetName().Name ?? "";
-                if (an.StartsWith("System") || an.StartsWith("Microsoft") || an.StartsWith("xunit") || an.StartsWith("Newtonsoft"))
-                    continue;
-                Type[] types;
-                try
-                {
-                    types = a.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (Type t in types)
-                {
-                    if (t != null && t.Name == name)
-                    {
-                        if (match != null && match != t)
-                            return null;
-                        match = t;
-                    }
-                }
-            }
-            return match;
-        }
+		static Type SearchType(string name)
+		{
+			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
+			foreach (Assembly a in assemblies)
+			{
+				Type t = a.GetType(name, false);
+				if (t != null)
+					return t;
+			}
+			// nested types written with dots
+			string n = name;
+			for (int i = n.LastIndexOf('.'); i > 0; i = n.LastIndexOf('.', i - 1))
+			{
+				string candidate = n.Substring(0, i) + "+" + n.Substring(i + 1).Replace('.', '+');
+				foreach (Assembly a in assemblies)
+				{
+					Type t = a.GetType(candidate, false);
+					if (t != null)
+						return t;
+				}
+			}
+			// a unique simple name outside the framework
+			Type match = null;
+			foreach (Assembly a in assemblies)
+			{
+				if (a.IsDynamic || a == typeof(object).Assembly)
+					continue;
+				string an = a.GetName().Name ?? "";
+				if (an.StartsWith("System") || an.StartsWith("Microsoft") || an.StartsWith("xunit") || an.StartsWith("Newtonsoft"))
+					continue;
+				Type[] types;
+				try
+				{
+					types = a.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					types = e.Types;
+				}
+				foreach (Type t in types)
+				{
+					if (t != null && t.Name == name)
+					{
+						if (match != null && match != t)
+							return null;
+						match = t;
+					}
+				}
+			}
+			return match;
+		}
 
-        static void LoadBaseDirectoryAssemblies()
-        {
-            var loaded = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                loaded.Add(a.GetName().Name ?? "");
-            try
-            {
-                foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
-                {
-                    string n = Path.GetFileNameWithoutExtension(file);
-                    if (loaded.Contains(n) || n.StartsWith("System") || n.StartsWith("Microsoft") || n.StartsWith("xunit")
-                        || n.StartsWith("testhost") || n.StartsWith("Newtonsoft"))
-                        continue;
-                    try
-                    {
-                        Assembly.Load(AssemblyName.GetAssemblyName(file));
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
+		static void LoadBaseDirectoryAssemblies()
+		{
+			var loaded = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				loaded.Add(a.GetName().Name ?? "");
+			try
+			{
+				foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+				{
+					string n = Path.GetFileNameWithoutExtension(file);
+					if (loaded.Contains(n) || n.StartsWith("System") || n.StartsWith("Microsoft") || n.StartsWith("xunit")
+						|| n.StartsWith("testhost") || n.StartsWith("Newtonsoft"))
+						continue;
+					try
+					{
+						Assembly.Load(AssemblyName.GetAssemblyName(file));
+					}
+					catch (Exception)
+					{
+					}
+				}
+			}
+			catch (Exception)
+			{
+			}
+		}
 
-        // ------------------------------------------------------------ JSON
+		// ------------------------------------------------------------ JSON
 
-        internal static LoadContext SceneContext(Component c)
-        {
-            return new LoadContext { Root = c.transform.root.m_GameObject, SceneFallback = true, Source = c.name };
-        }
+		internal static LoadContext SceneContext(Component c)
+		{
+			return new LoadContext { Root = c.transform.root.m_GameObject, SceneFallback = true, Source = c.name };
+		}
 
-        internal static void ApplyJson(object target, string json, LoadContext ctx)
-        {
-            JObject fields = JObject.Parse(json);
-            ApplyFields(target, fields, ctx, true);
-        }
+		internal static void ApplyJson(object target, string json, LoadContext ctx)
+		{
+			JObject fields = JObject.Parse(json);
+			ApplyFields(target, fields, ctx, true);
+		}
 
-        internal static void ApplyFields(object target, JObject fields, LoadContext ctx, bool strict)
-        {
-            if (fields == null)
-                return;
-            foreach (JProperty p in fields.Properties())
-            {
-                try
-                {
-                    SetMember(target, p.Name, p.Value, ctx);
-                }
-                catch (Exception e) when (!strict)
-                {
-                    Debug.LogWarning(ctx.Source + ": field '" + p.Name + "' of " + target.GetType().Name + ": " + e.Message);
-                }
-            }
-        }
+		internal static void ApplyFields(object target, JObject fields, LoadContext ctx, bool strict)
+		{
+			if (fields == null)
+				return;
+			foreach (JProperty p in fields.Properties())
+			{
+				try
+				{
+					SetMember(target, p.Name, p.Value, ctx);
+				}
+				catch (Exception e) when (!strict)
+				{
+					Debug.LogWarning(ctx.Source + ": field '" + p.Name + "' of " + target.GetType().Name + ": " + e.Message);
+				}
+			}
+		}
 
-        internal static void SetMember(object target, string name, object value, LoadContext ctx)
-        {
-            MemberInfo m = FindSettable(target.GetType(), name);
-            if (m == null)
-                throw new ArgumentException("no serialized field '" + name + "' on " + target.GetType().FullName);
-            Type type = m is FieldInfo fi ? fi.FieldType : ((PropertyInfo)m).PropertyType;
-            object v = value is JToken tok ? ReadValue(tok, type, ctx, 0) : ConvertValue(value, type, ctx);
-            if (m is FieldInfo f)
-                f.SetValue(target, v);
-            else
-                ((PropertyInfo)m).SetValue(target, v);
-        }
+		internal static void SetMember(object target, string name, object value, LoadContext ctx)
+		{
+			MemberInfo m = FindSettable(target.GetType(), name);
+			if (m == null)
+				throw new ArgumentException("no serialized field '" + name + "' on " + target.GetType().FullName);
+			Type type = m is FieldInfo fi ? fi.FieldType : ((PropertyInfo)m).PropertyType;
+			object v = value is JToken tok ? ReadValue(tok, type, ctx, 0) : ConvertValue(value, type, ctx);
+			if (m is FieldInfo f)
+				f.SetValue(target, v);
+			else
+				((PropertyInfo)m).SetValue(target, v);
+		}
 
-        static object NewInstance(Type t)
-        {
-            if (t.IsValueType)
-                return Activator.CreateInstance(t);
-            if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-                return Activator.CreateInstance(t, true);
-            return RuntimeHelpers.GetUninitializedObject(t);
-        }
+		static object NewInstance(Type t)
+		{
+			if (t.IsValueType)
+				return Activator.CreateInstance(t);
+			if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				return Activator.CreateInstance(t, true);
+			return RuntimeHelpers.GetUninitializedObject(t);
+		}
 
-        internal static object ReadValue(JToken tok, Type type, LoadContext ctx, int depth)
-        {
-            if (tok == null || tok.Type == JTokenType.Null || tok.Type == JTokenType.Undefined)
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            if (tok is JObject jo)
-            {
-                if (jo["ref"] != null)
-                    return ResolveRef(jo, type, ctx);
-                if (jo["resource"] != null)
-                    return LoadResource((string)jo["resource"], type);
-            }
-            Type nullable = Nullable.GetUnderlyingType(type);
-            if (nullable != null)
-                type = nullable;
-            if (type == typeof(string))
-                return tok.Type == JTokenType.String ? (string)tok : tok.ToString(Newtonsoft.Json.Formatting.None);
-            if (type.IsEnum)
-            {
-                if (tok.Type == JTokenType.String)
-                    return Enum.Parse(type, (string)tok, true);
-                return Enum.ToObject(type, tok.ToObject<long>());
-            }
-            if (type.IsPrimitive || type == typeof(decimal))
-                return tok.ToObject(type);
-            if (type == typeof(object))
-                return tok.ToObject<object>();
-            if (typeof(Object).IsAssignableFrom(type))
-            {
-                if (tok.Type == JTokenType.String)
-                    return LoadResource((string)tok, type);
-                throw new FormatException("a " + type.Name + " needs {\"ref\":path} or {\"resource\":path}");
-            }
-            if (type.IsArray)
-            {
-                Type e = type.GetElementType();
-                JArray arr = tok as JArray ?? new JArray(tok);
-                Array a = Array.CreateInstance(e, arr.Count);
-                for (int i = 0; i < arr.Count; i++)
-                    a.SetValue(ReadValue(arr[i], e, ctx, depth + 1), i);
-                return a;
-            }
-            if (IsList(type))
-            {
-                Type e = type.GetGenericArguments()[0];
-                JArray arr = tok as JArray ?? new JArray(tok);
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (JToken item in arr)
-                    list.Add(ReadValue(item, e, ctx, depth + 1));
-                return list;
-            }
-            if (tok is JArray va && type.IsValueType)
-                return StructFromArray(va, type);
-            if (tok is JObject obj)
-            {
-                object instance = NewInstance(type);
-                if (depth > 32)
-                    return instance;
-                foreach (JProperty p in obj.Properties())
-                {
-                    MemberInfo m = FindSettable(type, p.Name);
-                    if (m == null)
-                    {
-                        Debug.LogWarning(ctx.Source + ": no serialized field '" + p.Name + "' on " + type.FullName);
-                        continue;
-                    }
-                    Type ft = m is FieldInfo fi ? fi.FieldType : ((PropertyInfo)m).PropertyType;
-                    object v = ReadValue(p.Value, ft, ctx, depth + 1);
-                    if (m is FieldInfo f)
-                        f.SetValue(instance, v);
-                    else
-                        ((PropertyInfo)m).SetValue(instance, v);
-                }
-                return instance;
-            }
-            return tok.ToObject(type);
-        }
+		internal static object ReadValue(JToken tok, Type type, LoadContext ctx, int depth)
+		{
+			if (tok == null || tok.Type == JTokenType.Null || tok.Type == JTokenType.Undefined)
+				return type.IsValueType ? Activator.CreateInstance(type) : null;
+			if (tok is JObject jo)
+			{
+				if (jo["ref"] != null)
+					return ResolveRef(jo, type, ctx);
+				if (jo["resource"] != null)
+					return LoadResource((string)jo["resource"], type);
+			}
+			Type nullable = Nullable.GetUnderlyingType(type);
+			if (nullable != null)
+				type = nullable;
+			if (type == typeof(string))
+				return tok.Type == JTokenType.String ? (string)tok : tok.ToString(Newtonsoft.Json.Formatting.None);
+			if (type.IsEnum)
+			{
+				if (tok.Type == JTokenType.String)
+					return Enum.Parse(type, (string)tok, true);
+				return Enum.ToObject(type, tok.ToObject<long>());
+			}
+			if (type.IsPrimitive || type == typeof(decimal))
+				return tok.ToObject(type);
+			if (type == typeof(object))
+				return tok.ToObject<object>();
+			if (typeof(Object).IsAssignableFrom(type))
+			{
+				if (tok.Type == JTokenType.String)
+					return LoadResource((string)tok, type);
+				throw new FormatException("a " + type.Name + " needs {\"ref\":path} or {\"resource\":path}");
+			}
+			if (type.IsArray)
+			{
+				Type e = type.GetElementType();
+				JArray arr = tok as JArray ?? new JArray(tok);
+				Array a = Array.CreateInstance(e, arr.Count);
+				for (int i = 0; i < arr.Count; i++)
+					a.SetValue(ReadValue(arr[i], e, ctx, depth + 1), i);
+				return a;
+			}
+			if (IsList(type))
+			{
+				Type e = type.GetGenericArguments()[0];
+				JArray arr = tok as JArray ?? new JArray(tok);
+				var list = (IList)Activator.CreateInstance(type);
+				foreach (JToken item in arr)
+					list.Add(ReadValue(item, e, ctx, depth + 1));
+				return list;
+			}
+			if (tok is JArray va && type.IsValueType)
+				return StructFromArray(va, type);
+			if (tok is JObject obj)
+			{
+				object instance = NewInstance(type);
+				if (depth > 32)
+					return instance;
+				foreach (JProperty p in obj.Properties())
+				{
+					MemberInfo m = FindSettable(type, p.Name);
+					if (m == null)
+					{
+						Debug.LogWarning(ctx.Source + ": no serialized field '" + p.Name + "' on " + type.FullName);
+						continue;
+					}
+					Type ft = m is FieldInfo fi ? fi.FieldType : ((PropertyInfo)m).PropertyType;
+					object v = ReadValue(p.Value, ft, ctx, depth + 1);
+					if (m is FieldInfo f)
+						f.SetValue(instance, v);
+					else
+						((PropertyInfo)m).SetValue(instance, v);
+				}
+				return instance;
+			}
+			return tok.ToObject(type);
+		}
 
-        /// <summary>Vector2/3/4, Color, Rect... from [a, b, ...]; Quaternion from euler angles.</summary>
-        static object StructFromArray(JArray arr, Type type)
-        {
-            if (type == typeof(Quaternion))
-            {
-                if (arr.Count == 4)
-                    return new Quaternion((float)arr[0], (float)arr[1], (float)arr[2], (float)arr[3]);
-                return Quaternion.Euler(arr.Count > 0 ? (float)arr[0] : 0f, arr.Count > 1 ? (float)arr[1] : 0f, arr.Count > 2 ? (float)arr[2] : 0f);
-            }
-            foreach (ConstructorInfo c in type.GetConstructors())
-            {
-                ParameterInfo[] ps = c.GetParameters();
-                if (ps.Length != arr.Count)
-                    continue;
-                bool numeric = true;
-                foreach (ParameterInfo p in ps)
-                    numeric &= p.ParameterType.IsPrimitive;
-                if (!numeric)
-                    continue;
-                var args = new object[ps.Length];
-                for (int i = 0; i < ps.Length; i++)
-                    args[i] = arr[i].ToObject(ps[i].ParameterType);
-                return c.Invoke(args);
-            }
-            throw new FormatException("can't make a " + type.Name + " from " + arr.Count + " numbers");
-        }
+		/// <summary>Vector2/3/4, Color, Rect... from [a, b, ...]; Quaternion from euler angles.</summary>
+		static object StructFromArray(JArray arr, Type type)
+		{
+			if (type == typeof(Quaternion))
+			{
+				if (arr.Count == 4)
+					return new Quaternion((float)arr[0], (float)arr[1], (float)arr[2], (float)arr[3]);
+				return Quaternion.Euler(arr.Count > 0 ? (float)arr[0] : 0f, arr.Count > 1 ? (float)arr[1] : 0f, arr.Count > 2 ? (float)arr[2] : 0f);
+			}
+			foreach (ConstructorInfo c in type.GetConstructors())
+			{
+				ParameterInfo[] ps = c.GetParameters();
+				if (ps.Length != arr.Count)
+					continue;
+				bool numeric = true;
+				foreach (ParameterInfo p in ps)
+					numeric &= p.ParameterType.IsPrimitive;
+				if (!numeric)
+					continue;
+				var args = new object[ps.Length];
+				for (int i = 0; i < ps.Length; i++)
+					args[i] = arr[i].ToObject(ps[i].ParameterType);
+				return c.Invoke(args);
+			}
+			throw new FormatException("can't make a " + type.Name + " from " + arr.Count + " numbers");
+		}
 
-        static object ResolveRef(JObject jo, Type type, LoadContext ctx)
-        {
-            string path = (string)jo["ref"] ?? "";
-            GameObject go = ctx.Resolve(path);
-            if (go == null)
-            {
-                Debug.LogWarning(ctx.Source + ": ref '" + path + "' not found");
-                return null;
-            }
-            string typeName = (string)jo["type"] ?? (string)jo["component"];
-            if (typeName != null)
-            {
-                Type ct = FindType(typeName);
-                Component c = ct != null ? go.GetComponent(ct) : go.GetComponent(typeName);
-                if (c == null)
-                    Debug.LogWarning(ctx.Source + ": ref '" + path + "' has no " + typeName);
-                return c;
-            }
-            return RefTo(go, type, ctx.Source + ": ref '" + path + "'");
-        }
+		static object ResolveRef(JObject jo, Type type, LoadContext ctx)
+		{
+			string path = (string)jo["ref"] ?? "";
+			GameObject go = ctx.Resolve(path);
+			if (go == null)
+			{
+				Debug.LogWarning(ctx.Source + ": ref '" + path + "' not found");
+				return null;
+			}
+			string typeName = (string)jo["type"] ?? (string)jo["component"];
+			if (typeName != null)
+			{
+				Type ct = FindType(typeName);
+				Component c = ct != null ? go.GetComponent(ct) : go.GetComponent(typeName);
+				if (c == null)
+					Debug.LogWarning(ctx.Source + ": ref '" + path + "' has no " + typeName);
+				return c;
+			}
+			return RefTo(go, type, ctx.Source + ": ref '" + path + "'");
+		}
 
-        static object RefTo(GameObject go, Type type, string what)
-        {
-            if (type == typeof(GameObject) || type == typeof(Object) || type == typeof(object))
-                return go;
-            if (type == typeof(Transform))
-                return go.m_Transform;
-            if (typeof(Component).IsAssignableFrom(type) || type.IsInterface)
-            {
-                Component c = go.GetComponent(type);
-                if (c == null)
-                    Debug.LogWarning(what + " has no " + type.Name);
-                return c;
-            }
-            throw new FormatException("a ref can't fill a " + type.Name);
-        }
+		static object RefTo(GameObject go, Type type, string what)
+		{
+			if (type == typeof(GameObject) || type == typeof(Object) || type == typeof(object))
+				return go;
+			if (type == typeof(Transform))
+				return go.m_Transform;
+			if (typeof(Component).IsAssignableFrom(type) || type.IsInterface)
+			{
+				Component c = go.GetComponent(type);
+				if (c == null)
+					Debug.LogWarning(what + " has no " + type.Name);
+				return c;
+			}
+			throw new FormatException("a ref can't fill a " + type.Name);
+		}
 
-        static object LoadResource(string path, Type type)
-        {
-            Type load = type;
-            if (type.IsArray || IsList(type) || !typeof(Object).IsAssignableFrom(type))
-                load = typeof(Object);
-            Object o = Resources.Load(path, load);
-            if (o == null)
-                Debug.LogWarning("resource '" + path + "' (" + type.Name + ") not found");
-            return o;
-        }
+		static object LoadResource(string path, Type type)
+		{
+			Type load = type;
+			if (type.IsArray || IsList(type) || !typeof(Object).IsAssignableFrom(type))
+				load = typeof(Object);
+			Object o = Resources.Load(path, load);
+			if (o == null)
+				Debug.LogWarning("resource '" + path + "' (" + type.Name + ") not found");
+			return o;
+		}
 
-        /// <summary>Host.Set: a runtime value converted to the field's type.</summary>
-        internal static object ConvertValue(object value, Type type, LoadContext ctx)
-        {
-            if (value == null)
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            if (type.IsInstanceOfType(value))
-                return value;
-            if (value is JToken tok)
-                return ReadValue(tok, type, ctx, 0);
-            if (value is GameObject go)
-                return RefTo(go, type, go.name);
-            if (value is Component comp)
-            {
-                if (type == typeof(GameObject))
-                    return comp.m_GameObject;
-                return RefTo(comp.m_GameObject, type, comp.name);
-            }
-            if (type.IsEnum)
-            {
-                if (value is string es)
-                    return Enum.Parse(type, es, true);
-                return Enum.ToObject(type, value);
-            }
-            if (value is string s)
-            {
-                if (typeof(Object).IsAssignableFrom(type))
-                    return LoadResource(s, type);
-                if (type.IsPrimitive)
-                    return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
-            }
-            if ((type.IsArray || IsList(type)) && value is IEnumerable items && !(value is string))
-            {
-                Type e = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var converted = new List<object>();
-                foreach (object item in items)
-                    converted.Add(ConvertValue(item, e, ctx));
-                if (type.IsArray)
-                {
-                    Array a = Array.CreateInstance(e, converted.Count);
-                    for (int i = 0; i < converted.Count; i++)
-                        a.SetValue(converted[i], i);
-                    return a;
-                }
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (object o in converted)
-                    list.Add(o);
-                return list;
-            }
-            if (value is IConvertible && (type.IsPrimitive || type == typeof(decimal) || type == typeof(string)))
-                return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-            throw new ArgumentException("can't set a " + type.Name + " from a " + value.GetType().Name);
-        }
+		/// <summary>Host.Set: a runtime value converted to the field's type.</summary>
+		internal static object ConvertValue(object value, Type type, LoadContext ctx)
+		{
+			if (value == null)
+				return type.IsValueType ? Activator.CreateInstance(type) : null;
+			if (type.IsInstanceOfType(value))
+				return value;
+			if (value is JToken tok)
+				return ReadValue(tok, type, ctx, 0);
+			if (value is GameObject go)
+				return RefTo(go, type, go.name);
+			if (value is Component comp)
+			{
+				if (type == typeof(GameObject))
+					return comp.m_GameObject;
+				return RefTo(comp.m_GameObject, type, comp.name);
+			}
+			if (type.IsEnum)
+			{
+				if (value is string es)
+					return Enum.Parse(type, es, true);
+				return Enum.ToObject(type, value);
+			}
+			if (value is string s)
+			{
+				if (typeof(Object).IsAssignableFrom(type))
+					return LoadResource(s, type);
+				if (type.IsPrimitive)
+					return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+			}
+			if ((type.IsArray || IsList(type)) && value is IEnumerable items && !(value is string))
+			{
+				Type e = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				var converted = new List<object>();
+				foreach (object item in items)
+					converted.Add(ConvertValue(item, e, ctx));
+				if (type.IsArray)
+				{
+					Array a = Array.CreateInstance(e, converted.Count);
+					for (int i = 0; i < converted.Count; i++)
+						a.SetValue(converted[i], i);
+					return a;
+				}
+				var list = (IList)Activator.CreateInstance(type);
+				foreach (object o in converted)
+					list.Add(o);
+				return list;
+			}
+			if (value is IConvertible && (type.IsPrimitive || type == typeof(decimal) || type == typeof(string)))
+				return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			throw new ArgumentException("can't set a " + type.Name + " from a " + value.GetType().Name);
+		}
 
-        // ------------------------------------------------------------ never null after deserialization
+		// ------------------------------------------------------------ never null after deserialization
 
-        /// <summary>Unity's deserialization never leaves serialized arrays, lists, strings or [Serializable]
-        /// class fields of scripts null; this applies that to game-declared fields.</summary>
-        internal static void Normalize(object target)
-        {
-            Normalize(target, 0);
-        }
+		/// <summary>Unity never leaves a script's serialized arrays, lists, strings or [Serializable] classes null.</summary>
+		internal static void Normalize(object target)
+		{
+			Normalize(target, 0);
+		}
 
-        static void Normalize(object target, int depth)
-        {
-            if (target == null || depth > 7)
-                return;
-            foreach (FieldInfo f in CopyFields(target.GetType()))
-            {
-                if (IsStubType(f.DeclaringType))
-                    continue;
-                Type ft = f.FieldType;
-                if (ft.IsValueType || typeof(Object).IsAssignableFrom(ft))
-                    continue;
-                object v = f.GetValue(target);
-                if (v == null)
-                {
-                    if (ft == typeof(string))
-                        f.SetValue(target, "");
-                    else if (ft.IsArray)
-                        f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (IsList(ft))
-                        f.SetValue(target, Activator.CreateInstance(ft));
-                    else if (depth < 7)
-                    {
-                        object instance = NewInstance(ft);
-                        f.SetValue(target, instance);
-                        Normalize(instance, depth + 1);
-                    }
-                }
-                else if (!(v is string) && !(v is IEnumerable))
-                {
-                    Normalize(v, depth + 1);
-                }
-            }
-        }
+		static void Normalize(object target, int depth)
+		{
+			if (target == null || depth > 7)
+				return;
+			foreach (FieldInfo f in CopyFields(target.GetType()))
+			{
+				if (IsStubType(f.DeclaringType))
+					continue;
+				Type ft = f.FieldType;
+				if (ft.IsValueType || typeof(Object).IsAssignableFrom(ft))
+					continue;
+				object v = f.GetValue(target);
+				if (v == null)
+				{
+					if (ft == typeof(string))
+						f.SetValue(target, "");
+					else if (ft.IsArray)
+						f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (IsList(ft))
+						f.SetValue(target, Activator.CreateInstance(ft));
+					else if (depth < 7)
+					{
+						object instance = NewInstance(ft);
+						f.SetValue(target, instance);
+						Normalize(instance, depth + 1);
+					}
+				}
+				else if (!(v is string) && !(v is IEnumerable))
+				{
+					Normalize(v, depth + 1);
+				}
+			}
+		}
 
-        // ------------------------------------------------------------ deep copy (Instantiate)
+		// ------------------------------------------------------------ deep copy (Instantiate)
 
-        internal static void CopyFieldValues(object src, object dst, Dictionary<object, object> map)
-        {
-            foreach (FieldInfo f in CopyFields(src.GetType()))
-                f.SetValue(dst, CloneValue(f.GetValue(src), map, 0));
-        }
+		internal static void CopyFieldValues(object src, object dst, Dictionary<object, object> map)
+		{
+			foreach (FieldInfo f in CopyFields(src.GetType()))
+				f.SetValue(dst, CloneValue(f.GetValue(src), map, 0));
+		}
 
-        /// <summary>A copy of a field value: objects inside the clone are remapped, others kept; arrays,
-        /// lists, [Serializable] classes and structs deep-copied.</summary>
-        internal static object CloneValue(object v, Dictionary<object, object> map, int depth)
-        {
-            if (v == null)
-                return null;
-            if (v is Object o)
-            {
-                object mapped;
-                return map != null && map.TryGetValue(o, out mapped) ? mapped : o;
-            }
-            Type t = v.GetType();
-            if (t.IsPrimitive || t.IsEnum || v is string || v is decimal)
-                return v;
-            if (t.IsValueType)
-            {
-                if (IsPlainStruct(t))
-                    return v;
-                foreach (FieldInfo f in CopyFields(t))
-                    f.SetValue(v, CloneValue(f.GetValue(v), map, depth + 1));
-                return v;
-            }
-            if (v is Delegate || depth > 16)
-                return depth > 16 ? v : null;
-            if (t.IsArray)
-            {
-                var a = (Array)v;
-                if (a.Rank != 1)
-                    return a.Clone();
-                Array c = Array.CreateInstance(t.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++)
-                    c.SetValue(CloneValue(a.GetValue(i), map, depth + 1), i);
-                return c;
-            }
-            if (t.IsGenericType)
-            {
-                Type def = t.GetGenericTypeDefinition();
-                if (def == typeof(List<>))
-                {
-                    var src = (IList)v;
-                    var list = (IList)Activator.CreateInstance(t);
-                    foreach (object item in src)
-                        list.Add(CloneValue(item, map, depth + 1));
-                    return list;
-                }
-                if (def == typeof(Dictionary<,>))
-                {
-                    var src = (IDictionary)v;
-                    var d = (IDictionary)Activator.CreateInstance(t);
-                    foreach (DictionaryEntry e in src)
-                        d[CloneValue(e.Key, map, depth + 1)] = CloneValue(e.Value, map, depth + 1);
-                    return d;
-                }
-                if (def == typeof(HashSet<>) || def == typeof(Queue<>) || def == typeof(Stack<>) || def == typeof(LinkedList<>))
-                {
-                    var items = new List<object>();
-                    foreach (object item in (IEnumerable)v)
-                        items.Add(CloneValue(item, map, depth + 1));
-                    if (def == typeof(Stack<>))
-                        items.Reverse();
-                    object c = Activator.CreateInstance(t);
-                    MethodInfo add = t.GetMethod(def == typeof(Queue<>) ? "Enqueue" : def == typeof(Stack<>) ? "Push" : def == typeof(LinkedList<>) ? "AddLast" : "Add",
-                        new[] { t.GetGenericArguments()[0] });
-                    foreach (object item in items)
-                        add.Invoke(c, new[] { item });
-                    return c;
-                }
-                return v;
-            }
-            if (IsSerializableType(t) || (IsStubType(t) && t.IsDefined(typeof(SerializableAttribute), false)))
-            {
-                object c = NewInstance(t);
-                foreach (FieldInfo f in CopyFields(t))
-                    f.SetValue(c, CloneValue(f.GetValue(v), map, depth + 1));
-                return c;
-            }
-            return v;
-        }
-    }
+		/// <summary>A copy of a field value: objects in the clone remapped; arrays, lists, classes and structs deep-copied.</summary>
+		internal static object CloneValue(object v, Dictionary<object, object> map, int depth)
+		{
+			if (v == null)
+				return null;
+			if (v is Object o)
+			{
+				object mapped;
+				return map != null && map.TryGetValue(o, out mapped) ? mapped : o;
+			}
+			Type t = v.GetType();
+			if (t.IsPrimitive || t.IsEnum || v is string || v is decimal)
+				return v;
+			if (t.IsValueType)
+			{
+				if (IsPlainStruct(t))
+					return v;
+				foreach (FieldInfo f in CopyFields(t))
+					f.SetValue(v, CloneValue(f.GetValue(v), map, depth + 1));
+				return v;
+			}
+			if (v is Delegate || depth > 16)
+				return depth > 16 ? v : null;
+			if (t.IsArray)
+			{
+				var a = (Array)v;
+				if (a.Rank != 1)
+					return a.Clone();
+				Array c = Array.CreateInstance(t.GetElementType(), a.Length);
+				for (int i = 0; i < a.Length; i++)
+					c.SetValue(CloneValue(a.GetValue(i), map, depth + 1), i);
+				return c;
+			}
+			if (t.IsGenericType)
+			{
+				Type def = t.GetGenericTypeDefinition();
+				if (def == typeof(List<>))
+				{
+					var src = (IList)v;
+					var list = (IList)Activator.CreateInstance(t);
+					foreach (object item in src)
+						list.Add(CloneValue(item, map, depth + 1));
+					return list;
+				}
+				if (def == typeof(Dictionary<,>))
+				{
+					var src = (IDictionary)v;
+					var d = (IDictionary)Activator.CreateInstance(t);
+					foreach (DictionaryEntry e in src)
+						d[CloneValue(e.Key, map, depth + 1)] = CloneValue(e.Value, map, depth + 1);
+					return d;
+				}
+				if (def == typeof(HashSet<>) || def == typeof(Queue<>) || def == typeof(Stack<>) || def == typeof(LinkedList<>))
+				{
+					var items = new List<object>();
+					foreach (object item in (IEnumerable)v)
+						items.Add(CloneValue(item, map, depth + 1));
+					if (def == typeof(Stack<>))
+						items.Reverse();
+					object c = Activator.CreateInstance(t);
+					MethodInfo add = t.GetMethod(def == typeof(Queue<>) ? "Enqueue" : def == typeof(Stack<>) ? "Push" : def == typeof(LinkedList<>) ? "AddLast" : "Add",
+						new[] { t.GetGenericArguments()[0] });
+					foreach (object item in items)
+						add.Invoke(c, new[] { item });
+					return c;
+				}
+				return v;
+			}
+			if (IsSerializableType(t) || (IsStubType(t) && t.IsDefined(typeof(SerializableAttribute), false)))
+			{
+				object c = NewInstance(t);
+				foreach (FieldInfo f in CopyFields(t))
+					f.SetValue(c, CloneValue(f.GetValue(v), map, depth + 1));
+				return c;
+			}
+			return v;
+		}
+	}
 }

@@ -1,73 +1,65 @@
-// Stand-in for Unity's math/physics/rendering enums: ForceMode, Space, RigidbodyConstraints, DepthTextureMode,
-// TextureFormat, FilterMode, CollisionFlags.
+// Stand-in for Unity's math/physics/rendering enums.
 using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode
-    {
-        Force = 0,
-        Acceleration = 5,
-        Impulse = 1,
-        VelocityChange = 2
-    }
+	public enum ForceMode
+	{
+		Force = 0,
+		Acceleration = 5,
+		Impulse = 1,
+		VelocityChange = 2
+	}
 
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
+	public enum Space
+	{
+		World = 0,
+		Self = 1
+	}
 
-    [Flags]
-    public enum RigidbodyConstraints
-    {
-        None = 0,
-        FreezePositionX = 2,
-        FreezePositionY = 4,
-        FreezePositionZ = 8,
-        FreezeRotationX = 16,
-        FreezeRotationY = 32,
-        FreezeRotationZ = 64,
-        FreezePosition = 14,
-        FreezeRotation = 112,
-        FreezeAll = 126
-    }
+	[Flags]
+	public enum RigidbodyConstraints
+	{
+		None = 0,
+		FreezePositionX = 2,
+		FreezePositionY = 4,
+		FreezePositionZ = 8,
+		FreezeRotationX = 16,
+		FreezeRotationY = 32,
+		FreezeRotationZ = 64,
+		FreezePosition = 14,
+		FreezeRotation = 112,
+		FreezeAll = 126
+	}
 
-    [Flags]
-    public enum DepthTextureMode
-    {
-        None = 0,
-        Depth = 1,
-        DepthNormals = 2,
-        MotionVectors = 4
-    }
+	[Flags]
+	public enum DepthTextureMode
+	{
+		None = 0,
+		Depth = 1,
+		DepthNormals = 2,
+		MotionVectors = 4
+	}
 
-    public enum TextureFormat
-    {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7
-    }
+	public enum TextureFormat
+	{
+		Alpha8 = 1,
+		ARGB4444 = 2,
+		RGB24 = 3,
+		RGBA32 = 4,
+		ARGB32 = 5,
+		RGB565 = 7
+	}
 
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
-    [Flags]
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4,
-        CollidedSides = 1,
-        CollidedAbove = 2,
-        CollidedBelow = 4
-    }
+	[Flags]
+	public enum CollisionFlags
+	{
+		None = 0,
+		Sides = 1,
+		Above = 2,
+		Below = 4,
+		CollidedSides = 1,
+		CollidedAbove = 2,
+		CollidedBelow = 4
+	}
 }

@@ -4,64 +4,50 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    [Serializable]
-    public struct Vector2 : IEquatable<Vector2>
-    {
-        public float x;
-        public float y;
+	[Serializable]
+	public struct Vector2 : IEquatable<Vector2>
+	{
+		public float x;
+		public float y;
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
+		public Vector2(float x, float y)
+		{
+			this.x = x;
+			this.y = y;
+		}
 
-        public void Set(float newX, float newY)
-        {
-            x = newX;
-            y = newY;
-        }
+		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 
-        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-        public static Vector2 one { get { return new Vector2(1f, 1f); } }
-        public static Vector2 down { get { return new Vector2(0f, -1f); } }
-        public static Vector2 right { get { return new Vector2(1f, 0f); } }
+		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
+		public static implicit operator Vector2(Vector3 v)
+		{
+			return new Vector2(v.x, v.y);
+		}
 
-        public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-        public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
+		public static implicit operator Vector3(Vector2 v)
+		{
+			return new Vector3(v.x, v.y, 0f);
+		}
 
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+		public bool Equals(Vector2 other)
+		{
+			return x.Equals(other.x) && y.Equals(other.y);
+		}
 
-        public static implicit operator Vector2(Vector3 v)
-        {
-            return new Vector2(v.x, v.y);
-        }
+		public override bool Equals(object other)
+		{
+			return other is Vector2 && Equals((Vector2)other);
+		}
 
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
-        }
+		public override int GetHashCode()
+		{
+			return x.GetHashCode() ^ (y.GetHashCode() << 2);
+		}
 
-        public bool Equals(Vector2 other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector2 && Equals((Vector2)other);
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-        }
-    }
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+		}
+	}
 }
