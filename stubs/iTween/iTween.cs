@@ -8,42 +8,12 @@ public static class iTween
 {
 	public enum EaseType
 	{
-		easeInQuad,
-		easeOutQuad,
-		easeInOutQuad,
-		easeInCubic,
-		easeOutCubic,
-		easeInOutCubic,
-		easeInQuart,
-		easeOutQuart,
-		easeInOutQuart,
-		easeInQuint,
-		easeOutQuint,
-		easeInOutQuint,
-		easeInSine,
-		easeOutSine,
-		easeInOutSine,
-		easeInExpo,
-		easeOutExpo,
-		easeInOutExpo,
-		easeInCirc,
-		easeOutCirc,
-		easeInOutCirc,
 		linear,
-		easeInBounce,
-		easeOutBounce,
-		easeInOutBounce,
-		easeInBack,
-		easeOutBack,
-		easeInOutBack,
-		easeInElastic,
-		easeOutElastic,
-		easeInOutElastic,
-		punch,
+		easeOutCubic,
 	}
 
 	/// <summary>The ease when a hash names none.</summary>
-	public const EaseType DefaultEase = EaseType.easeOutExpo;
+	public const EaseType DefaultEase = EaseType.linear;
 
 	enum Kind
 	{
