@@ -5,28 +5,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		OSXWebPlayer = 3,
-		OSXDashboardPlayer = 4,
-		WindowsWebPlayer = 5,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
-		WebGLPlayer = 17,
-		WSAPlayerX86 = 18,
-		WSAPlayerX64 = 19,
-		WSAPlayerARM = 20,
-		TizenPlayer = 23,
-		PSP2 = 24,
-		PS4 = 25,
-		XboxOne = 27,
-		SamsungTVPlayer = 28,
-		WiiU = 30,
-		tvOS = 31
+		Android = 11
 	}
 
 	public enum NetworkReachability

@@ -26,28 +26,20 @@ namespace UnityEngine
 		FreezePositionZ = 8,
 		FreezeRotationX = 16,
 		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
-		FreezeAll = 126
+		FreezeRotationZ = 64
 	}
 
 	[Flags]
 	public enum DepthTextureMode
 	{
 		None = 0,
-		Depth = 1,
-		DepthNormals = 2,
-		MotionVectors = 4
+		Depth = 1
 	}
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
 		RGB24 = 3,
 		RGBA32 = 4,
-		ARGB32 = 5,
 		RGB565 = 7
 	}
 
@@ -57,9 +49,6 @@ namespace UnityEngine
 		None = 0,
 		Sides = 1,
 		Above = 2,
-		Below = 4,
-		CollidedSides = 1,
-		CollidedAbove = 2,
-		CollidedBelow = 4
+		Below = 4
 	}
 }
