@@ -147,7 +147,15 @@ public class Commands
         var center = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
         Input.SetTouches(new Touch(0, center, Vector2.zero, TouchPhase.Began));
         Host.Step(1f / 60f);
-        item.Tap();
+        try
+        {
+            item.Tap();
+        }
+        catch (Exception e)
+        {
+            // As in Unity, a script's exception in an input handler is logged and the game goes on.
+            Debug.LogException(e);
+        }
         Input.SetTouches(new Touch(0, center, Vector2.zero, TouchPhase.Ended));
         Host.Step(1f / 60f);
     }

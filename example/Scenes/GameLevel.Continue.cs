@@ -11,7 +11,7 @@ public static partial class GameLevel
     static partial void AddContinue(string sceneName)
     {
         var view = GameObject.Find("HUD").transform.Find("ContinueView").GetComponent<GameContinueView>();
-        ContinueLabel(view.transform, "Title", new Vector3(0, 2, 0), "Game.continue");
+        Kit.Label("Title", view.transform, "Game.continue", new Vector3(0, 2, 0));
         foreach (string sub in new[] { "Base", "Additional" })
             ContinueButton(view.transform.Find(sub), "UseMiniChups", -2, "Service.miniChups").OnClick += view.Btn_UseMiniChups;
         ContinueButton(view.transform.Find("Base"), "UseAd", 2, "Game.video").OnClick += view.Btn_UseAd;
@@ -19,14 +19,6 @@ public static partial class GameLevel
 
     static tk2dUIItem ContinueButton(Transform parent, string name, float x, string key)
     {
-        return Kit.Add<tk2dUIItem>(ContinueLabel(parent, name, new Vector3(x, 0, 0), key));
-    }
-
-    static GameObject ContinueLabel(Transform parent, string name, Vector3 position, string key)
-    {
-        var go = Kit.Obj(name, parent, position);
-        Kit.Add<tk2dTextMesh>(go);
-        Kit.Add<LocalizedTextMesh>(go, "{\"_localizationKey\":\"" + key + "\"}");
-        return go;
+        return Kit.Add<tk2dUIItem>(Kit.Label(name, parent, key, new Vector3(x, 0, 0)));
     }
 }

@@ -17,14 +17,11 @@ public static class HomeScene
 
         var gui = Kit.Obj("GUI");
         Kit.Add<Animator>(gui).AddEvent("Anim", 1f, "GUIAnimEnd");
-        Kit.Add<tk2dSprite>(Kit.Obj("Logo", gui.transform), "{\"spriteNames\":[\"logo\"]}");
-        var loading = Kit.Obj("Loading", gui.transform, new Vector3(0f, -3f, 0f));
-        Kit.Add<tk2dTextMesh>(loading, "{\"color\":[1,1,1,0]}");
-        Kit.Add<LocalizedTextMesh>(loading, "{\"_localizationKey\":\"MainScreen.loading\"}");
+        Kit.Sprite(Kit.Obj("Logo", gui.transform), "logo");
+        Kit.Label("Loading", gui.transform, "MainScreen.loading", new Vector3(0f, -3f, 0f)).GetComponent<tk2dTextMesh>().color = new Color(1, 1, 1, 0);
         Kit.Add<HomeSceneGUIAnimation>(gui, "{\"_loadingTextMesh\":{\"ref\":\"GUI/Loading\"}}");
         var goal = Kit.Obj("DailyGoal", gui.transform, new Vector3(3f, -1f, 0f));
-        Host.Set(Kit.Add<HomeSceneDailyGoal>(goal), "_sprite",
-            Kit.Add<tk2dSprite>(goal, "{\"spriteNames\":[\"goal_collect\",\"goal_smash\",\"goal_grow\"]}"));
+        Host.Set(Kit.Add<HomeSceneDailyGoal>(goal), "_sprite", Kit.Sprite(goal, "goal_collect", "goal_smash", "goal_grow"));
 
         Kit.Add<HomeSceneMenuController>(Kit.Obj("MenuController"), "{\"_cameraPositions\":[{\"SceneCameraPos\":[0,12,-10]},"
             + "{\"SceneCameraPos\":[0,0,-10]}],\"_GIUAnimator\":{\"ref\":\"GUI\"}}");

@@ -7,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class MainScreen
 {
+    static readonly string[] Sounds = { "Music", "Sound" };
     static readonly string[] Schemes = { "Tilt", "Tap", "Joystick" };
 
     public static void Build()
@@ -15,24 +16,26 @@ public static class MainScreen
         Kit.Add<LevelChanger>(Kit.Obj("LevelChanger"));
         var options = Kit.Obj("Options");
         var page = Kit.Obj("Default", options.transform).transform;
-        Label("Title", page, "Options.title");
-        Label("Title", Kit.Obj("WithReplaykit", options.transform).transform, "Options.title");
+        Kit.Label("Title", page, "Options.title");
+        Kit.Label("Title", Kit.Obj("WithReplaykit", options.transform).transform, "Options.title");
         Kit.Add<OptionsSwaper>(options, "{\"_default\":{\"ref\":\"Default\"},\"_withReplaykit\":{\"ref\":\"WithReplaykit\"}}");
 
-        foreach (var row in new[] { "Music", "Sound" })
+        foreach (var row in Sounds)
         {
-            Kit.Add<tk2dUIItem>(Kit.Obj(row, page));
-            Kit.Add<tk2dSprite>(page.Find(row).gameObject, "{\"spriteNames\":[\"" + row.ToLower() + "_on\",\"" + row.ToLower() + "_off\"]}");
+            var item = Kit.Obj(row, page);
+            Kit.Add<tk2dUIItem>(item);
+            Kit.Sprite(item, row.ToLower() + "_on", row.ToLower() + "_off");
         }
-        Kit.Add<OptionsSoundController>(options, "{\"_optionsSound\":[" + string.Join(",", new[] { "Music", "Sound" }.Select(r =>
+        Kit.Add<OptionsSoundController>(options, "{\"_optionsSound\":[" + string.Join(",", Sounds.Select(r =>
             "{\"_soundType\":\"" + r.ToLower() + "\",\"UIItem\":{\"ref\":\"Default/" + r + "\"},\"_sprite\":{\"ref\":\"Default/" + r
             + "\"},\"_activeSpriteId\":0,\"_deactiveSpriteId\":1}")) + "]}");
 
         foreach (var scheme in Schemes)
         {
-            Kit.Add<tk2dUIItem>(Label(scheme, page, "Options." + scheme.ToLower()));
-            var status = Kit.Obj("Status", page.Find(scheme));
-            Kit.Add<tk2dSprite>(status, "{\"spriteNames\":[\"radio_off\",\"radio_on\"]}");
+            var label = Kit.Label(scheme, page, "Options." + scheme.ToLower());
+            Kit.Add<tk2dUIItem>(label);
+            var status = Kit.Obj("Status", label.transform);
+            Kit.Sprite(status, "radio_off", "radio_on");
             Kit.Add<MeshRenderer>(status).enabled = false;
         }
         Kit.Add<OptionsSchemeControllManager>(options, "{\"_schemeActiveColor\":[1,0.8,0,1],\"_schemeDeactiveColor\":[1,1,1,1],\"_controlSchemes\":["
@@ -50,18 +53,10 @@ public static class MainScreen
             + "\"_swipeButton\":{\"ref\":\"Default/Controls/ControlsSwipe\"},\"_currentControl\":{\"ref\":\"Default/Controls/Current\"}}");
 
         var record = Kit.Obj("Record", page);
-        Kit.Add<tk2dSprite>(Kit.Obj("On", record.transform), "{\"spriteNames\":[\"record_on\"]}");
-        Kit.Add<tk2dSprite>(Kit.Obj("Off", record.transform), "{\"spriteNames\":[\"record_off\"]}");
+        Kit.Sprite(Kit.Obj("On", record.transform), "record_on");
+        Kit.Sprite(Kit.Obj("Off", record.transform), "record_off");
         Kit.Add<Services.ReplayKitService.ReplayKitButton>(record, "{\"_active\":{\"ref\":\"Default/Record/On\"},\"_inactive\":{\"ref\":\"Default/Record/Off\"}}");
 
-        Kit.Add<OptionsBackButton>(Label("Back", page, "Options.back"));
-    }
-
-    static GameObject Label(string name, Transform parent, string key)
-    {
-        var go = Kit.Obj(name, parent);
-        Kit.Add<tk2dTextMesh>(go);
-        Kit.Add<LocalizedTextMesh>(go, "{\"_localizationKey\":\"" + key + "\"}");
-        return go;
+        Kit.Add<OptionsBackButton>(Kit.Label("Back", page, "Options.back"));
     }
 }

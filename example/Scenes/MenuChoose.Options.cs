@@ -6,7 +6,7 @@ public static partial class MenuChoose
     static partial void AddOptions()
     {
         var button = Kit.Obj("OptionsButton", null, new Vector3(5f, 3f, 0f));
-        Kit.Add<tk2dSprite>(button, "{\"spriteNames\":[\"options\"]}");
+        Kit.Sprite(button, "options");
         Kit.Add<OpenOptionsButton>(button, "{\"_loadConfig\":{\"Level\":\"OptionsScreen\"},\"SceneToReturnFromOptions\":{\"Level\":\"MenuChoose\"}}");
     }
 }

@@ -9,10 +9,8 @@ public static partial class MenuChoose
     static partial void AddSocial()
     {
         var gui = GameObject.Find("GUI").transform;
-        Kit.Add<MenuChooseFacebookLoginButton>(Sprite(gui, "FacebookButton", "button_facebook", true).gameObject);
-        Kit.Add<MenuChooseLeaderboardButton>(Sprite(gui, "LeaderboardButton", "button_leaderboard", true).gameObject);
-        gui.Find("FacebookButton").localPosition = new Vector3(-7, -2, 0);
-        gui.Find("LeaderboardButton").localPosition = new Vector3(7, -2, 0);
+        Kit.Add<MenuChooseFacebookLoginButton>(Sprite(gui, "FacebookButton", "button_facebook", true, new Vector3(-7, -2, 0)).gameObject);
+        Kit.Add<MenuChooseLeaderboardButton>(Sprite(gui, "LeaderboardButton", "button_leaderboard", true, new Vector3(7, -2, 0)).gameObject);
         Kit.Add<MenuChooseSocialDataLoader>(Kit.Obj("SocialDataLoader"));
 
         string[] cards = { "Trivor", "Rakaposhi", "Everest", "Freeride" };

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Level select. The swipe positions are 0, -1, -2 (Trivor, Rakaposhi, Everest) and -3 (free ride):
-/// position -k shows the card at x = 15.36 * k of the "Mountains" layer. The store, social, platform
-/// and options parts add their objects in files of their own.
+/// position -k shows the card at x = 15.36 * k of the "Mountains" layer. The social, platform and
+/// options parts add their objects in files of their own (the store's two buttons are here).
 /// </summary>
 public static partial class MenuChoose
 {
@@ -26,7 +26,7 @@ public static partial class MenuChoose
         var gui = Kit.Obj("GUI");
         Kit.Add<Animator>(gui).AddEvent("Anim", 2.5f, "GUIAnimEnd");
         Kit.Add<MenuChooseGUIAnimation>(gui);
-        Text(gui.transform, "Title", new Vector3(0, 4, 0), "MainScreen.challenges");
+        Kit.Label("Title", gui.transform, "MainScreen.challenges", new Vector3(0, 4, 0));
         var ride = Kit.Add<MenuChooseButtonToRide>(Kit.Obj("RideButton", gui.transform, new Vector3(7, -4, 0)));
         Kit.Add<PopupShowButton>(Kit.Obj("OpenShop", gui.transform, new Vector3(7, 4, 0)), "{\"_popupType\":\"Shop\"}");
         Kit.Add<PopupShowButton>(Kit.Obj("OpenUpgradeStore", gui.transform, new Vector3(-7, 4, 0)), "{\"_popupType\":\"UpgradeStore\"}");
@@ -45,13 +45,11 @@ public static partial class MenuChoose
         Kit.Add<MenuChooseMenuController>(Kit.Obj("MenuController"), "{\"_cameraPositions\":[{\"SceneCameraPos\":[0,0,-10]}]," +
             "\"_GIUAnimator\":{\"ref\":\"GUI\"},\"_cameraController\":{\"ref\":\"Swype\"}}");
 
-        AddStore();
         AddSocial();
         AddPlatform();
         AddOptions();
     }
 
-    static partial void AddStore();
     static partial void AddSocial();
     static partial void AddPlatform();
     static partial void AddOptions();
@@ -78,16 +76,10 @@ public static partial class MenuChoose
         Host.Set(button, "_costLabel", Kit.Add<tk2dTextMesh>(Kit.Obj("Cost", locked)));
     }
 
-    static tk2dSprite Sprite(Transform parent, string name, string sprite, bool visible)
+    static tk2dSprite Sprite(Transform parent, string name, string sprite, bool visible, Vector3 position = default(Vector3))
     {
-        return Kit.Add<tk2dSprite>(Kit.Obj(name, parent), "{\"spriteNames\":[\"" + sprite + "\"]" + (visible ? "}" : ",\"color\":[1,1,1,0]}"));
-    }
-
-    /// <summary>A tk2d text showing a localization key's text in the current language's font.</summary>
-    static void Text(Transform parent, string name, Vector3 position, string key)
-    {
-        var go = Kit.Obj(name, parent, position);
-        Kit.Add<tk2dTextMesh>(go);
-        Kit.Add<LocalizedTextMesh>(go, "{\"_localizationKey\":\"" + key + "\"}");
+        var s = Kit.Sprite(Kit.Obj(name, parent, position), sprite);
+        if (!visible) s.color = new Color(1, 1, 1, 0);
+        return s;
     }
 }

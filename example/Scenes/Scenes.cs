@@ -6,11 +6,6 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-    public static readonly string[] Names =
-    {
-        "HomeScene", "MenuChoose", "MainScreen", "GameLevel1", "GameLevel2", "GameLevel3", "Infinity", "TestScene"
-    };
-
     public static void RegisterAll()
     {
         Host.RegisterScene("HomeScene", HomeScene.Build);

@@ -6,8 +6,7 @@ using UnityEngine;
 public enum AndroidDialogResult
 {
 	YES = 0,
-	NO = 1,
-	CLOSED = 2
+	NO = 1
 }
 
 /// <summary>Stand-in extra: what AndroidDialog and AndroidMessage share, and the open pop-ups the host answers.</summary>
@@ -26,7 +25,6 @@ public abstract class AndroidNativePopup
 		Title = title;
 		Message = message;
 		Buttons = buttons;
-		IsOpen = true;
 		_open.Add(this);
 		Host.Record("AndroidNative " + kind + " \"" + title + "\" \"" + message + "\" [" + string.Join("|", buttons) + "]");
 	}
@@ -55,32 +53,21 @@ public abstract class AndroidNativePopup
 	/// <summary>The button labels, in order (a dialog: yes, no; a message: ok).</summary>
 	public string[] Buttons { get; private set; }
 
-	public bool IsOpen { get; private set; }
-
-	/// <summary>Presses a button by index (a dialog: 0 = yes, 1 = no; a message: 0 = ok).</summary>
+	/// <summary>Presses a button by index (a dialog: 0 = yes, 1 = no; a message: 0 = ok, which answers YES).</summary>
 	public void Answer(int button)
 	{
 		if (button < 0 || button >= Buttons.Length)
 		{
 			throw new ArgumentOutOfRangeException("button", "The " + Kind + " has " + Buttons.Length + " button(s)");
 		}
-		Finish(ResultOf(button), Buttons[button]);
-	}
-
-	protected abstract AndroidDialogResult ResultOf(int button);
-
-	private void Finish(AndroidDialogResult result, string label)
-	{
-		if (!IsOpen)
+		if (!_open.Remove(this))
 		{
 			throw new InvalidOperationException("The " + Kind + " \"" + Title + "\" is already answered");
 		}
-		IsOpen = false;
-		_open.Remove(this);
-		Host.Record("AndroidNative " + Kind + " \"" + Title + "\" answered " + label);
+		Host.Record("AndroidNative " + Kind + " \"" + Title + "\" answered " + Buttons[button]);
 		if (ActionComplete != null)
 		{
-			ActionComplete(result);
+			ActionComplete(button == 0 ? AndroidDialogResult.YES : AndroidDialogResult.NO);
 		}
 	}
 }
@@ -96,11 +83,6 @@ public class AndroidDialog : AndroidNativePopup
 	{
 		return new AndroidDialog(title, message, yes, no);
 	}
-
-	protected override AndroidDialogResult ResultOf(int button)
-	{
-		return button == 0 ? AndroidDialogResult.YES : AndroidDialogResult.NO;
-	}
 }
 
 public class AndroidMessage : AndroidNativePopup
@@ -113,10 +95,5 @@ public class AndroidMessage : AndroidNativePopup
 	public static AndroidMessage Create(string title, string message, string ok)
 	{
 		return new AndroidMessage(title, message, ok);
-	}
-
-	protected override AndroidDialogResult ResultOf(int button)
-	{
-		return AndroidDialogResult.YES;
 	}
 }

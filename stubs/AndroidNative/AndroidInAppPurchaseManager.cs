@@ -177,7 +177,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 			IsProductRetrievingInProcess = false;
 			if (!IsConnected)
 			{
-				Raise(ActionRetrieveProducsFinished, new BillingResult(BillingResult.RESPONSE_BILLING_UNAVAILABLE, "Billing service is not connected."));
+				Raise(ActionRetrieveProducsFinished, NotConnected(null));
 				return;
 			}
 			if (StandInNetwork.Offline)
@@ -213,7 +213,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 			BillingResult result;
 			if (!IsConnected)
 			{
-				result = new BillingResult(BillingResult.RESPONSE_BILLING_UNAVAILABLE, "Billing service is not connected.", purchase);
+				result = NotConnected(purchase);
 			}
 			else if (_skuList.All(p => p.SKU != SKU))
 			{
@@ -247,7 +247,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 			BillingResult result;
 			if (!IsConnected)
 			{
-				result = new BillingResult(BillingResult.RESPONSE_BILLING_UNAVAILABLE, "Billing service is not connected.", new GooglePurchaseTemplate { SKU = SKU });
+				result = NotConnected(owned ?? new GooglePurchaseTemplate { SKU = SKU });
 			}
 			else if (owned == null)
 			{
@@ -268,6 +268,11 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 	{
 		_inventory.Purchases.Clear();
 		_inventory.Purchases.AddRange(_owned);
+	}
+
+	private static BillingResult NotConnected(GooglePurchaseTemplate purchase)
+	{
+		return new BillingResult(BillingResult.RESPONSE_BILLING_UNAVAILABLE, "Billing service is not connected.", purchase);
 	}
 
 	private static void Raise(Action<BillingResult> action, BillingResult result)

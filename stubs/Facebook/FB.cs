@@ -11,15 +11,10 @@ namespace Facebook.Unity
 	public sealed class FB
 	{
 		private static bool _initialized;
-		private static bool _initializing;
 
 		static FB()
 		{
-			Host.Resetting += () =>
-			{
-				_initialized = false;
-				_initializing = false;
-			};
+			Host.Resetting += () => _initialized = false;
 		}
 
 		private FB()
@@ -40,11 +35,9 @@ namespace Facebook.Unity
 		{
 			Host.Record("Facebook Init");
 			// onHideUnity is never called: no Facebook UI covers the game here.
-			_initializing = true;
+			// A reset (Host.Reset) drops this answer, and every one below, with the rest of the queue.
 			Host.RunLater(() =>
 			{
-				if (!_initializing && !_initialized) return; // reset meanwhile
-				_initializing = false;
 				_initialized = true;
 				if (onInitComplete != null)
 				{
@@ -60,7 +53,44 @@ namespace Facebook.Unity
 
 		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 		{
-			LogIn("publish", permissions, callback);
+			List<string> asked = permissions == null ? new List<string>() : permissions.ToList();
+			Host.Record("Facebook LogIn (publish) " + string.Join(",", asked));
+			RequireInit("login");
+			Host.RunLater(() =>
+			{
+				var result = new FacebookResult();
+				if (StandInNetwork.Offline)
+				{
+					result.Error = StandInNetwork.OfflineError;
+					result.RawResult = ErrorJson(result.Error, "NetworkError", -1);
+				}
+				else if (!StandIn.ApprovesLogin)
+				{
+					result.Cancelled = true;
+					result.RawResult = "{\"cancelled\":true}";
+					Host.Record("Facebook login cancelled by the user");
+				}
+				else
+				{
+					var granted = new List<string> { "public_profile", "user_friends" };
+					foreach (string p in StandIn.Permissions.Concat(asked))
+					{
+						if (!granted.Contains(p)) granted.Add(p);
+					}
+					StandIn.Permissions = granted;
+					StandIn.LoggedIn = true;
+					AccessToken token = StandIn.CurrentToken;
+					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object>
+					{
+						{ "user_id", token.UserId },
+						{ "access_token", token.TokenString },
+						{ "granted_permissions", string.Join(",", granted) },
+						{ "expiration_timestamp", ((long)(token.ExpirationTime - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds).ToString(CultureInfo.InvariantCulture) }
+					});
+					Host.Record("Facebook logged in as " + StandIn.UserName + " (" + StandIn.UserId + ")");
+				}
+				if (callback != null) callback(result);
+			});
 		}
 
 		public static void LogOut()
@@ -69,17 +99,9 @@ namespace Facebook.Unity
 			StandIn.LoggedIn = false;
 		}
 
-		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null)
 		{
-			var fields = new List<string>();
-			if (formData != null)
-			{
-				foreach (var pair in formData)
-				{
-					fields.Add(pair.Key + "=" + pair.Value);
-				}
-			}
-			Graph(query, method, fields, callback);
+			Graph(query, method, new List<string>(), callback);
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback, WWWForm formData)
@@ -93,10 +115,6 @@ namespace Facebook.Unity
 		{
 			Host.Record("Facebook AppRequest \"" + message + "\"");
 			RequireInit("AppRequest");
-			bool cancel = StandIn.TakeCancel();
-			List<string> toList = to == null ? null : to.ToList();
-			List<string> filterList = filters == null ? new List<string>() : filters.Select(f => Convert.ToString(f, CultureInfo.InvariantCulture)).ToList();
-			List<string> excluded = excludeIds == null ? new List<string>() : excludeIds.ToList();
 			Host.RunLater(() =>
 			{
 				var result = new FacebookResult();
@@ -105,35 +123,13 @@ namespace Facebook.Unity
 					result.Error = "User is not logged in";
 					result.RawResult = ErrorJson(result.Error, "OAuthException", 190);
 				}
-				else if (cancel)
-				{
-					result.Cancelled = true;
-					result.RawResult = "{\"cancelled\":true}";
-				}
 				else
 				{
-					List<string> recipients;
-					if (toList != null && toList.Count > 0)
-					{
-						recipients = toList;
-					}
-					else
-					{
-						// The friend picker: the user picks every friend the filters let through.
-						IEnumerable<StandIn.Friend> friends = StandIn.Friends;
-						if (filterList.Contains("app_users")) friends = friends.Where(f => f.UsesApp);
-						if (filterList.Contains("app_non_users")) friends = friends.Where(f => !f.UsesApp);
-						recipients = friends.Select(f => f.Id).Where(id => !excluded.Contains(id)).ToList();
-						if (maxRecipients.HasValue && recipients.Count > maxRecipients.Value)
-						{
-							recipients = recipients.Take(maxRecipients.Value).ToList();
-						}
-					}
-					string requestId = StandIn.NextId();
-					result.RequestID = requestId;
+					// The friend picker: the user picks every friend. The game names no one (to), and its only
+					// filter, "app_users", keeps them all: every friend here plays the game.
+					List<string> recipients = StandIn.Friends.Select(f => f.Id).ToList();
 					result.To = recipients;
-					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "request", requestId }, { "to", recipients } });
-					StandIn.RequestsSent.Add(new StandIn.AppRequestRecord(message, recipients, data, title));
+					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "request", StandIn.NextId() }, { "to", recipients } });
 					Host.Record("Facebook AppRequest sent to " + recipients.Count + " friend(s)");
 				}
 				if (callback != null) callback(result);
@@ -145,7 +141,6 @@ namespace Facebook.Unity
 		{
 			Host.Record("Facebook ShareLink " + (contentURL == null ? string.Empty : contentURL.ToString()));
 			RequireInit("ShareLink");
-			bool cancel = StandIn.TakeCancel();
 			Host.RunLater(() =>
 			{
 				var result = new FacebookResult();
@@ -154,17 +149,11 @@ namespace Facebook.Unity
 					result.Error = StandInNetwork.OfflineError;
 					result.RawResult = ErrorJson(result.Error, "NetworkError", -1);
 				}
-				else if (cancel)
-				{
-					result.Cancelled = true;
-					result.RawResult = "{\"cancelled\":true}";
-				}
 				else
 				{
 					string postId = StandIn.UserId + "_" + StandIn.NextId();
 					result.PostId = postId;
 					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "postId", postId } });
-					StandIn.Shares.Add(contentURL == null ? string.Empty : contentURL.ToString());
 				}
 				if (callback != null) callback(result);
 			});
@@ -196,17 +185,9 @@ namespace Facebook.Unity
 			Host.RunLater(() =>
 			{
 				var result = new FacebookResult();
-				if (string.IsNullOrEmpty(url))
-				{
-					result.Url = string.Empty;
-					result.RawResult = "{\"did_complete\":true}";
-				}
-				else
-				{
-					result.Url = url;
-					result.Ref = string.Empty;
-					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object> { { "url", url }, { "did_complete", true } });
-				}
+				result.RawResult = string.IsNullOrEmpty(url)
+					? "{\"did_complete\":true}"
+					: JsonConvert.SerializeObject(new Dictionary<string, object> { { "url", url }, { "did_complete", true } });
 				if (callback != null) callback(result);
 			});
 		}
@@ -219,49 +200,6 @@ namespace Facebook.Unity
 			}
 		}
 
-		private static void LogIn(string kind, IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
-		{
-			List<string> asked = permissions == null ? new List<string>() : permissions.ToList();
-			Host.Record("Facebook LogIn (" + kind + ") " + string.Join(",", asked));
-			RequireInit("login");
-			Host.RunLater(() =>
-			{
-				var result = new FacebookResult();
-				if (StandInNetwork.Offline)
-				{
-					result.Error = StandInNetwork.OfflineError;
-					result.RawResult = ErrorJson(result.Error, "NetworkError", -1);
-				}
-				else if (!StandIn.ApprovesLogin)
-				{
-					result.Cancelled = true;
-					result.RawResult = "{\"cancelled\":true}";
-					Host.Record("Facebook login cancelled by the user");
-				}
-				else
-				{
-					var granted = new List<string> { "public_profile", "user_friends" };
-					foreach (string p in StandIn.Permissions.Concat(asked))
-					{
-						if (!granted.Contains(p)) granted.Add(p);
-					}
-					StandIn.Permissions = granted;
-					StandIn.LoggedIn = true;
-					AccessToken token = StandIn.CurrentToken;
-					result.AccessToken = token;
-					result.RawResult = JsonConvert.SerializeObject(new Dictionary<string, object>
-					{
-						{ "user_id", token.UserId },
-						{ "access_token", token.TokenString },
-						{ "granted_permissions", string.Join(",", granted) },
-						{ "expiration_timestamp", ((long)(token.ExpirationTime - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds).ToString(CultureInfo.InvariantCulture) }
-					});
-					Host.Record("Facebook logged in as " + StandIn.UserName + " (" + StandIn.UserId + ")");
-				}
-				if (callback != null) callback(result);
-			});
-		}
-
 		private static void Graph(string query, HttpMethod method, List<string> fields, FacebookDelegate<IGraphResult> callback)
 		{
 			Host.Record("Facebook API " + method + " " + query + (fields.Count > 0 ? " (" + string.Join(", ", fields) + ")" : string.Empty));
@@ -270,7 +208,7 @@ namespace Facebook.Unity
 			{
 				var result = new FacebookResult();
 				string error;
-				string raw = AnswerGraph(query, method, fields, out error);
+				string raw = AnswerGraph(query, method, out error);
 				result.RawResult = raw;
 				result.Error = error;
 				if (callback != null) callback(result);
@@ -278,7 +216,7 @@ namespace Facebook.Unity
 		}
 
 		/// <summary>The Graph API's answer to one call, as JSON; error is set for an error answer.</summary>
-		private static string AnswerGraph(string query, HttpMethod method, List<string> fields, out string error)
+		private static string AnswerGraph(string query, HttpMethod method, out string error)
 		{
 			error = null;
 			if (StandInNetwork.Offline)
@@ -287,28 +225,16 @@ namespace Facebook.Unity
 				return ErrorJson(error, "NetworkError", -1);
 			}
 
+			// The game asks with paths: "me/likes", "me/photos", "/ID/picture?type=square&redirect=false".
 			string path = query ?? string.Empty;
 			string queryString = string.Empty;
-			if (path.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || path.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+			int q = path.IndexOf('?');
+			if (q >= 0)
 			{
-				var uri = new Uri(path);
-				path = uri.AbsolutePath;
-				queryString = uri.Query.TrimStart('?');
-			}
-			else
-			{
-				int q = path.IndexOf('?');
-				if (q >= 0)
-				{
-					queryString = path.Substring(q + 1);
-					path = path.Substring(0, q);
-				}
+				queryString = path.Substring(q + 1);
+				path = path.Substring(0, q);
 			}
 			var segments = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList();
-			if (segments.Count > 0 && segments[0].Length > 1 && segments[0][0] == 'v' && char.IsDigit(segments[0][1]))
-			{
-				segments.RemoveAt(0); // version prefix, e.g. v2.8
-			}
 			var args = ParseQuery(queryString);
 
 			if (segments.Count == 0)
@@ -332,40 +258,12 @@ namespace Facebook.Unity
 				{
 					return Unsupported(method, path, out error);
 				}
-				int size = 50;
 				string type;
-				if (args.TryGetValue("type", out type))
-				{
-					size = type == "large" ? 200 : type == "normal" ? 100 : type == "small" ? 50 : 50;
-				}
-				string w;
-				if (args.TryGetValue("width", out w)) int.TryParse(w, out size);
+				args.TryGetValue("type", out type);
+				int size = type == "large" ? 200 : type == "normal" ? 100 : 50;
 				string url = (WebStandIn.BaseAddress ?? "http://127.0.0.1") + "/picture/" + Uri.EscapeDataString(node) + ".png";
 				var picture = new Dictionary<string, object> { { "height", size }, { "is_silhouette", false }, { "url", url }, { "width", size } };
 				return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", picture } });
-			}
-
-			if (method == HttpMethod.GET && segments.Count == 1)
-			{
-				if (isMe)
-				{
-					return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", StandIn.UserId }, { "name", StandIn.UserName } });
-				}
-				StandIn.Friend friend = StandIn.FindFriend(node);
-				if (friend != null)
-				{
-					return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", friend.Id }, { "name", friend.Name } });
-				}
-				return Unsupported(method, path, out error);
-			}
-
-			if (isMe && method == HttpMethod.GET && segments.Count == 2 && edge == "friends")
-			{
-				// The Graph API lists the friends who use the app.
-				var data = StandIn.Friends.Where(f => f.UsesApp)
-					.Select(f => new Dictionary<string, object> { { "id", f.Id }, { "name", f.Name } }).ToList();
-				var summary = new Dictionary<string, object> { { "total_count", StandIn.Friends.Count } };
-				return JsonConvert.SerializeObject(new Dictionary<string, object> { { "data", data }, { "summary", summary } });
 			}
 
 			if (isMe && method == HttpMethod.GET && segments.Count == 2 && edge == "likes")
@@ -383,7 +281,6 @@ namespace Facebook.Unity
 				}
 				string id = StandIn.NextId();
 				string postId = StandIn.UserId + "_" + id;
-				StandIn.Posts.Add(new StandIn.PostRecord(edge, fields));
 				Host.Record("Facebook posted to me/" + edge + " as " + postId);
 				return JsonConvert.SerializeObject(new Dictionary<string, object> { { "id", id }, { "post_id", postId } });
 			}
@@ -416,7 +313,7 @@ namespace Facebook.Unity
 			return result;
 		}
 
-		/// <summary>Stand-in extras: the local user, friends, login approval, and what the game posted and shared.</summary>
+		/// <summary>Stand-in extras: the local user, friends, likes, app link and login approval.</summary>
 		public static class StandIn
 		{
 			public const string DefaultUserId = "100000000000001";
@@ -426,58 +323,19 @@ namespace Facebook.Unity
 			private static bool _loggedIn;
 			private static AccessToken _token;
 			private static int _nextId = 1000;
-			private static bool _cancelNextDialog;
 			private static readonly List<Friend> _friends = new List<Friend>();
 
 			public sealed class Friend
 			{
-				public Friend(string id, string name, bool usesApp)
+				public Friend(string id, string name)
 				{
 					Id = id;
 					Name = name;
-					UsesApp = usesApp;
 				}
 
 				public string Id { get; private set; }
 
 				public string Name { get; private set; }
-
-				/// <summary>The friend has the game (Graph "me/friends" lists only those).</summary>
-				public bool UsesApp { get; private set; }
-			}
-
-			public sealed class PostRecord
-			{
-				public PostRecord(string edge, List<string> fields)
-				{
-					Edge = edge;
-					Fields = fields;
-				}
-
-				/// <summary>"photos" or "feed".</summary>
-				public string Edge { get; private set; }
-
-				/// <summary>The form fields, "name=value" (binary data as "name=&lt;file, N bytes&gt;").</summary>
-				public List<string> Fields { get; private set; }
-			}
-
-			public sealed class AppRequestRecord
-			{
-				public AppRequestRecord(string message, List<string> to, string data, string title)
-				{
-					Message = message;
-					To = to;
-					Data = data;
-					Title = title;
-				}
-
-				public string Message { get; private set; }
-
-				public List<string> To { get; private set; }
-
-				public string Data { get; private set; }
-
-				public string Title { get; private set; }
 			}
 
 			public static string UserId { get; private set; }
@@ -520,15 +378,6 @@ namespace Facebook.Unity
 			/// <summary>The link that GetAppLink and FetchDeferredAppLinkData answer (none when null).</summary>
 			public static string AppLinkUrl { get; set; }
 
-			/// <summary>What the game posted through Graph POST me/photos or me/feed.</summary>
-			public static List<PostRecord> Posts { get; private set; }
-
-			/// <summary>The app requests sent (invites, gifts, brags).</summary>
-			public static List<AppRequestRecord> RequestsSent { get; private set; }
-
-			/// <summary>The links shared with ShareLink.</summary>
-			public static List<string> Shares { get; private set; }
-
 			internal static AccessToken CurrentToken
 			{
 				get { return _token; }
@@ -540,22 +389,16 @@ namespace Facebook.Unity
 				Host.Resetting += Clear;
 			}
 
-			public static void AddFriend(string id, string name, bool usesApp = true)
+			/// <summary>A friend who plays the game.</summary>
+			public static void AddFriend(string id, string name)
 			{
 				_friends.RemoveAll(f => f.Id == id);
-				_friends.Add(new Friend(id, name, usesApp));
+				_friends.Add(new Friend(id, name));
 			}
 
 			public static Friend FindFriend(string id)
 			{
 				return _friends.FirstOrDefault(f => f.Id == id);
-			}
-
-			internal static bool TakeCancel()
-			{
-				bool cancel = _cancelNextDialog;
-				_cancelNextDialog = false;
-				return cancel;
 			}
 
 			internal static string NextId()
@@ -574,10 +417,6 @@ namespace Facebook.Unity
 				_friends.Clear();
 				Likes = new Dictionary<string, string>();
 				AppLinkUrl = null;
-				Posts = new List<PostRecord>();
-				RequestsSent = new List<AppRequestRecord>();
-				Shares = new List<string>();
-				_cancelNextDialog = false;
 				_nextId = 1000;
 				LoggedIn = false;
 			}

@@ -7,8 +7,7 @@ namespace Facebook.Unity
 	public enum HttpMethod
 	{
 		GET = 0,
-		POST = 1,
-		DELETE = 2
+		POST = 1
 	}
 
 	public delegate void InitDelegate();
@@ -63,17 +62,9 @@ namespace Facebook.Unity
 
 		public bool Cancelled { get; set; }
 
-		public AccessToken AccessToken { get; set; }
-
-		public string RequestID { get; set; }
-
 		public IEnumerable<string> To { get; set; }
 
 		public string PostId { get; set; }
-
-		public string Url { get; set; }
-
-		public string Ref { get; set; }
 
 		public FacebookResult()
 		{

@@ -7,8 +7,6 @@ namespace KHD
 {
 	public class FlurryAnalytics
 	{
-		private static FlurryAnalytics _instance;
-
 		/// <summary>Stand-in extra: one logged event.</summary>
 		public sealed class LoggedEvent
 		{
@@ -38,7 +36,7 @@ namespace KHD
 
 		static FlurryAnalytics()
 		{
-			Host.Resetting += () => _instance = null;
+			Host.Resetting += () => Instance = new FlurryAnalytics();
 		}
 
 		private FlurryAnalytics()
@@ -46,26 +44,13 @@ namespace KHD
 			Events = new List<LoggedEvent>();
 		}
 
-		public static FlurryAnalytics Instance
-		{
-			get
-			{
-				if (_instance == null)
-				{
-					_instance = new FlurryAnalytics();
-				}
-				return _instance;
-			}
-		}
+		public static FlurryAnalytics Instance { get; private set; } = new FlurryAnalytics();
 
 		/// <summary>Stand-in extra: the events logged, in order.</summary>
 		public List<LoggedEvent> Events { get; private set; }
 
 		/// <summary>Stand-in extra: StartSession was called.</summary>
 		public bool SessionStarted { get; private set; }
-
-		/// <summary>Stand-in extra: the API key the session started with (the Android one here).</summary>
-		public string ApiKey { get; private set; }
 
 		/// <summary>Stand-in extra: the version given to SetAppVersion.</summary>
 		public string AppVersion { get; private set; }
@@ -79,8 +64,7 @@ namespace KHD
 		public void StartSession(string iOSApiKey, string androidApiKey, bool sendErrorsToFlurry)
 		{
 			SessionStarted = true;
-			ApiKey = Application.platform == RuntimePlatform.Android ? androidApiKey : iOSApiKey;
-			Host.Record("Flurry StartSession " + ApiKey);
+			Host.Record("Flurry StartSession " + (Application.platform == RuntimePlatform.Android ? androidApiKey : iOSApiKey));
 		}
 
 		public void LogEvent(string eventName, bool isTimed = false)

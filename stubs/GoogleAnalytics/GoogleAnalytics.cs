@@ -5,8 +5,6 @@ using UnityEngine;
 
 public class GoogleAnalytics
 {
-	private static GoogleAnalytics _client;
-
 	/// <summary>Stand-in extra: one event hit.</summary>
 	public sealed class EventHit
 	{
@@ -43,7 +41,7 @@ public class GoogleAnalytics
 
 	static GoogleAnalytics()
 	{
-		Host.Resetting += () => _client = null;
+		Host.Resetting += () => Client = new GoogleAnalytics();
 	}
 
 	private GoogleAnalytics()
@@ -51,17 +49,7 @@ public class GoogleAnalytics
 		Hits = new List<EventHit>();
 	}
 
-	public static GoogleAnalytics Client
-	{
-		get
-		{
-			if (_client == null)
-			{
-				_client = new GoogleAnalytics();
-			}
-			return _client;
-		}
-	}
+	public static GoogleAnalytics Client { get; private set; } = new GoogleAnalytics();
 
 	/// <summary>Stand-in extra: the event hits sent, in order.</summary>
 	public List<EventHit> Hits { get; private set; }

@@ -10,19 +10,15 @@ namespace Heyzap
 
 		static HeyzapAds()
 		{
-			Host.Resetting += () => { IsStarted = false; PublisherId = null; };
+			Host.Resetting += () => IsStarted = false;
 		}
 
-		/// <summary>Stand-in extra: true once Start was called.</summary>
-		public static bool IsStarted { get; private set; }
-
-		/// <summary>Stand-in extra: the publisher id given to Start.</summary>
-		public static string PublisherId { get; private set; }
+		/// <summary>True once Start was called: before it the SDK fetches nothing.</summary>
+		internal static bool IsStarted { get; private set; }
 
 		public static void Start(string publisher_id, int options)
 		{
 			IsStarted = true;
-			PublisherId = publisher_id;
 			Host.Record("Heyzap Start " + publisher_id);
 			// Interstitials are fetched by the SDK itself: once it starts and after each one shown.
 			HZInterstitialAd.Fetch();
@@ -35,8 +31,6 @@ namespace Heyzap
 		internal const string DefaultTag = "default";
 
 		private readonly string _name;
-		private readonly bool _rewarded;
-		private readonly bool _autoFetch;
 		private bool _available;
 		private bool _fetching;
 		private bool _showing;
@@ -44,11 +38,9 @@ namespace Heyzap
 		private bool _skipNextReward;
 		private Action<string, string> _listener;
 
-		internal HZAdUnit(string name, bool rewarded, bool autoFetch)
+		internal HZAdUnit(string name)
 		{
 			_name = name;
-			_rewarded = rewarded;
-			_autoFetch = autoFetch;
 			Host.Resetting += Clear;
 		}
 
@@ -61,7 +53,7 @@ namespace Heyzap
 			_listener = listener;
 		}
 
-		internal void Fetch(string tag)
+		internal void Fetch()
 		{
 			Host.Record("Heyzap " + _name + " fetch");
 			// Before HeyzapAds.Start the SDK is not running and fetches nothing.
@@ -70,19 +62,17 @@ namespace Heyzap
 				return;
 			}
 			_fetching = true;
+			// A reset (Host.Reset) drops this and the calls below with the rest of the queue.
 			Host.RunLater(() =>
 			{
-				if (!_fetching)
-				{
-					return; // reset meanwhile
-				}
 				_fetching = false;
 				_available = true;
-				Raise("available", tag);
+				Raise("available", DefaultTag);
 			});
 		}
 
-		internal void Show(string tag)
+		/// <summary>rewarded: the ad pays a reward (incentivized); refetch: the SDK fetches the next one after "hide".</summary>
+		internal void Show(string tag, bool rewarded = false, bool refetch = false)
 		{
 			tag = string.IsNullOrEmpty(tag) ? DefaultTag : tag;
 			Host.Record("Heyzap " + _name + " show " + tag);
@@ -101,12 +91,10 @@ namespace Heyzap
 			_skipNextReward = false;
 			Host.RunLater(() =>
 			{
-				if (!_showing) return;
 				Raise("show", tag);
 				Host.RunLater(() =>
 				{
-					if (!_showing) return;
-					if (_rewarded)
+					if (rewarded)
 					{
 						string result = complete ? "incentivized_result_complete" : "incentivized_result_incomplete";
 						Host.Record("Heyzap " + _name + " " + result + " " + tag);
@@ -114,14 +102,13 @@ namespace Heyzap
 					}
 					Host.RunLater(() =>
 					{
-						if (!_showing) return;
 						_showing = false;
 						_available = false;
 						Host.Record("Heyzap " + _name + " hide " + tag);
 						Raise("hide", tag);
-						if (_autoFetch)
+						if (refetch)
 						{
-							Fetch(DefaultTag);
+							Fetch();
 						}
 					});
 				});
@@ -157,11 +144,12 @@ namespace Heyzap
 		}
 	}
 
-	public class HZVideoAd
+	/// <summary>Stand-in helper: the members the three ad kinds share, each kind with its own HZAdUnit (HZVideoAd: "video").</summary>
+	public abstract class HZAd<TKind>
 	{
 		public delegate void AdDisplayListener(string state, string tag);
 
-		private static readonly HZAdUnit Unit = new HZAdUnit("video", false, false);
+		internal static readonly HZAdUnit Unit = new HZAdUnit(typeof(TKind).Name.Substring(2, typeof(TKind).Name.Length - 4).ToLowerInvariant());
 
 		public static void SetDisplayListener(AdDisplayListener listener)
 		{
@@ -170,14 +158,17 @@ namespace Heyzap
 
 		public static void Fetch()
 		{
-			Unit.Fetch(HZAdUnit.DefaultTag);
+			Unit.Fetch();
 		}
 
 		public static bool IsAvailable()
 		{
 			return Unit.IsAvailable;
 		}
+	}
 
+	public class HZVideoAd : HZAd<HZVideoAd>
+	{
 		public static void Show()
 		{
 			Unit.Show(HZAdUnit.DefaultTag);
@@ -192,30 +183,11 @@ namespace Heyzap
 		public string Tag { get; set; }
 	}
 
-	public class HZIncentivizedAd
+	public class HZIncentivizedAd : HZAd<HZIncentivizedAd>
 	{
-		public delegate void AdDisplayListener(string state, string tag);
-
-		private static readonly HZAdUnit Unit = new HZAdUnit("incentivized", true, false);
-
-		public static void SetDisplayListener(AdDisplayListener listener)
-		{
-			Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
-		}
-
-		public static void Fetch()
-		{
-			Unit.Fetch(HZAdUnit.DefaultTag);
-		}
-
-		public static bool IsAvailable()
-		{
-			return Unit.IsAvailable;
-		}
-
 		public static void ShowWithOptions(HZIncentivizedShowOptions showOptions)
 		{
-			Unit.Show(showOptions == null ? null : showOptions.Tag);
+			Unit.Show(showOptions == null ? null : showOptions.Tag, rewarded: true);
 		}
 
 		/// <summary>Stand-in extra: the next Show fails (the listener gets "failed").</summary>
@@ -231,30 +203,11 @@ namespace Heyzap
 		}
 	}
 
-	public class HZInterstitialAd
+	public class HZInterstitialAd : HZAd<HZInterstitialAd>
 	{
-		public delegate void AdDisplayListener(string state, string tag);
-
-		private static readonly HZAdUnit Unit = new HZAdUnit("interstitial", false, true);
-
-		public static void SetDisplayListener(AdDisplayListener listener)
-		{
-			Unit.SetListener(listener == null ? null : new Action<string, string>(listener));
-		}
-
-		public static void Fetch()
-		{
-			Unit.Fetch(HZAdUnit.DefaultTag);
-		}
-
-		public static bool IsAvailable()
-		{
-			return Unit.IsAvailable;
-		}
-
 		public static void Show()
 		{
-			Unit.Show(HZAdUnit.DefaultTag);
+			Unit.Show(HZAdUnit.DefaultTag, refetch: true);
 		}
 	}
 }

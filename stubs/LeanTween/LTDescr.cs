@@ -35,16 +35,12 @@ public class LTDescr
 	internal Action<Vector3> onUpdateVector3;
 	internal Action<Color> onUpdateColor;
 
-	internal LTDescr(int id, Kind kind, GameObject gameObject, float time)
+	internal LTDescr(Kind kind, GameObject gameObject, float time)
 	{
-		this.id = id;
 		this.kind = kind;
 		this.gameObject = gameObject;
 		this.time = time;
 	}
-
-	/// <summary>Unique id of the tween.</summary>
-	public int id { get; private set; }
 
 	public LTDescr setDelay(float delay)
 	{
@@ -217,7 +213,7 @@ public class LTDescr
 				break;
 		}
 
-		if (onUpdateFloat != null) onUpdateFloat(kind == Kind.ValueFloat ? v.x : (kind == Kind.ValueVector3 ? v.x : eased));
+		if (onUpdateFloat != null) onUpdateFloat(kind == Kind.ValueFloat || kind == Kind.ValueVector3 ? v.x : eased);
 		if (onUpdateVector3 != null) onUpdateVector3(v);
 	}
 }

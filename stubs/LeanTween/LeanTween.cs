@@ -6,7 +6,6 @@ using UnityEngine;
 public static class LeanTween
 {
 	private static readonly List<LTDescr> _tweens = new List<LTDescr>();
-	private static int _lastId;
 
 	static LeanTween()
 	{
@@ -86,9 +85,10 @@ public static class LeanTween
 		}
 	}
 
-	static LTDescr Add(LTDescr.Kind kind, GameObject gameObject, Vector3 to, float time)
+	/// <summary>Starts a tween on the loop (iTween's MoveTo/ScaleTo start theirs here too).</summary>
+	internal static LTDescr Add(LTDescr.Kind kind, GameObject gameObject, Vector3 to, float time)
 	{
-		LTDescr tween = new LTDescr(++_lastId, kind, gameObject, time);
+		LTDescr tween = new LTDescr(kind, gameObject, time);
 		tween.to = to;
 		_tweens.Add(tween);
 		return tween;
@@ -146,7 +146,7 @@ public static class LeanTween
 		}
 	}
 
-	static void Remove(LTDescr tween)
+	internal static void Remove(LTDescr tween)
 	{
 		tween.removed = true;
 		_tweens.Remove(tween);
@@ -159,6 +159,5 @@ public static class LeanTween
 			tween.removed = true;
 		}
 		_tweens.Clear();
-		_lastId = 0;
 	}
 }

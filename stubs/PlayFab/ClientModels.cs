@@ -74,7 +74,6 @@ namespace PlayFab.ClientModels
 	{
 		public string StatisticName;
 		public bool? IncludeFacebookFriends;
-		public int? MaxResultsCount;
 	}
 
 	public class GetFriendLeaderboardAroundPlayerResult

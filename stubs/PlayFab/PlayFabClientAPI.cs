@@ -92,12 +92,7 @@ namespace PlayFab
 			Answer(errorCallback, true, () =>
 			{
 				PlayFabStandIn.Player me = PlayFabStandIn.LoggedInPlayer;
-				var info = new UserAccountInfo
-				{
-					PlayFabId = me.PlayFabId,
-					Created = me.Created,
-					FacebookInfo = new UserFacebookInfo { FacebookId = me.FacebookId, FullName = me.Name }
-				};
+				var info = new UserAccountInfo { PlayFabId = me.PlayFabId, Created = me.Created, FacebookInfo = FacebookInfo(me) };
 				if (resultCallback != null)
 				{
 					resultCallback(new GetAccountInfoResult { AccountInfo = info });
@@ -118,11 +113,7 @@ namespace PlayFab
 				{
 					foreach (PlayFabStandIn.Player friend in PlayFabStandIn.FacebookFriendsOfLoggedInPlayer())
 					{
-						friends.Add(new FriendInfo
-						{
-							FriendPlayFabId = friend.PlayFabId,
-							FacebookInfo = new UserFacebookInfo { FacebookId = friend.FacebookId, FullName = friend.Name }
-						});
+						friends.Add(new FriendInfo { FriendPlayFabId = friend.PlayFabId, FacebookInfo = FacebookInfo(friend) });
 					}
 				}
 				if (resultCallback != null)
@@ -161,7 +152,7 @@ namespace PlayFab
 		{
 			string statistic = request == null ? null : request.StatisticName;
 			bool facebook = request != null && request.IncludeFacebookFriends == true;
-			int max = request != null && request.MaxResultsCount.HasValue ? request.MaxResultsCount.Value : 10;
+			const int max = 10; // PlayFab's default page
 			Host.Record("PlayFab GetFriendLeaderboardAroundPlayer " + statistic);
 			Answer(errorCallback, true, () =>
 			{
@@ -198,6 +189,11 @@ namespace PlayFab
 			});
 		}
 
+		private static UserFacebookInfo FacebookInfo(PlayFabStandIn.Player player)
+		{
+			return new UserFacebookInfo { FacebookId = player.FacebookId, FullName = player.Name };
+		}
+
 		private static int Value(PlayFabStandIn.Player player, string statistic)
 		{
 			int value;
@@ -207,10 +203,9 @@ namespace PlayFab
 		/// <summary>Runs the call on a later frame: an error when offline or not logged in, else the call's work.</summary>
 		private static void Answer(Action<PlayFabError> errorCallback, bool needsLogin, Func<PlayFabError> work)
 		{
-			int generation = PlayFabStandIn.Generation;
+			// A reset (Host.Reset) drops the answer with the rest of the queue.
 			Host.RunLater(() =>
 			{
-				if (generation != PlayFabStandIn.Generation) return; // reset meanwhile
 				PlayFabError error;
 				if (StandInNetwork.Offline)
 				{
@@ -278,8 +273,6 @@ namespace PlayFab
 			get { return _players.AsReadOnly(); }
 		}
 
-		internal static int Generation { get; private set; }
-
 		/// <summary>Seeds (or updates) the player with this Facebook id and statistics by name; returns the PlayFab id.</summary>
 		public static string AddPlayer(string facebookId, string name, Dictionary<string, int> stats = null)
 		{
@@ -346,7 +339,6 @@ namespace PlayFab
 			_nextPlayer = 0;
 			_nextTicket = 0;
 			LoggedInPlayer = null;
-			Generation++;
 		}
 	}
 }

@@ -92,20 +92,14 @@ namespace UnityEngine
 			CheckAlive();
 			Host.Record("AndroidJava " + _className + "." + methodName + "(" + FormatArgs(args) + ")");
 
-			switch (methodName)
+			// The game only shows (the rich media banner); the user closes it (RichMediaService.StandInClose).
+			if (methodName == "show")
 			{
-				case "show":
-					_flags["isShowing"] = true;
-					if (_className == RichMediaService.JavaClassName)
-					{
-						RichMediaService.JavaShown(this);
-					}
-					break;
-				case "hide":
-				case "close":
-				case "dismiss":
-					_flags["isShowing"] = false;
-					break;
+				_flags["isShowing"] = true;
+				if (_className == RichMediaService.JavaClassName)
+				{
+					RichMediaService.JavaShown(this);
+				}
 			}
 
 			if (returnType == null)

@@ -203,10 +203,8 @@ namespace SmartLocalization
 				{
 					continue;
 				}
-				string[] parts = line.Split('|');
-				string code = parts[0].Trim();
-				string englishName = parts.Length > 1 ? parts[1].Trim() : code;
-				list.Add(new SmartCultureInfo(code, englishName));
+				// code|English name|native name: the game needs the code only.
+				list.Add(new SmartCultureInfo(line.Split('|')[0].Trim()));
 			}
 			return list;
 		}

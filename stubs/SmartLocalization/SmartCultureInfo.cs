@@ -1,24 +1,13 @@
-// Stand-in for Smart Localization's SmartCultureInfo: a language the game ships (code and names).
+// Stand-in for Smart Localization's SmartCultureInfo: a language the game ships (its code).
 namespace SmartLocalization
 {
 	public class SmartCultureInfo
 	{
 		public string languageCode;
-		public string englishName;
 
-		public SmartCultureInfo()
-		{
-		}
-
-		public SmartCultureInfo(string languageCode, string englishName)
+		public SmartCultureInfo(string languageCode)
 		{
 			this.languageCode = languageCode;
-			this.englishName = englishName;
-		}
-
-		public override string ToString()
-		{
-			return languageCode + " (" + englishName + ")";
 		}
 	}
 }

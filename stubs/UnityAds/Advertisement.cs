@@ -22,7 +22,6 @@ namespace UnityEngine.Advertisements
 		private static bool _initialized;
 		private static bool _initializing;
 		private static bool _showing;
-		private static ShowResult _nextResult = ShowResult.Finished;
 
 		static Advertisement()
 		{
@@ -31,9 +30,6 @@ namespace UnityEngine.Advertisements
 				_initialized = false;
 				_initializing = false;
 				_showing = false;
-				_nextResult = ShowResult.Finished;
-				GameId = null;
-				TestMode = false;
 			};
 		}
 
@@ -48,25 +44,17 @@ namespace UnityEngine.Advertisements
 			get { return _initialized; }
 		}
 
-		/// <summary>Stand-in extra: the game id given to Initialize.</summary>
-		public static string GameId { get; private set; }
-
-		/// <summary>Stand-in extra: the test mode given to Initialize.</summary>
-		public static bool TestMode { get; private set; }
-
 		public static void Initialize(string appId, bool testMode)
 		{
 			Host.Record("UnityAds Initialize " + appId + (testMode ? " test" : string.Empty));
-			GameId = appId;
-			TestMode = testMode;
 			if (_initialized || _initializing)
 			{
 				return;
 			}
 			_initializing = true;
+			// A reset (Host.Reset) drops the calls queued here with the rest of the queue.
 			Host.RunLater(() =>
 			{
-				if (!_initializing) return;
 				_initializing = false;
 				_initialized = true;
 			});
@@ -89,13 +77,10 @@ namespace UnityEngine.Advertisements
 			}
 
 			_showing = true;
-			ShowResult result = _nextResult;
-			_nextResult = ShowResult.Finished;
 			Host.RunLater(() =>
 			{
-				if (!_showing) return;
 				_showing = false;
-				Answer(callback, result, zoneId);
+				Answer(callback, ShowResult.Finished, zoneId);
 			});
 		}
 

@@ -86,7 +86,12 @@ namespace UnityEngine
 
 		internal static void RaiseTweenStep()
 		{
-			Action handlers = TweenStep;
+			Raise(TweenStep);
+		}
+
+		/// <summary>Calls each handler in turn; one that throws is logged and the others still run.</summary>
+		static void Raise(Action handlers)
+		{
 			if (handlers == null)
 				return;
 			foreach (Action a in handlers.GetInvocationList())
@@ -139,21 +144,7 @@ namespace UnityEngine
 			Resources.ClearCache();
 			s_Events.Clear();
 			QuitRequested = false;
-			Action handlers = Resetting;
-			if (handlers != null)
-			{
-				foreach (Action a in handlers.GetInvocationList())
-				{
-					try
-					{
-						a();
-					}
-					catch (Exception e)
-					{
-						Debug.LogException(e);
-					}
-				}
-			}
+			Raise(Resetting);
 		}
 
 		// ---------------------------------------------------------------- output

@@ -1,18 +1,16 @@
 // Stand-in for Unity's UnityEngine.WWW: a real HTTP GET (to RedirectTo when set), done from the next frame on.
 using System;
 using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		private static readonly object ClientLock = new object();
 		private static HttpClient _directClient;
 		private static HttpClient _client;
 
-		private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
 		private readonly Task _task;
 		private readonly int _startFrame;
 		private volatile bool _done;
@@ -22,8 +20,8 @@ namespace UnityEngine
 		/// <summary>Stand-in extra (host setting): a base address every request goes to, keeping path and query.</summary>
 		public static string RedirectTo { get; set; }
 
-		/// <summary>Stand-in extra (host setting): how long (real ms) a check of a pending request waits for it.</summary>
-		public static int WaitMilliseconds { get; set; } = 5000;
+		/// <summary>How long (real ms) a check of a pending request waits for it.</summary>
+		private const int WaitMilliseconds = 5000;
 
 		public WWW(string url)
 		{
@@ -84,14 +82,6 @@ namespace UnityEngine
 			get { return !isDone; }
 		}
 
-		public void Dispose()
-		{
-			if (!_done)
-			{
-				_cancel.Cancel();
-			}
-		}
-
 		private void WaitInLaterFrame()
 		{
 			if (_done || _task == null || Time.frameCount <= _startFrame)
@@ -126,16 +116,16 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpResponseMessage response = await Client(direct).GetAsync(target, _cancel.Token).ConfigureAwait(false))
+				using (HttpResponseMessage response = await Client(direct).GetAsync(target).ConfigureAwait(false))
 				{
-					byte[] body = await response.Content.ReadAsByteArrayAsync(_cancel.Token).ConfigureAwait(false);
+					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					string failure = response.IsSuccessStatusCode ? null : ((int)response.StatusCode) + " " + response.ReasonPhrase;
 					Finish(body, failure);
 				}
 			}
 			catch (OperationCanceledException)
 			{
-				Finish(null, _cancel.IsCancellationRequested ? "Aborted" : "Timeout was reached");
+				Finish(null, "Timeout was reached");
 			}
 			catch (HttpRequestException e)
 			{

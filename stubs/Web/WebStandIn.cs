@@ -13,7 +13,6 @@ namespace UnityEngine
 	public static class WebStandIn
 	{
 		private static readonly object Gate = new object();
-		private static readonly List<string> _requests = new List<string>();
 		private static TcpListener _listener;
 		private static string _baseAddress;
 
@@ -90,30 +89,9 @@ namespace UnityEngine
 					{
 						return;
 					}
-					string[] lines = head.Split(new[] { "\r\n" }, StringSplitOptions.None);
-					string[] requestLine = lines[0].Split(' ');
-					string method = requestLine.Length > 0 ? requestLine[0] : "GET";
+					// WWW sends only GETs, without a body: the request line names what to answer.
+					string[] requestLine = head.Split(new[] { "\r\n" }, StringSplitOptions.None)[0].Split(' ');
 					string target = requestLine.Length > 1 ? requestLine[1] : "/";
-					int contentLength = 0;
-					foreach (string line in lines)
-					{
-						if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
-						{
-							int.TryParse(line.Substring("Content-Length:".Length).Trim(), out contentLength);
-						}
-					}
-					var discard = new byte[4096];
-					while (contentLength > 0)
-					{
-						int read = await stream.ReadAsync(discard, 0, Math.Min(discard.Length, contentLength)).ConfigureAwait(false);
-						if (read <= 0) break;
-						contentLength -= read;
-					}
-					lock (Gate)
-					{
-						_requests.Add(method + " " + target);
-					}
-
 					bool image = IsImagePath(target);
 					byte[] body = image ? BlankPng : Encoding.UTF8.GetBytes(PageBody);
 					string header = "HTTP/1.1 200 OK\r\n" +
@@ -122,10 +100,7 @@ namespace UnityEngine
 									"Connection: close\r\n\r\n";
 					byte[] headerBytes = Encoding.ASCII.GetBytes(header);
 					await stream.WriteAsync(headerBytes, 0, headerBytes.Length).ConfigureAwait(false);
-					if (method != "HEAD")
-					{
-						await stream.WriteAsync(body, 0, body.Length).ConfigureAwait(false);
-					}
+					await stream.WriteAsync(body, 0, body.Length).ConfigureAwait(false);
 					await stream.FlushAsync().ConfigureAwait(false);
 				}
 				catch (Exception)

@@ -44,12 +44,8 @@ public class tk2dTextMesh : MonoBehaviour
 		set { _font = value; }
 	}
 
-	/// <summary>Stand-in extra: how many times Commit ran (a mesh rebuild in tk2d).</summary>
-	public int CommitCount { get; private set; }
-
 	/// <summary>tk2d rebuilds the mesh here; the stand-in keeps its values as they are.</summary>
 	public void Commit()
 	{
-		CommitCount++;
 	}
 }

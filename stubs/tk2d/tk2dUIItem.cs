@@ -7,12 +7,7 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnDown;
 	public event Action OnRelease;
 	public event Action OnClick;
-	public event Action<tk2dUIItem> OnDownUIItem;
 	public event Action<tk2dUIItem> OnReleaseUIItem;
-	public event Action<tk2dUIItem> OnClickUIItem;
-
-	/// <summary>True between the down and the release of a press.</summary>
-	public bool IsPressed { get; private set; }
 
 	/// <summary>Stand-in extra: a press and release (down, release, click); false when inactive or disabled.</summary>
 	public bool Tap()
@@ -22,11 +17,7 @@ public class tk2dUIItem : MonoBehaviour
 			return false;
 		}
 
-		IsPressed = true;
 		if (OnDown != null) OnDown();
-		if (OnDownUIItem != null) OnDownUIItem(this);
-
-		IsPressed = false;
 		if (OnRelease != null) OnRelease();
 		if (OnReleaseUIItem != null) OnReleaseUIItem(this);
 
@@ -36,14 +27,17 @@ public class tk2dUIItem : MonoBehaviour
 			return true;
 		}
 		if (OnClick != null) OnClick();
-		if (OnClickUIItem != null) OnClickUIItem(this);
 		return true;
 	}
 
 	bool CanTap()
 	{
+		if (this == null || !enabled || !gameObject.activeInHierarchy)
+		{
+			return false;
+		}
 		// A disabled collider takes no touches (tk2d hits items through their colliders).
-		Collider c = this != null ? GetComponent<Collider>() : null;
-		return this != null && enabled && gameObject.activeInHierarchy && (c == null || c.enabled);
+		Collider c = GetComponent<Collider>();
+		return c == null || c.enabled;
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		// Runtime state: not copied by Instantiate.
 		[NonSerialized] private Dictionary<string, bool> m_Bools;
-		[NonSerialized] private HashSet<string> m_Triggers;
 		[SerializeField] private List<AnimatorEvent> m_Events = new List<AnimatorEvent>();
 		[NonSerialized] private string m_State = "";
 
@@ -29,7 +28,7 @@ namespace UnityEngine
 			set { m_Speed = value; }
 		}
 
-		// Stand-in extra: the name last passed to Play or SetTrigger.
+		// Stand-in extra: the name last passed to SetTrigger.
 		public string currentState
 		{
 			get { return m_State; }
@@ -50,7 +49,6 @@ namespace UnityEngine
 
 		public void SetTrigger(string name)
 		{
-			Triggers().Add(name);
 			m_State = name;
 			RaiseEvents(name);
 		}
@@ -62,19 +60,6 @@ namespace UnityEngine
 				m_Bools = new Dictionary<string, bool>();
 			}
 			m_Bools[name] = value;
-		}
-
-		public void Update(float deltaTime)
-		{
-		}
-
-		private HashSet<string> Triggers()
-		{
-			if (m_Triggers == null)
-			{
-				m_Triggers = new HashSet<string>();
-			}
-			return m_Triggers;
 		}
 
 		private void RaiseEvents(string trigger)

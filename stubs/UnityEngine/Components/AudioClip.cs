@@ -5,10 +5,6 @@ namespace UnityEngine
 	{
 		private float m_Length = 1f;
 
-		public AudioClip()
-		{
-		}
-
 		// Stand-in extra: settable, so a test or builder can give a clip its duration.
 		public float length
 		{

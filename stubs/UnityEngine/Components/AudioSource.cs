@@ -11,7 +11,6 @@ namespace UnityEngine
 
 		// Runtime state: not copied by Instantiate.
 		[System.NonSerialized] private bool m_Playing;
-		[System.NonSerialized] private bool m_Paused;
 		[System.NonSerialized] private float m_StartTime;
 		[System.NonSerialized] private float m_OneShotsEnd = float.NegativeInfinity;
 
@@ -35,14 +34,7 @@ namespace UnityEngine
 
 		public bool isPlaying
 		{
-			get
-			{
-				if (m_Paused)
-				{
-					return false;
-				}
-				return MainPlaying() || Now < m_OneShotsEnd;
-			}
+			get { return MainPlaying() || Now < m_OneShotsEnd; }
 		}
 
 		public void Play()
@@ -52,7 +44,6 @@ namespace UnityEngine
 				return;
 			}
 			m_Playing = true;
-			m_Paused = false;
 			m_StartTime = Now;
 		}
 

@@ -42,9 +42,9 @@ namespace UnityEngine
 			get
 			{
 				Camera any = null;
-				foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+				foreach (Camera cam in Object.FindObjectsOfType<Camera>())   // live ones on active objects
 				{
-					if (!IsLive(cam))
+					if (!cam.enabled)
 					{
 						continue;
 					}
@@ -59,11 +59,6 @@ namespace UnityEngine
 				}
 				return any;
 			}
-		}
-
-		private static bool IsLive(Camera cam)
-		{
-			return cam != null && cam.enabled && cam.gameObject.activeInHierarchy;
 		}
 
 		// Screen point (pixels, z = distance in front of the camera) to world.

@@ -11,16 +11,12 @@ namespace UnityEngine
 			public readonly Dictionary<string, Color> Colors = new Dictionary<string, Color>();
 			public readonly Dictionary<string, float> Floats = new Dictionary<string, float>();
 			public readonly Dictionary<string, Texture> Textures = new Dictionary<string, Texture>();
-			public readonly Dictionary<string, Vector2> Offsets = new Dictionary<string, Vector2>();
-			public readonly Dictionary<string, Vector2> Scales = new Dictionary<string, Vector2>();
 
 			public void CopyFrom(Properties o)
 			{
 				foreach (KeyValuePair<string, Color> p in o.Colors) Colors[p.Key] = p.Value;
 				foreach (KeyValuePair<string, float> p in o.Floats) Floats[p.Key] = p.Value;
 				foreach (KeyValuePair<string, Texture> p in o.Textures) Textures[p.Key] = p.Value;
-				foreach (KeyValuePair<string, Vector2> p in o.Offsets) Offsets[p.Key] = p.Value;
-				foreach (KeyValuePair<string, Vector2> p in o.Scales) Scales[p.Key] = p.Value;
 			}
 		}
 
@@ -61,11 +57,8 @@ namespace UnityEngine
 				return;
 			}
 			name = source.name;
-			renderQueue = source.renderQueue;
 			P.CopyFrom(source.P);
 		}
-
-		public int renderQueue = 2000;
 
 		public Color color
 		{

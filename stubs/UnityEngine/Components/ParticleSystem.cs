@@ -17,14 +17,12 @@ namespace UnityEngine
 		{
 			Unstarted,
 			Playing,
-			Paused,
 			Stopped
 		}
 
 		// Runtime state: not copied by Instantiate.
 		[NonSerialized] private State m_State = State.Unstarted;
 		[NonSerialized] private float m_StartTime;
-		[NonSerialized] private float m_PausedTime;
 
 		public float emissionRate { get { return m_EmissionRate; } set { m_EmissionRate = value; } }
 
@@ -38,12 +36,7 @@ namespace UnityEngine
 
 		public void Play(bool withChildren)
 		{
-			State s = Current();
-			if (s == State.Paused)
-			{
-				m_StartTime += Time.time - m_PausedTime;
-			}
-			else if (s != State.Playing)
+			if (Current() != State.Playing)
 			{
 				m_StartTime = Time.time;
 			}

@@ -39,12 +39,6 @@ namespace UnityEngine
 			set { SetSlot(0, value); }
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return m_Materials == null ? new Material[0] : (Material[])m_Materials.Clone(); }
-			set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-		}
-
 		// Like Unity: the first access gives this renderer its own copy of the shared material.
 		public Material material
 		{
@@ -73,10 +67,6 @@ namespace UnityEngine
 					result[i] = Instance(i);
 				}
 				return result;
-			}
-			set
-			{
-				sharedMaterials = value;
 			}
 		}
 

@@ -3,10 +3,6 @@ namespace UnityEngine
 {
 	public class Sprite : Object
 	{
-		public Sprite()
-		{
-		}
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			Sprite sprite = new Sprite();

@@ -10,16 +10,14 @@ namespace UnityEngine
 		internal int m_Width = 2;
 		internal int m_Height = 2;
 
-		public virtual int width
+		public int width
 		{
 			get { return m_Width; }
-			set { m_Width = value; }
 		}
 
-		public virtual int height
+		public int height
 		{
 			get { return m_Height; }
-			set { m_Height = value; }
 		}
 	}
 
@@ -42,18 +40,6 @@ namespace UnityEngine
 			m_Width = Math.Max(0, width);
 			m_Height = Math.Max(0, height);
 			m_Format = format;
-		}
-
-		public override int width
-		{
-			get { return m_Width; }
-			set { throw new InvalidOperationException("Texture2D width cannot be set; use Resize."); }
-		}
-
-		public override int height
-		{
-			get { return m_Height; }
-			set { throw new InvalidOperationException("Texture2D height cannot be set; use Resize."); }
 		}
 
 		// Nothing is drawn here, so the read pixels stay blank.
@@ -94,7 +80,7 @@ namespace UnityEngine
 
 	internal static class ImageHeader
 	{
-		private static readonly byte[] PngSignature = { 137, 80, 78, 71, 13, 10, 26, 10 };
+		internal static readonly byte[] PngSignature = { 137, 80, 78, 71, 13, 10, 26, 10 };
 
 		public static bool TryReadSize(byte[] data, out int width, out int height)
 		{
@@ -208,10 +194,10 @@ namespace UnityEngine
 
 			using (MemoryStream png = new MemoryStream())
 			{
-				png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+				png.Write(ImageHeader.PngSignature, 0, 8);
 				WriteChunk(png, "IHDR", header);
 				WriteChunk(png, "IDAT", compressed);
-				WriteChunk(png, "IEND", new byte[0]);
+				WriteChunk(png, "IEND", Array.Empty<byte>());
 				return png.ToArray();
 			}
 		}

@@ -58,15 +58,11 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
-			return LoadAsync(Host.SceneIndex(levelName), levelName);
-		}
-
-		static AsyncOperation LoadAsync(int index, string label)
-		{
+			int index = Host.SceneIndex(levelName);
 			var op = new AsyncOperation();
-			if (Host.GetScene(index) == null)
+			if (index < 0)
 			{
-				Debug.LogError("Level '" + label + "' couldn't be loaded because it has not been added to the build settings.");
+				Debug.LogError("Level '" + levelName + "' couldn't be loaded because it has not been added to the build settings.");
 				op.m_IsDone = true;
 				op.m_Progress = 1f;
 				return op;

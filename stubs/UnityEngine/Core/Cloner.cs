@@ -6,25 +6,22 @@ namespace UnityEngine
 {
 	internal static class Cloner
 	{
-		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldSpace)
+		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (Object.IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			Dictionary<object, object> map;
 			if (original is GameObject go)
-				return CloneTree(go, position, rotation, parent, worldSpace, out map);
+				return CloneTree(go, position, rotation, out map);
 			if (original is Component comp)
 			{
-				CloneTree(comp.m_GameObject, position, rotation, parent, worldSpace, out map);
+				CloneTree(comp.m_GameObject, position, rotation, out map);
 				return (Object)map[comp];
 			}
-			if (original is ScriptableObject so)
-				return CloneScriptable(so);
 			return CloneAsset(original);
 		}
 
-		static GameObject CloneTree(GameObject original, Vector3? position, Quaternion? rotation, Transform parent, bool worldSpace,
-			out Dictionary<object, object> map)
+		static GameObject CloneTree(GameObject original, Vector3? position, Quaternion? rotation, out Dictionary<object, object> map)
 		{
 			map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			Engine.BeginDefer();
@@ -39,20 +36,7 @@ namespace UnityEngine
 				rt.m_LocalScale = ot.m_LocalScale;
 				foreach (KeyValuePair<Component, Component> p in pairs)
 					CopyComponent(p.Key, p.Value, map);
-				if (!Object.IsNull(parent))
-				{
-					if (position.HasValue)
-					{
-						rt.SetParent(parent, false);
-						rt.position = position.Value;
-						rt.rotation = rotation ?? Quaternion.identity;
-					}
-					else
-					{
-						rt.SetParent(parent, worldSpace);
-					}
-				}
-				else if (position.HasValue)
+				if (position.HasValue)
 				{
 					rt.position = position.Value;
 					rt.rotation = rotation ?? Quaternion.identity;
@@ -113,24 +97,17 @@ namespace UnityEngine
 			}
 		}
 
-		static ScriptableObject CloneScriptable(ScriptableObject original)
-		{
-			ScriptableObject copy = ScriptableObject.CreateRaw(original.GetType());
-			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			map[original] = copy;
-			Serializer.CopyFieldValues(original, copy, map);
-			copy.m_Name = original.m_Name + "(Clone)";
-			ScriptableObject.SendCreated(copy);
-			return copy;
-		}
-
+		/// <summary>A ScriptableObject (a new instance, then Awake/OnEnable) or another asset (a shallow copy), fields deep-copied.</summary>
 		static Object CloneAsset(Object original)
 		{
-			Object copy = original.ShallowCopy();
+			var so = original as ScriptableObject;
+			Object copy = so != null ? ScriptableObject.CreateRaw(original.GetType()) : original.ShallowCopy();
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			map[original] = copy;
 			Serializer.CopyFieldValues(original, copy, map);
 			copy.m_Name = original.m_Name + "(Clone)";
+			if (so != null)
+				ScriptableObject.SendCreated((ScriptableObject)copy);
 			return copy;
 		}
 	}

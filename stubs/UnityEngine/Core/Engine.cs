@@ -401,12 +401,11 @@ namespace UnityEngine
 			}
 			else
 			{
-				ScriptInfo info = ScriptInfo.Get(obj.GetType());
 				if (obj is ScriptableObject)
 				{
-					MessageMethod m = info.OnDisable;
-					if (m != null)
-						Call(obj, m, null);
+					ScriptInfo info = ScriptInfo.Get(obj.GetType());
+					if (info.OnDisable != null)
+						Call(obj, info.OnDisable, null);
 					if (info.OnDestroy != null)
 						Call(obj, info.OnDestroy, null);
 				}
@@ -689,19 +688,19 @@ namespace UnityEngine
 
 		static void RunLaterDue()
 		{
-			if (s_Later.Count == 0)
-				return;
-			var due = new List<LaterEntry>();
+			List<LaterEntry> due = null;
 			for (int i = 0; i < s_Later.Count; i++)
 			{
 				LaterEntry e = s_Later[i];
 				double now = e.Scaled ? Time.s_Time : Time.s_UnscaledTime;
 				if (e.Frame < Time.s_FrameCount && now >= e.Due - 1e-6)
 				{
-					due.Add(e);
+					(due ??= new List<LaterEntry>()).Add(e);
 					s_Later.RemoveAt(i--);
 				}
 			}
+			if (due == null)
+				return;
 			foreach (LaterEntry e in due)
 			{
 				try
@@ -887,7 +886,7 @@ namespace UnityEngine
 			s_PendingStart.RemoveAll(c => c.m_Destroyed);
 		}
 
-		/// <summary>Host.Reset: every object gone (no messages), every queue emptied.</summary>
+		/// <summary>Host.Reset: every object gone, every queue emptied.</summary>
 		internal static void Reset()
 		{
 			// As on quitting: every object is destroyed with OnDisable and OnDestroy, so scripts drop their static subscriptions.

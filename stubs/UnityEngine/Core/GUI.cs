@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.GUI (a button the host can press) and UnityEngine.Gizmos (draws nothing).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -40,7 +41,9 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			s_Pressed.Clear();
-			s_LastDrawn = new List<string>(s_Drawn);
+			// a new list only when the buttons changed: a list handed out never changes, and a frame allocates nothing
+			if (!s_LastDrawn.SequenceEqual(s_Drawn))
+				s_LastDrawn = new List<string>(s_Drawn);
 		}
 
 		internal static void Reset()

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.GameObject: components, active state down the hierarchy, tags, layers, Find, SendMessage.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -113,14 +112,8 @@ namespace UnityEngine
 			if (componentType == typeof(Transform) && m_Transform != null)
 				return m_Transform;
 			if (requirements)
-			{
-				foreach (Type req in Engine.RequiredComponents(componentType))
-				{
-					if (GetComponent(req) == null && !req.IsAbstract && !req.IsInterface)
-						AddComponentInternal(req, true);
-				}
-			}
-			Component c = componentType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				AddRequired(componentType);
+			Component c = Serializer.HasConstructor(componentType)
 				? (Component)Activator.CreateInstance(componentType, true)
 				: NewWithoutConstructor(componentType);
 			c.m_GameObject = this;
@@ -128,6 +121,14 @@ namespace UnityEngine
 			Engine.RegisterComponent(c);
 			Engine.ComponentAdded(c);
 			return c;
+		}
+
+		/// <summary>Adds the [RequireComponent] types of componentType that this object lacks.</summary>
+		internal void AddRequired(Type componentType)
+		{
+			foreach (Type req in Engine.RequiredComponents(componentType))
+				if (GetComponent(req) == null && !req.IsAbstract && !req.IsInterface)
+					AddComponentInternal(req, true);
 		}
 
 		static Component NewWithoutConstructor(Type t)
@@ -261,16 +262,6 @@ namespace UnityEngine
 					return go;
 			}
 			return null;
-		}
-
-		internal override string GetName()
-		{
-			return m_Name;
-		}
-
-		internal override void SetName(string value)
-		{
-			m_Name = value ?? "";
 		}
 	}
 

@@ -22,7 +22,6 @@ namespace UnityEngine
 			this.deltaPosition = deltaPosition;
 			this.phase = phase;
 			deltaTime = 0f;
-			tapCount = phase == TouchPhase.Began ? 1 : 0;
 		}
 
 		public int fingerId { get; set; }
@@ -30,19 +29,16 @@ namespace UnityEngine
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public static class Input
 	{
 		static Vector3 s_Acceleration = Vector3.zero;
-		static Touch[] s_Touches = new Touch[0];
+		static Touch[] s_Touches = Array.Empty<Touch>();
 		static Touch[] s_NextTouches;
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();        // held this frame
-		static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_HoldRequests = new HashSet<KeyCode>(); // held until released
-		static readonly HashSet<KeyCode> s_PressRequests = new HashSet<KeyCode>(); // one frame
+		static readonly HashSet<KeyCode> s_PressRequests = new HashSet<KeyCode>(); // held on the next frame
 
 		/// <summary>The device's acceleration in g (the host tilts it).</summary>
 		public static Vector3 acceleration
@@ -50,10 +46,6 @@ namespace UnityEngine
 			get { return s_Acceleration; }
 			set { s_Acceleration = value; }
 		}
-
-		public static Vector3 mousePosition { get; set; }
-
-		public static bool multiTouchEnabled { get; set; } = true;
 
 		public static int touchCount
 		{
@@ -87,7 +79,7 @@ namespace UnityEngine
 		/// <summary>Touches for the next frame (they last that one frame).</summary>
 		public static void SetTouches(params Touch[] touches)
 		{
-			s_NextTouches = touches != null ? (Touch[])touches.Clone() : new Touch[0];
+			s_NextTouches = touches != null ? (Touch[])touches.Clone() : Array.Empty<Touch>();
 		}
 
 		/// <summary>The key is down on the next frame and up on the one after.</summary>
@@ -98,19 +90,13 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			var now = new HashSet<KeyCode>(s_HoldRequests);
-			now.UnionWith(s_PressRequests);
-			s_PressRequests.Clear();
-			s_Down.Clear();
 			s_Up.Clear();
-			foreach (KeyCode k in now)
-				if (!s_Held.Contains(k))
-					s_Down.Add(k);
 			foreach (KeyCode k in s_Held)
-				if (!now.Contains(k))
+				if (!s_PressRequests.Contains(k))
 					s_Up.Add(k);
 			s_Held.Clear();
-			s_Held.UnionWith(now);
+			s_Held.UnionWith(s_PressRequests);
+			s_PressRequests.Clear();
 			if (s_NextTouches != null)
 			{
 				s_Touches = s_NextTouches;
@@ -120,21 +106,17 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			s_Touches = new Touch[0];
+			s_Touches = Array.Empty<Touch>();
 		}
 
 		internal static void Reset()
 		{
 			s_Acceleration = Vector3.zero;
-			s_Touches = new Touch[0];
+			s_Touches = Array.Empty<Touch>();
 			s_NextTouches = null;
 			s_Held.Clear();
-			s_Down.Clear();
 			s_Up.Clear();
-			s_HoldRequests.Clear();
 			s_PressRequests.Clear();
-			mousePosition = Vector3.zero;
-			multiTouchEnabled = true;
 		}
 	}
 

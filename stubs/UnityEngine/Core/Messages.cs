@@ -113,12 +113,6 @@ namespace UnityEngine
 			return info;
 		}
 
-		static bool IsEngineBase(Type t)
-		{
-			return t == typeof(object) || t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour)
-				|| t == typeof(MonoBehaviour) || t == typeof(ScriptableObject);
-		}
-
 		MessageMethod Find(string name, int paramCount)
 		{
 			foreach (MessageMethod m in Methods(name))
@@ -134,7 +128,7 @@ namespace UnityEngine
 			if (m_ByName.TryGetValue(name, out result))
 				return result;
 			var list = new List<MessageMethod>();
-			for (Type t = Type; t != null && !IsEngineBase(t); t = t.BaseType)
+			for (Type t = Type; !Serializer.IsCoreBase(t); t = t.BaseType)
 			{
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{

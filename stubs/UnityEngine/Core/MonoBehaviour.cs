@@ -13,10 +13,7 @@ namespace UnityEngine
 		{
 			if (m_Coroutines == null)
 				m_Coroutines = new List<Coroutine>();
-			useGUILayout = true;
 		}
-
-		public bool useGUILayout { get; set; } = true;
 
 		// ---- coroutines ----
 

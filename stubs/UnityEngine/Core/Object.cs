@@ -15,7 +15,7 @@ namespace UnityEngine
 
 		public Object()
 		{
-			m_InstanceId = s_NextInstanceId++;
+			m_InstanceId = NextInstanceId();
 		}
 
 		internal static int NextInstanceId()
@@ -111,22 +111,22 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return Cloner.Instantiate(original, null, null, null, false);
+			return Cloner.Instantiate(original, null, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Cloner.Instantiate(original, position, rotation, null, false);
+			return Cloner.Instantiate(original, position, rotation);
 		}
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return (T)Cloner.Instantiate(original, null, null, null, false);
+			return (T)Cloner.Instantiate(original, null, null);
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)Cloner.Instantiate(original, position, rotation, null, false);
+			return (T)Cloner.Instantiate(original, position, rotation);
 		}
 
 		internal Object ShallowCopy()

@@ -52,13 +52,19 @@ namespace UnityEngine
 			return (int)(min - (long)(Next() % (uint)((long)min - max)));
 		}
 
+		// A point in the cube around the unit sphere: the draws are kept where they fall inside the sphere.
+		static Vector3 InCube()
+		{
+			return new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+		}
+
 		public static Vector3 insideUnitSphere
 		{
 			get
 			{
 				while (true)
 				{
-					var v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+					Vector3 v = InCube();
 					if (v.sqrMagnitude <= 1f)
 						return v;
 				}
@@ -71,7 +77,7 @@ namespace UnityEngine
 			{
 				while (true)
 				{
-					var v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+					Vector3 v = InCube();
 					float m = v.sqrMagnitude;
 					if (m > 1e-4f && m <= 1f)
 						return v / (float)Math.Sqrt(m);

@@ -80,6 +80,12 @@ namespace UnityEngine
 			return path.Replace('\\', '/').Trim().Trim('/');
 		}
 
+		/// <summary>The file's path under RootFolder, with forward slashes.</summary>
+		static string Relative(string file)
+		{
+			return Path.GetRelativePath(RootFolder, file).Replace('\\', '/');
+		}
+
 		static Dictionary<string, List<string>> Index()
 		{
 			if (s_Index != null)
@@ -94,7 +100,7 @@ namespace UnityEngine
 				{
 					if (file.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
 						continue;
-					string rel = Path.GetRelativePath(root, file).Replace('\\', '/');
+					string rel = Relative(file);
 					string dir = Path.GetDirectoryName(rel);
 					string key = Path.GetFileNameWithoutExtension(rel);
 					if (!string.IsNullOrEmpty(dir))
@@ -226,7 +232,7 @@ namespace UnityEngine
 			Object cached;
 			if (s_Cache.TryGetValue(file, out cached))
 				return (GameObject)cached;
-			string source = Path.GetRelativePath(RootFolder, file).Replace('\\', '/');
+			string source = Relative(file);
 			JObject json = JObject.Parse(File.ReadAllText(file));
 			Engine.AssetDepth++;
 			try
@@ -292,9 +298,7 @@ namespace UnityEngine
 						pending.Add(new KeyValuePair<Component, JObject>(c, fields));
 				}
 				foreach (Component c in go.m_Components.ToArray())
-					foreach (Type req in Engine.RequiredComponents(c.GetType()))
-						if (go.GetComponent(req) == null && !req.IsAbstract && !req.IsInterface)
-							go.AddComponentInternal(req, true);
+					go.AddRequired(c.GetType());
 			}
 			if (j["children"] is JArray children)
 				foreach (JToken child in children)
@@ -308,7 +312,7 @@ namespace UnityEngine
 			Object cached;
 			if (s_Cache.TryGetValue(file, out cached))
 				return cached;
-			string source = Path.GetRelativePath(RootFolder, file).Replace('\\', '/');
+			string source = Relative(file);
 			JObject json = JObject.Parse(File.ReadAllText(file));
 			string typeName = (string)json["type"];
 			Type type = Serializer.FindType(typeName);

@@ -7,13 +7,10 @@ namespace UnityEngine
 
 		public static int height { get; set; } = 720;
 
-		public static float dpi { get; set; } = 320f;
-
 		internal static void Reset()
 		{
 			width = 1280;
 			height = 720;
-			dpi = 320f;
 		}
 	}
 }

@@ -5,10 +5,6 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public ScriptableObject()
-		{
-		}
-
 		internal static ScriptableObject CreateRaw(Type type)
 		{
 			if (type == null || !typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract)

@@ -46,7 +46,8 @@ namespace UnityEngine
 			return t.Assembly == s_StubAssembly;
 		}
 
-		static bool IsCoreBase(Type t)
+		/// <summary>The engine's base classes (and object): where the search for a type's own fields and messages ends.</summary>
+		internal static bool IsCoreBase(Type t)
 		{
 			return t == null || t == typeof(object) || t == typeof(ValueType) || t == typeof(Object) || t == typeof(Component)
 				|| t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(ScriptableObject);
@@ -54,10 +55,14 @@ namespace UnityEngine
 
 		static bool IsFrameworkType(Type t)
 		{
-			if (t.Assembly == typeof(object).Assembly)
-				return true;
-			string ns = t.Namespace ?? "";
-			return ns.StartsWith("System") || ns.StartsWith("Microsoft") || ns.StartsWith("Newtonsoft");
+			return t.Assembly == typeof(object).Assembly || IsFrameworkName(t.Namespace ?? "");
+		}
+
+		/// <summary>A namespace or assembly name of the runtime, the test runner or the JSON library.</summary>
+		static bool IsFrameworkName(string n)
+		{
+			return n.StartsWith("System") || n.StartsWith("Microsoft") || n.StartsWith("Newtonsoft") || n.StartsWith("xunit")
+				|| n.StartsWith("testhost");
 		}
 
 		// ------------------------------------------------------------ which fields
@@ -166,12 +171,12 @@ namespace UnityEngine
 			return plain;
 		}
 
-		static readonly Dictionary<string, MemberInfo> s_Settable = new Dictionary<string, MemberInfo>();
+		static readonly Dictionary<(Type, string), MemberInfo> s_Settable = new Dictionary<(Type, string), MemberInfo>();
 
 		/// <summary>A member JSON/Host.Set may write (stand-ins: any field or public settable property).</summary>
 		internal static MemberInfo FindSettable(Type type, string name)
 		{
-			string key = type.AssemblyQualifiedName + "|" + name;
+			var key = (type, name);
 			MemberInfo found;
 			if (s_Settable.TryGetValue(key, out found))
 				return found;
@@ -249,8 +254,7 @@ namespace UnityEngine
 			{
 				if (a.IsDynamic || a == typeof(object).Assembly)
 					continue;
-				string an = a.GetName().Name ?? "";
-				if (an.StartsWith("System") || an.StartsWith("Microsoft") || an.StartsWith("xunit") || an.StartsWith("Newtonsoft"))
+				if (IsFrameworkName(a.GetName().Name ?? ""))
 					continue;
 				Type[] types;
 				try
@@ -284,8 +288,7 @@ namespace UnityEngine
 				foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
 				{
 					string n = Path.GetFileNameWithoutExtension(file);
-					if (loaded.Contains(n) || n.StartsWith("System") || n.StartsWith("Microsoft") || n.StartsWith("xunit")
-						|| n.StartsWith("testhost") || n.StartsWith("Newtonsoft"))
+					if (loaded.Contains(n) || IsFrameworkName(n))
 						continue;
 					try
 					{
@@ -336,21 +339,39 @@ namespace UnityEngine
 			MemberInfo m = FindSettable(target.GetType(), name);
 			if (m == null)
 				throw new ArgumentException("no serialized field '" + name + "' on " + target.GetType().FullName);
-			Type type = m is FieldInfo fi ? fi.FieldType : ((PropertyInfo)m).PropertyType;
-			object v = value is JToken tok ? ReadValue(tok, type, ctx, 0) : ConvertValue(value, type, ctx);
+			Type type = MemberType(m);
+			Assign(m, target, value is JToken tok ? ReadValue(tok, type, ctx, 0) : ConvertValue(value, type, ctx));
+		}
+
+		static Type MemberType(MemberInfo m)
+		{
+			return m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
+		}
+
+		static void Assign(MemberInfo m, object target, object v)
+		{
 			if (m is FieldInfo f)
 				f.SetValue(target, v);
 			else
 				((PropertyInfo)m).SetValue(target, v);
 		}
 
+		static readonly Dictionary<Type, bool> s_HasConstructor = new Dictionary<Type, bool>();
+
+		/// <summary>Whether the class has a parameterless constructor of any visibility (looked up once per type).</summary>
+		internal static bool HasConstructor(Type t)
+		{
+			bool has;
+			if (!s_HasConstructor.TryGetValue(t, out has))
+				s_HasConstructor[t] = has = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+			return has;
+		}
+
 		static object NewInstance(Type t)
 		{
 			if (t.IsValueType)
 				return Activator.CreateInstance(t);
-			if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-				return Activator.CreateInstance(t, true);
-			return RuntimeHelpers.GetUninitializedObject(t);
+			return HasConstructor(t) ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 		}
 
 		internal static object ReadValue(JToken tok, Type type, LoadContext ctx, int depth)
@@ -385,23 +406,13 @@ namespace UnityEngine
 					return LoadResource((string)tok, type);
 				throw new FormatException("a " + type.Name + " needs {\"ref\":path} or {\"resource\":path}");
 			}
-			if (type.IsArray)
+			if (type.IsArray || IsList(type))
 			{
-				Type e = type.GetElementType();
-				JArray arr = tok as JArray ?? new JArray(tok);
-				Array a = Array.CreateInstance(e, arr.Count);
-				for (int i = 0; i < arr.Count; i++)
-					a.SetValue(ReadValue(arr[i], e, ctx, depth + 1), i);
-				return a;
-			}
-			if (IsList(type))
-			{
-				Type e = type.GetGenericArguments()[0];
-				JArray arr = tok as JArray ?? new JArray(tok);
-				var list = (IList)Activator.CreateInstance(type);
-				foreach (JToken item in arr)
-					list.Add(ReadValue(item, e, ctx, depth + 1));
-				return list;
+				Type e = ElementType(type);
+				var items = new List<object>();
+				foreach (JToken item in tok as JArray ?? new JArray(tok))
+					items.Add(ReadValue(item, e, ctx, depth + 1));
+				return Sequence(type, items);
 			}
 			if (tok is JArray va && type.IsValueType)
 				return StructFromArray(va, type);
@@ -418,12 +429,7 @@ namespace UnityEngine
 						Debug.LogWarning(ctx.Source + ": no serialized field '" + p.Name + "' on " + type.FullName);
 						continue;
 					}
-					Type ft = m is FieldInfo fi ? fi.FieldType : ((PropertyInfo)m).PropertyType;
-					object v = ReadValue(p.Value, ft, ctx, depth + 1);
-					if (m is FieldInfo f)
-						f.SetValue(instance, v);
-					else
-						((PropertyInfo)m).SetValue(instance, v);
+					Assign(m, instance, ReadValue(p.Value, MemberType(m), ctx, depth + 1));
 				}
 				return instance;
 			}
@@ -505,6 +511,27 @@ namespace UnityEngine
 			return o;
 		}
 
+		static Type ElementType(Type arrayOrList)
+		{
+			return arrayOrList.IsArray ? arrayOrList.GetElementType() : arrayOrList.GetGenericArguments()[0];
+		}
+
+		/// <summary>An array or List of that type holding the items.</summary>
+		static object Sequence(Type type, List<object> items)
+		{
+			if (type.IsArray)
+			{
+				Array a = Array.CreateInstance(type.GetElementType(), items.Count);
+				for (int i = 0; i < items.Count; i++)
+					a.SetValue(items[i], i);
+				return a;
+			}
+			var list = (IList)Activator.CreateInstance(type);
+			foreach (object o in items)
+				list.Add(o);
+			return list;
+		}
+
 		/// <summary>Host.Set: a runtime value converted to the field's type.</summary>
 		internal static object ConvertValue(object value, Type type, LoadContext ctx)
 		{
@@ -537,21 +564,11 @@ namespace UnityEngine
 			}
 			if ((type.IsArray || IsList(type)) && value is IEnumerable items && !(value is string))
 			{
-				Type e = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				Type e = ElementType(type);
 				var converted = new List<object>();
 				foreach (object item in items)
 					converted.Add(ConvertValue(item, e, ctx));
-				if (type.IsArray)
-				{
-					Array a = Array.CreateInstance(e, converted.Count);
-					for (int i = 0; i < converted.Count; i++)
-						a.SetValue(converted[i], i);
-					return a;
-				}
-				var list = (IList)Activator.CreateInstance(type);
-				foreach (object o in converted)
-					list.Add(o);
-				return list;
+				return Sequence(type, converted);
 			}
 			if (value is IConvertible && (type.IsPrimitive || type == typeof(decimal) || type == typeof(string)))
 				return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
@@ -629,8 +646,10 @@ namespace UnityEngine
 					f.SetValue(v, CloneValue(f.GetValue(v), map, depth + 1));
 				return v;
 			}
-			if (v is Delegate || depth > 16)
-				return depth > 16 ? v : null;
+			if (depth > 16)
+				return v;
+			if (v is Delegate)
+				return null;
 			if (t.IsArray)
 			{
 				var a = (Array)v;
@@ -676,7 +695,7 @@ namespace UnityEngine
 				}
 				return v;
 			}
-			if (IsSerializableType(t) || (IsStubType(t) && t.IsDefined(typeof(SerializableAttribute), false)))
+			if (IsSerializableType(t))
 			{
 				object c = NewInstance(t);
 				foreach (FieldInfo f in CopyFields(t))

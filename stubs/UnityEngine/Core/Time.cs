@@ -43,8 +43,6 @@ namespace UnityEngine
 			set { s_FixedDeltaTime = Math.Max(0.0001f, value); }
 		}
 
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
-
 		public static float timeScale
 		{
 			get { return s_TimeScale; }
@@ -82,7 +80,6 @@ namespace UnityEngine
 			s_FixedDeltaTime = 0.02f;
 			s_TimeScale = 1f;
 			s_FrameCount = 0;
-			maximumDeltaTime = 1f / 3f;
 		}
 	}
 }

@@ -51,8 +51,8 @@ namespace UnityEngine
 			Vector3 max = box.max;
 			Vector3 startCenter = box.center;
 
-			List<Solid> solids = Physics.CollectSolids(this, null);
-			List<MoveHit> hits = new List<MoveHit>();
+			List<Solid> solids = Physics.CollectSolids(this);
+			List<Collider> hits = new List<Collider>();
 			CollisionFlags flags = CollisionFlags.None;
 
 			Vector3 pushed = PhysicsBoxes.Depenetrate(ref min, ref max, solids, hits);
@@ -77,7 +77,7 @@ namespace UnityEngine
 			return flags;
 		}
 
-		private void MoveAxis(int axis, float distance, ref Vector3 min, ref Vector3 max, List<Solid> solids, List<MoveHit> hits, ref CollisionFlags flags)
+		private void MoveAxis(int axis, float distance, ref Vector3 min, ref Vector3 max, List<Solid> solids, List<Collider> hits, ref CollisionFlags flags)
 		{
 			if (distance == 0f)
 			{
@@ -100,9 +100,7 @@ namespace UnityEngine
 						float raisedAllowed = PhysicsBoxes.Sweep(rMin, rMax, axis, distance, solids, out raisedHit);
 						if (Math.Abs(raisedAllowed) > Math.Abs(allowed))
 						{
-							MoveHit ledge;
-							ledge.Collider = solids[hitIndex].Collider;
-							hits.Add(ledge);
+							hits.Add(solids[hitIndex].Collider);
 							min = rMin;
 							max = rMax;
 							allowed = raisedAllowed;
@@ -118,9 +116,7 @@ namespace UnityEngine
 			{
 				return;
 			}
-			MoveHit hit;
-			hit.Collider = solids[hitIndex].Collider;
-			hits.Add(hit);
+			hits.Add(solids[hitIndex].Collider);
 			if (axis == 1)
 			{
 				flags |= distance < 0f ? CollisionFlags.Below : CollisionFlags.Above;
@@ -131,16 +127,16 @@ namespace UnityEngine
 			}
 		}
 
-		private void SendHits(List<MoveHit> hits)
+		private void SendHits(List<Collider> hits)
 		{
 			if (hits.Count == 0)
 			{
 				return;
 			}
 			HashSet<Collider> sent = new HashSet<Collider>();
-			foreach (MoveHit h in hits)
+			foreach (Collider h in hits)
 			{
-				if (!sent.Add(h.Collider))
+				if (!sent.Add(h))
 				{
 					continue;
 				}
@@ -149,7 +145,7 @@ namespace UnityEngine
 					return;
 				}
 				ControllerColliderHit message = new ControllerColliderHit();
-				message.m_Collider = h.Collider;
+				message.m_Collider = h;
 				gameObject.SendMessage("OnControllerColliderHit", message, SendMessageOptions.DontRequireReceiver);
 			}
 		}

@@ -88,20 +88,12 @@ namespace UnityEngine
 			float best = maxDistance;
 			foreach (Collider c in LiveColliders())
 			{
-				if (!InMask(c, layerMask))
+				RaycastHit hit;
+				if (RayHit(c, origin, dir, layerMask, out hit) && hit.m_Distance <= best)
 				{
-					continue;
-				}
-				float distance;
-				Vector3 normal;
-				if (PhysicsBoxes.RayBox(origin, dir, c.bounds, out distance, out normal) && distance <= best)
-				{
-					best = distance;
+					best = hit.m_Distance;
 					found = true;
-					hitInfo.m_Collider = c;
-					hitInfo.m_Distance = distance;
-					hitInfo.m_Normal = normal;
-					hitInfo.m_Point = origin + dir * distance;
+					hitInfo = hit;
 				}
 			}
 			return found;
@@ -128,24 +120,31 @@ namespace UnityEngine
 			}
 			foreach (Collider c in LiveColliders())
 			{
-				if (!InMask(c, layerMask))
+				RaycastHit hit;
+				if (RayHit(c, origin, dir, layerMask, out hit) && hit.m_Distance <= maxDistance)
 				{
-					continue;
-				}
-				float distance;
-				Vector3 normal;
-				if (PhysicsBoxes.RayBox(origin, dir, c.bounds, out distance, out normal) && distance <= maxDistance)
-				{
-					RaycastHit hit = new RaycastHit();
-					hit.m_Collider = c;
-					hit.m_Distance = distance;
-					hit.m_Normal = normal;
-					hit.m_Point = origin + dir * distance;
 					hits.Add(hit);
 				}
 			}
 			hits.Sort((a, b) => a.m_Distance.CompareTo(b.m_Distance));
 			return hits.ToArray();
+		}
+
+		// Where the ray (dir normalized) enters the collider's box, if the collider is in the mask.
+		private static bool RayHit(Collider c, Vector3 origin, Vector3 dir, int layerMask, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			float distance;
+			Vector3 normal;
+			if (!InMask(c, layerMask) || !PhysicsBoxes.RayBox(origin, dir, c.bounds, out distance, out normal))
+			{
+				return false;
+			}
+			hit.m_Collider = c;
+			hit.m_Distance = distance;
+			hit.m_Normal = normal;
+			hit.m_Point = origin + dir * distance;
+			return true;
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
@@ -200,32 +199,16 @@ namespace UnityEngine
 			return body == null || body.detectCollisions;
 		}
 
-		// What a mover stops against: live non-trigger colliders that are not its own.
-		internal static List<Solid> CollectSolids(CharacterController controller, Rigidbody body)
+		// What a controller stops against: live non-trigger colliders outside its own object and children.
+		internal static List<Solid> CollectSolids(CharacterController controller)
 		{
 			List<Solid> solids = new List<Solid>();
-			Transform own = controller != null ? controller.transform : null;
+			Transform own = controller.transform;
+			int layer = controller.gameObject.layer;
 			foreach (Collider c in LiveColliders())
 			{
-				if (c.isTrigger || (object)c == (object)controller)
-				{
-					continue;
-				}
-				if (own != null && c.transform.IsChildOf(own))
-				{
-					continue;
-				}
-				GameObject self = own != null ? own.gameObject : body != null ? body.gameObject : null;
-				if (self != null && GetIgnoreLayerCollision(self.layer, c.gameObject.layer))
-				{
-					continue;
-				}
-				Rigidbody attached = c.attachedRigidbody;
-				if (body != null && (object)attached == (object)body)
-				{
-					continue;
-				}
-				if (!Detectable(c, attached))
+				if (c.isTrigger || c.transform.IsChildOf(own) || GetIgnoreLayerCollision(layer, c.gameObject.layer)
+					|| !Detectable(c, c.attachedRigidbody))
 				{
 					continue;
 				}
@@ -271,12 +254,9 @@ namespace UnityEngine
 				bool anyMoved = false;
 				foreach (Rigidbody body in bodies)
 				{
-					if (body == null || body.isKinematic)
+					if (body.isKinematic)
 					{
-						if (body != null)
-						{
-							body.Integrate(dt, null, null);
-						}
+						body.Integrate(dt, null, null);   // only drops what was added to it
 						continue;
 					}
 					List<Collider> own;

@@ -12,12 +12,6 @@ namespace UnityEngine
 		public Vector3 Max;
 	}
 
-	// One blocked contact found while moving.
-	internal struct MoveHit
-	{
-		public Collider Collider;
-	}
-
 	internal static class PhysicsBoxes
 	{
 		// Boxes must overlap by more than this on an axis to count as overlapping there.
@@ -89,7 +83,7 @@ namespace UnityEngine
 		}
 
 		// Pushes the box out of every solid it sits inside, along the shortest way (up on a tie).
-		public static Vector3 Depenetrate(ref Vector3 min, ref Vector3 max, List<Solid> solids, List<MoveHit> hits)
+		public static Vector3 Depenetrate(ref Vector3 min, ref Vector3 max, List<Solid> solids, List<Collider> hits)
 		{
 			Vector3 total = Vector3.zero;
 			for (int pass = 0; pass < 4; pass++)
@@ -115,9 +109,7 @@ namespace UnityEngine
 					moved = true;
 					if (hits != null)
 					{
-						MoveHit hit;
-						hit.Collider = s.Collider;
-						hits.Add(hit);
+						hits.Add(s.Collider);
 					}
 				}
 				if (!moved)

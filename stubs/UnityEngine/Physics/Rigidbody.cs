@@ -32,7 +32,7 @@ namespace UnityEngine
 			set
 			{
 				m_IsKinematic = value;
-					if (value)
+				if (value)
 				{
 					ClearAccumulated();
 				}
@@ -89,21 +89,7 @@ namespace UnityEngine
 				return;
 			}
 			m_Sleeping = false;
-			switch (mode)
-			{
-				case ForceMode.Force:
-					m_Force += force;
-					break;
-				case ForceMode.Acceleration:
-					m_Force += force * m_Mass;
-					break;
-				case ForceMode.Impulse:
-					m_VelocityChange += force / m_Mass;
-					break;
-				case ForceMode.VelocityChange:
-					m_VelocityChange += force;
-					break;
-			}
+			Accumulate(ref m_Force, ref m_VelocityChange, force, mode);
 		}
 
 		public void AddTorque(float x, float y, float z, ForceMode mode)
@@ -119,19 +105,25 @@ namespace UnityEngine
 				return;
 			}
 			m_Sleeping = false;
+			Accumulate(ref m_Torque, ref m_AngularVelocityChange, torque, mode);
+		}
+
+		// Force and Acceleration act over the step (sum); Impulse and VelocityChange apply whole (change).
+		private void Accumulate(ref Vector3 sum, ref Vector3 change, Vector3 value, ForceMode mode)
+		{
 			switch (mode)
 			{
 				case ForceMode.Force:
-					m_Torque += torque;
+					sum += value;
 					break;
 				case ForceMode.Acceleration:
-					m_Torque += torque * m_Mass;
+					sum += value * m_Mass;
 					break;
 				case ForceMode.Impulse:
-					m_AngularVelocityChange += torque / m_Mass;
+					change += value / m_Mass;
 					break;
 				case ForceMode.VelocityChange:
-					m_AngularVelocityChange += torque;
+					change += value;
 					break;
 			}
 		}
