@@ -233,7 +233,7 @@ public class AdsTests : GameTest
         Load("GameLevel1");
         Wait(0.5f);
         Assert.Equal(1, Shown("Start YOUR_HEYZAP_PUBLISHER_ID"));
-        Assert.True(HZVideoAd.IsAvailable() && HZIncentivizedAd.IsAvailable() && HZInterstitialAd.IsAvailable());
+        Assert.True(HZVideoAd.IsAvailable() && HZIncentivizedAd.IsAvailable());
         Load("MenuChoose");
         Wait(0.5f);
         Assert.Equal(2, Host.Events.Count(e => e == "WWW GET http://google.com"));

@@ -56,6 +56,9 @@ public class PlatformTests : GameTest
         Assert.Contains("AndroidJava com.cytavan.sdk.push.PushService.startSession(\"323\", \"YOUR_SDK_API_KEY\", \"YOUR_MARKET_APP_ID\")", Host.Events);
         Assert.Contains("AndroidJava com.cytavan.sdk.general.CytaVanSdk.enableSDKLogging()", Host.Events);
         Assert.Contains("AndroidJava com.cytavan.sdk.richmedia.AMRichMedia.startSession()", Host.Events);
+        Load("MainScreen");   // not level select: no banner
+        Wait(2.1f);
+        Assert.DoesNotContain(RichMediaShow, Host.Events);
 
         Load("MenuChoose");
         Wait(1.9f);
@@ -107,7 +110,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public void ConnectionRules_AlertTextsByKind_VotingOfflineOpensNothing_RichMediaOnlyWhenNotShowing()
+    public void ConnectionRules_VotingOfflineOpensNothing_RestoreAlertAsWritten_NoneShowsNothing_RichMediaOnlyWhenNotShowing()
     {
         Application.internetReachability = NetworkReachability.NotReachable;
         Load("MenuChoose");
@@ -116,18 +119,13 @@ public class PlatformTests : GameTest
         Assert.DoesNotContain(Host.Events, e => e.StartsWith("OpenURL"));
         Assert.Empty(AndroidNativePopup.OpenPopups);
 
-        Wait(3f);
-        Do("tap OpenShop");
-        Wait(1f);
-        Do("tap Buy1000Coins");
+        // Buy, transition and noInternet alerts come from the store, Facebook and shop video tests.
         InternetConnection.ShowLostInternetMessage(InternetConnection.ConnectionLostMessage.restore);
-        InternetConnection.ShowLostInternetMessage(InternetConnection.ConnectionLostMessage.noInternet);
         InternetConnection.ShowLostInternetMessage(InternetConnection.ConnectionLostMessage.none);
-        Assert.Equal(new[] { "You are offline. Purchases need an Internet connection.",
-            "Вы находитесь в оффлайн режиме. Для восстановления покупок необходимо соединение с сетью Интернет.",
-            "You are offline. Please check your Internet connection." }, AndroidNativePopup.OpenPopups.Select(p => p.Message));
-        Assert.DoesNotContain(Host.Events, e => e.Contains("billing Purchase"));
+        Assert.Equal(new[] { "Вы находитесь в оффлайн режиме. Для восстановления покупок необходимо соединение с сетью Интернет." },
+            AndroidNativePopup.OpenPopups.Select(p => p.Message));
 
+        Wait(2f);
         Load("MenuChoose");
         Wait(2.1f);
         Assert.Single(Host.Events, RichMediaShow);

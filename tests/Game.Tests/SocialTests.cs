@@ -200,14 +200,9 @@ public class SocialTests : GameTest
     }
 
     [Fact]
-    public void OfflineOrCancelledLoginLeavesThePlayerLoggedOutAndScoresLocal()
+    public void CancelledLoginLeavesThePlayerLoggedOutAndScoresLocal()
     {
         Load("MenuChoose");
-        Application.internetReachability = NetworkReachability.NotReachable;
-        Do("tap FacebookButton");
-        Assert.Equal("No connection", AndroidNativePopup.Current.Title);
-        Do("answer 0");
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         FB.StandIn.ApprovesLogin = false;
         Do("tap FacebookButton");
         Wait(1f);

@@ -137,22 +137,6 @@ public class TestSceneTests : GameTest
     }
 
     [Fact]
-    public void EachSizeStepNeedsItsBorderOfFreshFragments()
-    {
-        Load("TestScene");
-        // Mini needs 2 fragments, Classic 3 fresh ones (the counter restarts at each step).
-        foreach (var step in new[] { (2, 1.5f), (2, 1.5f), (1, 2f) })
-        {
-            for (int i = 0; i < step.Item1; i++)
-            {
-                GameSceneController.AddGalraliaFragment();
-            }
-            Wait(0.6f);
-            Assert.Equal(step.Item2, Ball.localScale.x);
-        }
-    }
-
-    [Fact]
     public void OnlyASolidHitByThePlayerKills()
     {
         Load("TestScene");

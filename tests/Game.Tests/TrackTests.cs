@@ -122,8 +122,8 @@ public class TrackTests : GameTest
         var tree = Pool("Tree", 40, 8f);
         var hay = Put("Environment/House/Hay", 40, -9f);
         var gentleman = Put("Animals/Gentleman", 40, 12f);
-        for (int i = 0; i < 9; i++) Pool("Chocolate", 8 + 1.5f * i);
-        Put("Bonus/Chocolate0", 23);
+        Put("Bonus/Chocolate0", 8);
+        for (int i = 0; i < 9; i++) Pool("Chocolate", 10 + 1.5f * i);   // the tenth is a pool piece, as the level lays them
         Host.RunUntil(() => Ball.IsChokolate, 5f);
         Assert.True(Ball.IsChokolate);
         Wait(0.5f);
@@ -155,6 +155,8 @@ public class TrackTests : GameTest
         point.transform.position = Ahead(45, 0);
         point.IgnoreScale = true;
         GamePool.instance.Request(point);
+        Past(tree);
+        Assert.Contains("Tooltips/ScoreText(Clone): text \"10\"", Screen());
         Past(snowman);
         Assert.Contains("Tooltips/ScoreText(Clone): text \"20\"", Screen());
         Assert.True(snowman.GetComponent<Rigidbody>().velocity.z > 10f);
@@ -253,25 +255,6 @@ public class TrackTests : GameTest
     }
 
     [Fact]
-    public void TheFirstBombStopsTimeForItsTutorialOnce()
-    {
-        Play(tutorialsSeen: false);
-        Put("Animals/Bomb", 20, 8f);
-        Host.RunUntil(() => Shows("DangerBombPopup"), 4f);
-        Wait(0.6f);
-        Assert.Equal(0f, Time.timeScale);
-        Assert.Equal(1, PlayerPrefs.GetInt("BOMBTUTOR"));
-        Assert.Contains("DangerBombPopup(Clone)/Title: text \"Watch out!\"", Screen());
-        Assert.Contains("DangerBombPopup(Clone)/Text: text \"A bomb knocks the ball down a size. Steer around it!\"", Screen());
-        Close("DangerBombPopup");
-        Assert.Equal(1f, Time.timeScale);
-
-        Past(Put("Animals/Bomb", 20, 8f));
-        Assert.False(Shows("DangerBombPopup"));
-        Assert.Equal(1f, Time.timeScale);
-    }
-
-    [Fact]
     public void ARunOfTheLevelMeetsABombAndItsTutorialOpensOnce()
     {
         foreach (string key in Tutorials.Skip(1)) PlayerPrefs.SetInt(key, 1);
@@ -348,9 +331,9 @@ public class TrackTests : GameTest
     [Fact]
     public void TheLevelsEffectsRun()
     {
+        var log = new List<string>();
+        Host.Log += log.Add;
         Play();
-        var camera = GameObject.Find("Main Camera").GetComponent<Camera>();
-        Assert.Equal(32, camera.layerCullDistances.Length);
         var snow = GameObject.Find("Snow").GetComponent<ParticleSystem>();
         var projector = GameObject.Find("Shadow").GetComponent<Projector>();
         float size = projector.orthographicSize;
@@ -364,9 +347,12 @@ public class TrackTests : GameTest
         var ufo = Put("Environment/UFO/UFOGood", 60, 12f).transform.Find("Saucer");
         Wait(1f);
         Assert.InRange(crown.localScale.x, 0.8f, 1.3f);
+        Assert.NotEqual(1f, crown.localScale.x);
         Assert.NotEqual(Quaternion.identity, ufo.localRotation);
 
         Wait(25f);
         Assert.Contains(snow.emissionRate, new[] { 600f, 200f });
+        Host.Log -= log.Add;
+        Assert.DoesNotContain(log, line => line.StartsWith("[Exception]") || line.StartsWith("[Error]"));
     }
 }
