@@ -97,6 +97,17 @@ public class SocialTests : GameTest
     }
 
     [Fact]
+    public void RememberedSessionStartingAtLevelSelectLogsInToPlayFabOnce()
+    {
+        SeedFriends();
+        FB.StandIn.LoggedIn = true;
+        Load("MenuChoose");
+        Wait(1f);
+        Assert.Single(Host.Events, "PlayFab LoginWithFacebook");
+        Assert.Equal("Bob 900", Best("Trivor"));
+    }
+
+    [Fact]
     public void LeaderboardButtonStepsThroughLoginThenListsFriendsWithMedalsAndAvatars()
     {
         SeedFriends();

@@ -28,6 +28,7 @@ namespace UnityEngine
 		static List<Component> s_Deferred;
 		static bool s_NeedsCompact;
 		static int s_PendingLoad = -1;
+		static bool s_FirstSceneLoaded;
 
 		internal static bool InStep;
 		internal static bool InFixed;
@@ -666,7 +667,10 @@ namespace UnityEngine
 			{
 				EndDefer();
 			}
-			SendToAll("OnLevelWasLoaded", index);
+			// As in Unity 5, the first scene of a launch gets no OnLevelWasLoaded.
+			if (s_FirstSceneLoaded)
+				SendToAll("OnLevelWasLoaded", index);
+			s_FirstSceneLoaded = true;
 			if (!InStep)
 				Compact();
 		}
@@ -923,6 +927,7 @@ namespace UnityEngine
 			s_Deferred = null;
 			AssetDepth = 0;
 			s_PendingLoad = -1;
+			s_FirstSceneLoaded = false;
 			s_NeedsCompact = false;
 			InFixed = false;
 			InEndOfFrame = false;
