@@ -86,7 +86,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public void BackRules_IgnoredWhileConnecting_NoKeepsGoing_TheKeptControllerMakesItsDialogOnce()
+    public void BackRules_IgnoredWhileConnecting_OneDialogAtATime_AfterNoTheNextBackAsksAgain_OnlyTheKeptControllerAsks()
     {
         Load("MenuChoose");
         typeof(IAPStore.StoreManager).GetProperty("IsConnecting").SetValue(IAPStore.StoreManager.instance, true);
@@ -100,13 +100,15 @@ public class PlatformTests : GameTest
         Do("answer 1");
         Assert.False(Host.QuitRequested);
         Do("back");
-        Assert.Empty(AndroidNativePopup.OpenPopups);
+        Assert.Single(AndroidNativePopup.OpenPopups);
+        Do("answer 1");
 
         Load("HomeScene");
         Do("back");
+        Assert.Empty(AndroidNativePopup.OpenPopups);
         Load("MenuChoose");
         Do("back");
-        Assert.Empty(AndroidNativePopup.OpenPopups);
+        Assert.Single(AndroidNativePopup.OpenPopups);
     }
 
     [Fact]

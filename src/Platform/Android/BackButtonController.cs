@@ -49,8 +49,7 @@ namespace Platform.Android
 
             if (currentLevel == LevelsDictionary.GetLevelName(_exitLevel))
             {
-                // Prevents stacking dialogs on repeated presses; closeDialog is not cleared
-                // afterwards, so the prompt is only ever created once.
+                // Prevents stacking dialogs on repeated presses while one is open.
                 if (closeDialog != null) return;
 
                 closeDialog = AndroidDialog.Create(GetText("Service.ExitTitle", "Exit Sweet Slopes?"), 
@@ -74,6 +73,7 @@ namespace Platform.Android
         void OnCloseDialogHandler(AndroidDialogResult result)
         {
             closeDialog.ActionComplete -= OnCloseDialogHandler;
+            closeDialog = null;
             if (result == AndroidDialogResult.YES)
             {
                 Application.Quit();
