@@ -17,15 +17,19 @@ public static class Program
         string scene = "HomeScene";
         string script = null;
         string data = Path.Combine(Directory.GetCurrentDirectory(), "data");
+        // As on the device, every launch draws other numbers, unless --seed fixes them.
+        int seed = Environment.TickCount;
         for (int i = 0; i < args.Length - 1; i++)
         {
             if (args[i] == "--scene") scene = args[++i];
             else if (args[i] == "--script") script = args[++i];
             else if (args[i] == "--data") data = args[++i];
+            else if (args[i] == "--seed") seed = int.Parse(args[++i], CultureInfo.InvariantCulture);
             else if (args[i] == "--lang") SmartLocalization.LanguageManager.DeviceCulture = args[++i];
             else if (args[i] == "--offline" && args[++i] == "true") Application.internetReachability = NetworkReachability.NotReachable;
         }
 
+        UnityEngine.Random.InitState(seed);
         Directory.CreateDirectory(data);
         Application.persistentDataPath = Path.GetFullPath(data);
         PlayerPrefs.Load();
@@ -70,6 +74,7 @@ public static class Program
 public class Commands
 {
     private Vector2? _finger;
+    private bool _background;
 
     public void Run(string line)
     {
@@ -82,6 +87,11 @@ public class Commands
         if (words[0] != "touch")
         {
             ReleaseFinger();
+        }
+        if (_background)
+        {
+            _background = false;
+            Host.SendApplicationPause(false);
         }
         switch (words[0])
         {
@@ -106,6 +116,17 @@ public class Commands
                 break;
             case "gui":
                 GUI.Press(arg);
+                Host.Step(1f / 60f);
+                break;
+            case "background":
+                Host.SendApplicationPause(true);
+                _background = true;
+                break;
+            case "richmedia":
+                RichMedia(arg);
+                break;
+            case "push":
+                PushService.StandInReceive(arg);
                 Host.Step(1f / 60f);
                 break;
             case "answer":
@@ -136,11 +157,17 @@ public class Commands
 
     private static void Tap(string name)
     {
-        var item = UnityEngine.Object.FindObjectsOfType<tk2dUIItem>()
-            .FirstOrDefault(i => i.gameObject.name == name && i.gameObject.activeInHierarchy);
-        if (item == null)
+        var items = UnityEngine.Object.FindObjectsOfType<tk2dUIItem>()
+            .Where(i => i.gameObject.name == name && i.gameObject.activeInHierarchy).ToList();
+        if (items.Count == 0)
         {
             Console.WriteLine("nothing to tap: " + name);
+            return;
+        }
+        var item = items.FirstOrDefault(i => !Covered(i));
+        if (item == null)
+        {
+            Console.WriteLine("covered: " + name);
             return;
         }
         // A tap on the device is also a touch of the screen.
@@ -158,6 +185,14 @@ public class Commands
         }
         Input.SetTouches(new Touch(0, center, Vector2.zero, TouchPhase.Ended));
         Host.Step(1f / 60f);
+    }
+
+    /// <summary>As tk2d's raycast from the UI camera (looking along +z): a collider wholly in front of the item takes the touch.</summary>
+    private static bool Covered(tk2dUIItem item)
+    {
+        Vector3 at = item.transform.position;
+        return Physics.RaycastAll(at - Vector3.forward * 1000f, Vector3.forward, 1000f, Physics.DefaultRaycastLayers)
+            .Any(h => h.collider.bounds.max.z < at.z && !h.collider.transform.IsChildOf(item.transform));
     }
 
     private void Touch(string arg)
@@ -186,6 +221,18 @@ public class Commands
     {
         Input.PressKey(key);
         Host.Step(1f / 60f);
+        Host.Step(1f / 60f);
+    }
+
+    /// <summary>The user closes ("close") or taps ("tap") the rich-media banner on screen.</summary>
+    private static void RichMedia(string arg)
+    {
+        if (!RichMediaService.StandInIsShowing)
+        {
+            Console.WriteLine("no banner is showing");
+            return;
+        }
+        RichMediaService.StandInClose(arg == "tap" ? "clicked" : "closed");
         Host.Step(1f / 60f);
     }
 

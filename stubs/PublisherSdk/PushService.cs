@@ -11,4 +11,14 @@ public static class PushService
 
 	/// <summary>Raised with the notification's payload (the campaign id) when one arrives.</summary>
 	public static event Action<string> didReceiveRemoteNotificationEvent;
+
+	/// <summary>Stand-in extra: a push arrives with this payload; didReceiveRemoteNotificationEvent is raised.</summary>
+	public static void StandInReceive(string payload)
+	{
+		Host.Record("Push received " + payload);
+		if (didReceiveRemoteNotificationEvent != null)
+		{
+			didReceiveRemoteNotificationEvent(payload);
+		}
+	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,15 @@ public class HomeTests : GameTest
         Wait(1f);
         Assert.Equal(250, GlobalValues.CoinCounter);
         Assert.DoesNotContain("DailyBonusBanner", Screen());
+    }
+
+    [Fact]
+    public void TheStartsSeedPicksTheDailyBonus()
+    {
+        string script = Path.Combine(Application.persistentDataPath, "script");
+        File.WriteAllText(script, "wait 1\nquit\n");
+        Program.Main(new[] { "--seed", "4", "--script", script, "--data", Application.persistentDataPath });
+        Assert.Equal(100, GlobalValues.CoinCounter);
     }
 
     [Fact]

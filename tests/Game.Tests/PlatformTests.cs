@@ -49,7 +49,7 @@ public class PlatformTests : GameTest
     }
 
     [Fact]
-    public void PushSdkIsSetUpAtStartAndRichMediaShowsTwoSecondsIntoLevelSelect()
+    public void PushSdkIsSetUpAtStartRichMediaShowsTwoSecondsIntoLevelSelectAndTapsAndPushesReachAnalytics()
     {
         Load("HomeScene");
         Assert.Contains("AndroidJava com.cytavan.sdk.general.CytaVanSdk.configure(\"323\", \"YOUR_SDK_API_KEY\")", Host.Events);
@@ -68,6 +68,11 @@ public class PlatformTests : GameTest
         Assert.True(RichMediaService.StandInIsShowing);
         Wait(0.1f);
         Assert.Contains(GoogleAnalytics.Client.Hits, h => h.Category == "RICHMEDIA" && h.Action == "show_rm_banner");
+
+        Do("richmedia tap");
+        Do("push 42");
+        Assert.Contains(GoogleAnalytics.Client.Hits, h => h.Category == "RICHMEDIA" && h.Action == "tap_rm_banner" && h.Label == "MenuChoose");
+        Assert.Contains(GoogleAnalytics.Client.Hits, h => h.Category == "PUSH" && h.Action == "server" && h.Label == "ru_42");
     }
 
     [Fact]
@@ -131,7 +136,7 @@ public class PlatformTests : GameTest
         Load("MenuChoose");
         Wait(2.1f);
         Assert.Single(Host.Events, RichMediaShow);
-        RichMediaService.StandInClose();
+        Do("richmedia close");
         Load("MenuChoose");
         Wait(2.1f);
         Assert.Equal(2, Host.Events.Count(e => e == RichMediaShow));

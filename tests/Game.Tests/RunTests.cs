@@ -137,6 +137,8 @@ public class RunTests : GameTest
         Assert.True(Shows("InfinityOptions"));
         Assert.False(Shows("GameOptions"));
         Do("tap PauseButton");
+        Assert.True(Shows("InfinityOptions"));   // covered by the open popup
+        Do("tap CloseButton");
         Wait(1f);
         Assert.Equal(1f, Time.timeScale);
 
@@ -171,7 +173,7 @@ public class RunTests : GameTest
         Do("tap Tap");
         Assert.Contains("GameOptions(Clone)/Controls/Tap: sprite radio_on", Screen());
         Assert.Equal(1, PlayerPrefs.GetInt("ControlType"));
-        Do("tap PauseButton");
+        Do("tap CloseButton");
         Wait(1f);
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("HUD/PauseButton: sprite pause", Screen());
@@ -183,7 +185,7 @@ public class RunTests : GameTest
             Do("touch 1000 360");
         Assert.True(Ball.position.x > x + 1f);
 
-        Host.SendApplicationPause(true);
+        Do("background");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Shows("GameOptions"));
         Do("tap CloseButton");
