@@ -133,7 +133,7 @@ public class TestSceneTests : GameTest
         var chrome = GameObject.Find("Chrome");
         Assert.Same(chrome.GetComponent<Cubemapper>().GetRenderTexture(), chrome.GetComponent<Renderer>().materials[0].GetTexture("_MainTex"));
         Host.Log -= log.Add;
-        Assert.Empty(log);
+        Assert.DoesNotContain(log, l => !l.StartsWith("[Event] Audio play "));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AudioSource: plays nothing; a play state that ends after the clip's length.
+// Stand-in for Unity's UnityEngine.AudioSource: plays nothing but records each play by clip name; a play state that ends after the clip's length.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -43,6 +43,7 @@ namespace UnityEngine
 			{
 				return;
 			}
+			Host.Record("Audio play " + m_Clip.name);
 			m_Playing = true;
 			m_StartTime = Now;
 		}
@@ -53,6 +54,7 @@ namespace UnityEngine
 			{
 				return;
 			}
+			Host.Record("Audio play " + clip.name);
 			float end = Now + clip.length / System.Math.Max(0.0001f, System.Math.Abs(m_Pitch));
 			if (end > m_OneShotsEnd)
 			{
