@@ -21,7 +21,7 @@ public static partial class Managers
             Kit.Add<LoopedMelody>(melody, "{\"_melody\":{\"resource\":\"Sounds/" + (menu ? "Menu" : "Game")
                 + "\"},\"_dontDestroy\":" + (menu ? "true" : "false") + ",\"_dontDestroyLevels\":[\"" + string.Join("\",\"", MenuScenes) + "\"]}");
         }
-        var sounds = Enum.GetNames(typeof(SoundAction)).Select(a => "{\"_soundAct\":\"" + a + "\",\"_clipCollection\":[{\"resource\":\"Sounds/Effect\"}]}");
+        var sounds = Enum.GetNames(typeof(SoundAction)).Select(a => "{\"_soundAct\":\"" + a + "\",\"_clipCollection\":[{\"resource\":\"Sounds/" + a + "\"}]}");
         Kit.Add<GameSoundController>(Kit.Obj("GameSound"), "{\"_soundObjectPrefab\":{\"resource\":\"Sounds/SoundObject\"},\"_gameSounds\":["
             + string.Join(",", sounds) + "]}");
     }

@@ -75,6 +75,17 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void AJumpIsHeardAsTheJumpSound()
+    {
+        Load("GameLevel1");
+        Wait(2f);
+        Assert.DoesNotContain("Audio play PlayerJump", Host.Events);
+        Do("touch 640 360");
+        Wait(0.3f);
+        Assert.Contains("Audio play PlayerJump", Host.Events);
+    }
+
+    [Fact]
     public void AMountainRunEndsInVictoryWhenTheGoalIsMet()
     {
         Load("GameLevel1");

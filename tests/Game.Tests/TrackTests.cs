@@ -312,7 +312,7 @@ public class TrackTests : GameTest
         var sound = Object.FindObjectsOfType<PooledSound>().Single();
         Assert.Equal(coin.transform.position, sound.transform.position);
         Assert.True(sound.GetComponent<AudioSource>().isPlaying);
-        Assert.Equal("Effect", sound.GetComponent<AudioSource>().clip.name);
+        Assert.Equal("CollectSound1", sound.GetComponent<AudioSource>().clip.name);
         Wait(1.1f);
         Assert.False(sound.gameObject.activeSelf);
         Pool("Coin", 15);
