@@ -35,6 +35,7 @@ public class StoreTests : GameTest
 
         Assert.Equal(50, PlayerPrefs.GetInt("COINS"));
         Assert.Equal(2, PlayerPrefs.GetInt("JumpUpgrade"));
+        Assert.Contains("Audio play SuccessBuy", Host.Events);
         Assert.True(Lit("Jump/L2"));
         Assert.False(Lit("Jump/L3"));
         string screen = Screen();
