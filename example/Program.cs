@@ -29,6 +29,7 @@ public static class Program
         Directory.CreateDirectory(data);
         Application.persistentDataPath = Path.GetFullPath(data);
         PlayerPrefs.Load();
+        PlayFabStandIn.Load();
         WWW.RedirectTo = WebStandIn.Start();
         Scenes.RegisterAll();
         // The local Facebook user's friends who play, with their PlayFab scores; a Facebook login

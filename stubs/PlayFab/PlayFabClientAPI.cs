@@ -1,9 +1,11 @@
-// Stand-in for the PlayFab client SDK: an in-memory title (Facebook login, friends, statistics); answers on a later frame.
+// Stand-in for the PlayFab client SDK: a title (Facebook login, friends, statistics) kept in persistentDataPath; answers on a later frame.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using Facebook.Unity;
+using Newtonsoft.Json;
 using PlayFab.ClientModels;
 using UnityEngine;
 
@@ -72,6 +74,7 @@ namespace PlayFab
 						return new PlayFabError(400, "BadRequest", "User not found");
 					}
 					player = PlayFabStandIn.Create(facebookId, FB.StandIn.UserName);
+					PlayFabStandIn.Save();
 					created = true;
 				}
 				PlayFabStandIn.LoggedInPlayer = player;
@@ -139,6 +142,7 @@ namespace PlayFab
 				{
 					PlayFabStandIn.LoggedInPlayer.Statistics[update.StatisticName] = update.Value;
 				}
+				PlayFabStandIn.Save();
 				if (resultCallback != null)
 				{
 					resultCallback(new UpdatePlayerStatisticsResult());
@@ -231,15 +235,17 @@ namespace PlayFab
 		}
 	}
 
-	/// <summary>Stand-in extras: the in-memory title's players, seeded by tests and the host.</summary>
+	/// <summary>Stand-in extras: the title's players, seeded by tests and the host, kept in persistentDataPath as a server keeps them.</summary>
 	public static class PlayFabStandIn
 	{
+		private const string FileName = "playfab.json";
 		private static readonly List<Player> _players = new List<Player>();
 		private static int _nextPlayer;
 		private static int _nextTicket;
 
 		public sealed class Player
 		{
+			[JsonConstructor]
 			internal Player(string playFabId, string facebookId, string name, DateTime created)
 			{
 				PlayFabId = playFabId;
@@ -289,6 +295,7 @@ namespace PlayFab
 					player.Statistics[pair.Key] = pair.Value;
 				}
 			}
+			Save();
 			return player.PlayFabId;
 		}
 
@@ -326,6 +333,27 @@ namespace PlayFab
 				return new Player[0];
 			}
 			return FB.StandIn.Friends.Select(f => FindByFacebookId(f.Id)).Where(p => p != null).ToList();
+		}
+
+		/// <summary>Stand-in extra: replaces the players with playfab.json from persistentDataPath, if there is one.</summary>
+		public static void Load()
+		{
+			string file = Path.Combine(Application.persistentDataPath, FileName);
+			if (Application.PersistentDataPathSet && File.Exists(file))
+			{
+				_players.Clear();
+				_players.AddRange(JsonConvert.DeserializeObject<List<Player>>(File.ReadAllText(file)));
+				_nextPlayer = _players.Count;
+			}
+		}
+
+		/// <summary>Writes the players to playfab.json in persistentDataPath at once, if the host set that folder.</summary>
+		internal static void Save()
+		{
+			if (Application.PersistentDataPathSet)
+			{
+				File.WriteAllText(Path.Combine(Application.persistentDataPath, FileName), JsonConvert.SerializeObject(_players, Formatting.Indented));
+			}
 		}
 
 		internal static int NextTicket()

@@ -155,6 +155,26 @@ public class SocialTests : GameTest
     }
 
     [Fact]
+    public void PlayFabKeepsThePlayersBestWhenTheGameIsKilledAndStartedAgain()
+    {
+        FB.StandIn.LoggedIn = true;
+        Load("MenuChoose");
+        Wait(1f);
+        GlobalValues.SetScore(LevelsDictionary.Level.GameLevel1, 500);
+        Wait(1f);
+        // The game is killed (PlayerPrefs unsaved) and started again with the same data folder.
+        string data = Application.persistentDataPath;
+        Host.Reset();
+        Application.persistentDataPath = data;
+        PlayFabStandIn.Load();
+        FB.StandIn.LoggedIn = true;
+        Load("MenuChoose");
+        Wait(1f);
+        Assert.Equal("Player 500", Best("Trivor"));
+        Assert.Equal(500, PlayerPrefs.GetInt("GameLevel1"));
+    }
+
+    [Fact]
     public void MountainRunShowsTheFriendToBeatAndPassingTheOwnBestOpensNewRecord()
     {
         Friend("201", "Anna", "GameLevel1", 100);
