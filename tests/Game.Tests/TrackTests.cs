@@ -227,7 +227,7 @@ public class TrackTests : GameTest
     public void AGoodUfoCarriesTheBallABadOneKillsIt()
     {
         Play();
-        var good = Put("Environment/UFO/UFOGood", 40);
+        var good = Put("Environment/UFO/UFOGood", 40).transform.Find("UFO");
         Host.RunUntil(() => good.transform.parent == Ball.transform, 6f);
         Assert.Equal(Ball.transform, good.transform.parent);
         float z = Ball.PlayerPosZ;
@@ -240,6 +240,28 @@ public class TrackTests : GameTest
         Host.RunUntil(() => !Ball.IsInGame, 6f);
         Assert.False(Ball.IsInGame);
         Assert.True(Vector3.Distance(Ball.transform.position, bad.transform.Find("End").position) < 1f);
+    }
+
+    [Fact]
+    public void AGoodUfoTheLevelLaysCarriesTheBallPastItsPieceAndLetsItGoOnTheTrack()
+    {
+        Play("GameLevel3");
+        UfoMain ufo = null;   // the first good saucer the level lays
+        Host.RunUntil(() => (ufo = Object.FindObjectsOfType<UfoMain>().FirstOrDefault(u => u.IsGood)) != null, 60f);
+        float x = ufo.transform.position.x;
+        Host.RunUntil(() => Ball.PlayerPosZ > ufo.transform.position.z - 50f, 30f);
+        Do(x > 0 ? "tilt 0.5" : "tilt -0.5");
+        Host.RunUntil(() => Mathf.Abs(Ball.transform.position.x - x) < 1f, 5f);
+        Do("tilt 0");
+        Host.RunUntil(() => ufo.transform.parent == Ball.transform, 5f);
+        Host.RunUntil(() => ufo == null || ufo.transform.parent == null, 8f);   // 230 m on, past the pieces cleaned on the way
+        Wait(1f);
+        Assert.True(ufo != null);
+        Assert.InRange(Ball.transform.position.y, 0.5f, 1.5f);
+        Assert.True(Ball.IsInGame);
+        float y = ufo.transform.position.y;
+        Wait(3f);
+        Assert.True(ufo.transform.position.y > y + 5f);
     }
 
     [Fact]
@@ -344,7 +366,7 @@ public class TrackTests : GameTest
         Assert.Equal(size + 0.3f, projector.orthographicSize, 3);
 
         var crown = Put("Environment/Tree/Tree0", 50, 10f).transform.Find("Crown");
-        var ufo = Put("Environment/UFO/UFOGood", 60, 12f).transform.Find("Saucer");
+        var ufo = Put("Environment/UFO/UFOGood", 60, 12f).transform.Find("UFO/Saucer");
         Wait(1f);
         Assert.InRange(crown.localScale.x, 0.8f, 1.3f);
         Assert.NotEqual(1f, crown.localScale.x);
