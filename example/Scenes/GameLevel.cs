@@ -64,7 +64,9 @@ public static partial class GameLevel
         Kit.Add<MainProto>(manager, J("{'_levelID':'" + (level == 0 ? "GameLevelInfinity" : sceneName) + "'}"));
         Kit.Add<GlobalPool>(manager, J("{'_editor_poolElements':[{'Key':'Coin','PooledObject':{'resource':'Galralia/Coin'}},"
             + "{'Key':'Shard','PooledObject':{'resource':'Galralia/Shard'}},{'Key':'Tree','PooledObject':{'resource':'Galralia/Tree'}}]}"));
-        Kit.Add<GamePool>(manager);
+        // GamePool's resources as the scene gives them: the coin a prop turns into in chocolate time (found by GameID) and the fir.
+        Kit.Add<GamePool>(manager, J("{'_resources':[{'Path':'Coins/Coin0','GameID':'Coin0','LoadedPrefab':{'resource':'Coins/Coin0'},'Avaliable':[],'InUse':[]},"
+            + "{'Path':'Environment/Elka/Elka','GameID':'Elka','LoadedPrefab':{'resource':'Environment/Elka/Elka'},'Avaliable':[],'InUse':[]}]}"));
         // Terrain points: 3 is a danger, 4 a ride or a prop (the pieces set them off the middle of the track).
         Kit.Add<PointResourceManager>(manager, J("{'_resources':[{'PointID':1,'ResPath':['Environment/Snowman/Snowman']},"
             + "{'PointID':3,'ResPath':['Animals/Bomb','Animals/Bomb','Animals/Gentleman','Environment/UFO/UFOBad']},"

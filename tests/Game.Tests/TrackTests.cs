@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Core.Game.ObjectSystem;
 using Core.Game.PoolSystem;
 using UnityEngine;
@@ -142,6 +143,22 @@ public class TrackTests : GameTest
         Assert.NotNull(shell.Find("A").GetComponent<Rigidbody>());
         Wait(4.5f);
         Assert.True(shell == null);
+    }
+
+    [Fact]
+    public void InChocolateTimeTheLevelsFirsAndAGentlemanBecomeCoinsTheBallTakes()
+    {
+        Play();
+        var firs = Object.FindObjectsOfType<ElkaGenerator>().SelectMany(g => (GameObject[])typeof(ElkaGenerator)
+            .GetField("_created", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g) ?? new GameObject[0]).ToList();   // what the pieces laid so far
+        Assert.NotEmpty(firs);
+        var gentleman = Put("Animals/Gentleman", 40);
+        Put("Bonus/Chocolate0", 8);
+        for (int i = 0; i < 9; i++) Pool("Chocolate", 10 + 1.5f * i);
+        Host.RunUntil(() => Ball.IsChokolate, 5f);
+        Assert.All(firs, fir => Assert.False(fir.activeSelf));
+        Past(gentleman);
+        Assert.Equal("1", Hud("Coins"));
     }
 
     [Fact]
