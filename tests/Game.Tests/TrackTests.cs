@@ -371,13 +371,10 @@ public class TrackTests : GameTest
     public void AFirASnowmanAndAPenguinPlayTheSmashSound()
     {
         Play();
-        var sounds = (SoundContainer[])typeof(GameSoundController).GetField("_gameSounds", BindingFlags.NonPublic | BindingFlags.Instance)
-            .GetValue(GameSoundController.instance);
-        sounds.Single(s => s._soundAct == SoundAction.CollectSound3)._clipCollection = new[] { Resources.Load<AudioClip>("Sounds/Game") };   // the smash sound told apart
         Put("Environment/Elka/Elka", 15, -1f);
         Put("Environment/Snowman/Snowman", 15);
         Put("Animals/Penguin0", 15, 1f);
-        System.Func<int> smashes = () => Object.FindObjectsOfType<PooledSound>().Count(s => s.GetComponent<AudioSource>().clip.name == "Game");
+        System.Func<int> smashes = () => Host.Events.Count(e => e == "Audio play CollectSound3");
         Host.RunUntil(() => smashes() == 3, 3f);
         Assert.Equal(3, smashes());
     }
