@@ -9,9 +9,13 @@ public class OptionsSoundController : MonoBehaviour
 
     void Awake()
     {
-        _optionsSound.ForEach(a => { a.UIItem.OnReleaseUIItem += OnClick; });
         // Each icon starts from the stored sound state.
         _optionsSound.ForEach(a => { a.Init(); });
+    }
+
+    void OnEnable()
+    {
+        _optionsSound.ForEach(a => { a.UIItem.OnReleaseUIItem += OnClick; });
     }
 
     void OnDisable()

@@ -50,6 +50,18 @@ public class OptionsTests : GameTest
     }
 
     [Fact]
+    public void SoundSwitchesAnswerAgainAfterTheOptionsAreHiddenAndShown()
+    {
+        Load("MainScreen");
+        var options = GameObject.Find("Options");
+        options.SetActive(false);
+        options.SetActive(true);
+        Do("tap Sound");
+        Assert.False(SoundManager.IsSoundActive);
+        Assert.Contains("Default/Sound: sprite sound_off", Screen());
+    }
+
+    [Fact]
     public void TappedSchemeIsStoredAndShownAndTheDebugPanelSetsItAsWritten()
     {
         int changes = 0;
