@@ -35,6 +35,11 @@ public class UpgradeStoreSceneObject : MonoBehaviour
 
     void OnEnable()
     {
+        // The first enable comes before Start, which subscribes; a later one subscribes again what
+        // OnDisable removed.
+        if (_buttonUIItem == null) return;
+        _buttonUIItem.OnClick += UpgradeButtonClicked;
+        GlobalValues.globalValuesChanged += GlobalValuesUpdateCallback;
     }
 
 

@@ -45,6 +45,22 @@ public class StoreTests : GameTest
     }
 
     [Fact]
+    public void AnUpgradeStoreHiddenAndShownAgainStillBuysAndRefreshesItsRows()
+    {
+        PlayerPrefs.SetInt("COINS", 100);
+        Open("OpenUpgradeStore");
+        var store = GameObject.Find("UpgradeStore(Clone)");
+        store.SetActive(false);
+        store.SetActive(true);
+        Assert.Contains("Rotation/RotationButton: sprite UpgradeStoreButton, [tap]", Screen());
+
+        Do("tap JumpButton");
+        Assert.Equal(1, PlayerPrefs.GetInt("JumpUpgrade"));
+        Assert.Equal(0, PlayerPrefs.GetInt("COINS"));
+        Assert.Contains("Rotation/RotationButton: sprite UpgradeStoreButtonUnactive", Screen());
+    }
+
+    [Fact]
     public void ARunAfterAnUpgradeUsesTheNewLevel()
     {
         PlayerPrefs.SetInt("COINS", 100);
