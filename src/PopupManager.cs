@@ -176,15 +176,15 @@ public class PopupManager : MonoBehaviour
         MenuChooseCameraSwype.IsSwypeActive = !state;
     }
     /// <summary>
-    /// After a scene load the blackout and block are reset. Only the top stack entry is removed,
-    /// and its close callbacks are detached, so they never run.
+    /// After a scene load the blackout and block are reset. Every stack entry is removed, and its
+    /// close callbacks are detached, so they never run.
     /// </summary>
     void OnLevelWasLoaded(int levelId )
     {
         _collider.enabled = false;
         LeanTween.cancel(_cachedBlackout.gameObject);
         _cachedBlackout.color = stdColor;
-        if (_activePopups.Count > 0)
+        while (_activePopups.Count > 0)
         {
             PopupActiveUnit popup = _activePopups.Pop();
             popup.OnPopupClosed -= OnPopupClosed;

@@ -193,6 +193,26 @@ public class LevelSelectTests : GameTest
     }
 
     [Fact]
+    public void ASceneLoadUnderTwoPopupsLeavesNoneAndTheNextOneDarkensTheMenu()
+    {
+        Load("MenuChoose");
+        Wait(3.5f);
+        Do("tap OpenUpgradeStore");
+        Wait(1f);
+        Do("tap JumpButton");
+        Wait(1f);
+        Assert.True(Shown("Shop(Clone)"));
+        Load("MenuChoose");
+        Wait(1f);
+        Assert.False(PopupManager.IsWindowShowed);
+
+        Do("tap OpenShop");
+        Wait(1f);
+        Assert.True(Shown("Shop(Clone)/CloseButton"));
+        Assert.Equal(0.7f, Alpha("PopupManager/blackout"), 2);
+    }
+
+    [Fact]
     public void LanguageFollowsTheDeviceAfterEachLoadAndUnsupportedKeepsEnglish()
     {
         LanguageManager.DeviceCulture = "de";
