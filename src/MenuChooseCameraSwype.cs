@@ -162,6 +162,7 @@ public class MenuChooseCameraSwype : MonoBehaviour
         _currentPos = _ridePos;
         _GUIAnimator.SetBool(FreeRideButtonAnimatorStateName, false);
 
+        LeanTween.cancel(gameObject);
         LeanTween.value(gameObject, SetSwypeTransformX, _cachedPosX, _posX, _goToRideTime).setEase(_goToRideTweenType).setOnComplete(ChangeScoreView);
     }
 	

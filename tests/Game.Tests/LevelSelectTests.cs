@@ -65,6 +65,18 @@ public class LevelSelectTests : GameTest
     }
 
     [Fact]
+    public void TheRideButtonDuringTheIntroStopsOnFreeRide()
+    {
+        Load("MenuChoose");
+        Wait(0.5f);
+        Do("tap RideButton");
+        Wait(3f);
+        Assert.Equal(-46.08f, MountainsX, 2);
+        Assert.Equal(LevelsDictionary.Level.GameLevelInfinity, MenuChooseLeaderboardController.ChoosenChallenge);
+        Assert.True(MenuChooseCameraSwype.IsSwypeActive);
+    }
+
+    [Fact]
     public void PlayingBuysALockedMountainThenLoadsItAndComesBackThere()
     {
         GlobalValues.CoinCounter = 1500;
