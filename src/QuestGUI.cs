@@ -24,6 +24,13 @@ public class QuestGUI : MonoBehaviour
     [SerializeField]
     private GoalView _goalView;
 
+    void OnEnable()
+    {
+        // The first enable comes before Start, which subscribes.
+        if (_cachedGoal != null)
+            _cachedGoal.OnGoalChange += OnGoalChangeCallback;
+    }
+
     void OnDisable()
     {
         // Unsubscribes through AbstractGoal.instance rather than the cached reference.
