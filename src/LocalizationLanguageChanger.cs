@@ -37,7 +37,7 @@ public class LocalizationLanguageChanger : MonoBehaviour
         _manager = LanguageManager.Instance;
         FontModifier = 1.0f;
         SmartCultureInfo langInfo = _manager.GetSupportedSystemLanguage();
-        if (langInfo != null)
+        if (langInfo != null || _forceLoad)
         {
             if (_forceLoad)
             {
@@ -50,7 +50,7 @@ public class LocalizationLanguageChanger : MonoBehaviour
 
             string path = _manager.GetTextValue(_fontLanguageKey);
             _font = Resources.Load<tk2dFontData>(path);
-            FontModifier = float.Parse(_manager.GetTextValue("FontSizeModifier"));
+            FontModifier = float.Parse(_manager.GetTextValue("FontSizeModifier"), System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 
@@ -58,7 +58,7 @@ public class LocalizationLanguageChanger : MonoBehaviour
     {
         _manager = LanguageManager.Instance;
         SmartCultureInfo langInfo = _manager.GetSupportedSystemLanguage();
-        if (langInfo != null)
+        if (langInfo != null || _forceLoad)
         {
             if (_forceLoad)
             {
