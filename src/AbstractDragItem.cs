@@ -57,12 +57,12 @@ public abstract class AbstractDragItem : AbstarctToucheObject
 	}
 
 	/// <summary>
-	/// If dragging is disabled between press and release, EndDrag is skipped and _isDrag stays
-	/// true.
+	/// A drag that started ends on release, even if dragging was disabled between press and
+	/// release.
 	/// </summary>
 	protected override void EndDragEvent ()
 	{
-		if (_isDragAvalibal) {
+		if (_isDrag) {
 			_isDrag = false;
 			EndDrag ();
 		}

@@ -31,12 +31,12 @@ public class LevelChanger : MonoBehaviour
     {
         if (_instance._isLoadEnable)
         {
-            _instance._isLoadEnable = false;
-
             string levelName = LevelsDictionary.GetLevelName(button.Level);
 
             if (!string.IsNullOrEmpty(levelName))
             {
+                _instance._isLoadEnable = false;
+
                 //disable all GUI cameras on scene
                 var uiCameras = FindObjectsOfType<tk2dUICamera>();
 

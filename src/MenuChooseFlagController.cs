@@ -31,6 +31,8 @@ public class MenuChooseFlagController : MonoBehaviour
 		// An unknown position leaves _currentState null; _playHide is then cleared so Hide never
 		// tweens against a null state.
 		_currentState = _flagParams.FirstOrDefault(a => pos == a.Id);
+		// A fade still running from an earlier Show would read the new state, which can be null.
+		LeanTween.cancel(gameObject);
 
 		if (_currentState != null){
 			_playHide = true;
