@@ -24,6 +24,7 @@ public class AdvertismentController : SingletonMonoBehaviour<AdvertismentControl
 
 	static bool _isRequestStarted = false;
 	static bool _isAdInitialized = false;
+	static bool _isRewardComplete = false;
 	static AdvertismentController _instance = null;
 	private static Dictionary<string, int> adsSpawnTable;
 
@@ -116,9 +117,13 @@ public class AdvertismentController : SingletonMonoBehaviour<AdvertismentControl
 
 				FullScreenAdClosed ();
 
-				// The reward event fires on every hide, whether or not the ad was watched to the
-				// end.
-				RaiseOnRewardAd (adTag);
+				// The reward event fires on hide only for an ad watched to the end; one closed
+				// early counts as failed.
+				if (_isRewardComplete)
+					RaiseOnRewardAd (adTag);
+				else
+					RaiseOnFailedAd ();
+				_isRewardComplete = false;
 			}
 
 			if (adState.Equals ("failed")) {
@@ -131,6 +136,7 @@ public class AdvertismentController : SingletonMonoBehaviour<AdvertismentControl
 			// The minichups bonus is granted only on the complete result. The increment saves at
 			// once and raises globalValuesChanged.
 			if (adState.Equals ("incentivized_result_complete")) {
+				_isRewardComplete = true;
 				switch (adTag) {
 				case RewardAdMiniChupsTag:
 					GlobalValues.MiniChups++;

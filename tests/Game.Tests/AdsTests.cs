@@ -104,6 +104,20 @@ public class AdsTests : GameTest
     }
 
     [Fact]
+    public void AVideoClosedBeforeItsEndGivesNoContinue()
+    {
+        Load("GameLevel1");
+        Wait(2f);
+        Crash();
+        HZIncentivizedAd.StandInSkipNextReward();
+        Do("tap UseAd");
+        Wait(0.2f);
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.True(Shows("HUD/ContinueView"));
+        Assert.True(Host.RunUntil(() => Shows("GameLose(Clone)"), 3f));
+    }
+
+    [Fact]
     public void TheFourthAdEligibleSceneChangeWaitsForAVideo()
     {
         Load("MenuChoose");
