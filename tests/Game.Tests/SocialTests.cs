@@ -108,6 +108,25 @@ public class SocialTests : GameTest
     }
 
     [Fact]
+    public void APlayFabLoginLostWithTheConnectionStopsTheSpinnerAndTheLeaderboardButtonTriesAgain()
+    {
+        SeedFriends();
+        Load("MenuChoose");
+        Wait(3.5f);
+        Do("tap FacebookButton");
+        Assert.True(Host.RunUntil(() => Host.Events.Contains("PlayFab LoginWithFacebook"), 1f));
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Wait(1f);
+        Assert.False(SocialController.Instance.IsLoadingData.Value);
+        Assert.DoesNotContain("BestPlayer/Loading", Screen());
+
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Do("tap LeaderboardButton");
+        Wait(1f);
+        Assert.Equal("Bob 900", Best("Trivor"));
+    }
+
+    [Fact]
     public void LeaderboardButtonStepsThroughLoginThenListsFriendsWithMedalsAndAvatars()
     {
         SeedFriends();

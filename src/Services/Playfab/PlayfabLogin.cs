@@ -102,8 +102,7 @@ public class PlayfabLogin : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The error is logged only while a handler is attached, and OnLoginFail is never raised from
-	/// here.
+	/// The error is logged only while a handler is attached; OnLoginFail is raised either way.
 	/// </summary>
 	private void OnLoginError(PlayFabError error)
 	{
@@ -112,6 +111,9 @@ public class PlayfabLogin : MonoBehaviour
 			Debug.LogWarningFormat("<b><color=red>{0}</color></b>", "PlayFabLogin::LoginWithFacebook Error Code " + error.HttpCode);	
 			OnPlayFabError = null;
 		}
+
+		if (OnLoginFail != null)
+			OnLoginFail(error.ErrorMessage);
 	}
 
 }
