@@ -66,12 +66,11 @@ public class PlayfabLogin : MonoBehaviour
 	{
 		OnPlayFabError = null;
 
+		// IsLogined turns true before OnLoginSuccess runs, so success handlers already read true.
+		IsLogined = true;
+
 		if (OnLoginSuccess != null)
 			OnLoginSuccess(string.Format("{0}", result.SessionTicket));
-
-		// IsLogined turns true only after OnLoginSuccess has run, so success handlers still read
-		// false.
-		IsLogined = true;
 
 		// Account info is fetched next; its result fills LoggedInUserInfo and raises
 		// OnLoadUserData.
