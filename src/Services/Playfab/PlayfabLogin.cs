@@ -98,6 +98,10 @@ public class PlayfabLogin : MonoBehaviour
 
 		if (OnPlayFabError != null)
 			OnPlayFabError(msg);
+
+		// The account info failed, so no user data comes: the login is reported failed.
+		if (OnLoginFail != null)
+			OnLoginFail(msg);
 	}
 
 	/// <summary>
