@@ -75,10 +75,10 @@ public class GameFacebookView : MonoBehaviour
             _currentGoalPlayer = userLeaderboard;
         }
 
-        Sprite avatarSprite = _currentGoalPlayer.User.GetAvatarSprite();
+        Sprite avatarSprite = _currentGoalPlayer != null ? _currentGoalPlayer.User.GetAvatarSprite() : null;
         if (avatarSprite != null)
             _facebookAvatar.sprite = avatarSprite;
-        else
+        else if (_currentGoalPlayer != null)
             Debug.LogFormat("<color=yellow>user {0} has no avatar</color>", _currentGoalPlayer.User.Name);
         
 
@@ -106,6 +106,8 @@ public class GameFacebookView : MonoBehaviour
         }
         else
         {
+            // No one is ahead and the local user has no entry yet, so the player is the best.
+            _selfIsBest = true;
             Debug.LogError("facebook view error, something goneWrong");
         }
     }

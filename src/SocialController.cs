@@ -258,8 +258,9 @@ public class SocialController : MonoBehaviour
     Leaderboard.AddLeaderboard(leaderboard);
 
 	// The higher score wins. Server 120 against local 100 saves 120 locally. Local 150 against
-	// server 120 sends 150 to the server.
-	var lscore = leaderboard.GetValue(Storage.LocalUser).Value;
+	// server 120 sends 150 to the server. A local user with no entry counts as 0 on the server.
+	var localValue = leaderboard.GetValue(Storage.LocalUser);
+	var lscore = localValue != null ? localValue.Value : 0;
 	var gscore = GlobalValues.GetScore(leaderboard.LeadearboardName);
 
 	if (gscore <= lscore)
