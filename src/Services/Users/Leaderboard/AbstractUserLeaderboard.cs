@@ -54,8 +54,8 @@ namespace Services.Users.Leaderboard
 
         public UserLeaderboardValue GetValue(UserServiceType service, String id)
         {
-            // Every entry's User is read here, so this expects no entry with a null User.
-            return _values.Find(a => a.User.GetUserID(service) == id);
+            // An entry with a null User (a player not in storage) never matches.
+            return _values.Find(a => a.User != null && a.User.GetUserID(service) == id);
         }
 
         public void UpdateValues(List<UserLeaderboardValue> newValues)
