@@ -17,6 +17,10 @@ public class MenuChooseLeaderboardButton : AbstractButton
         base.OnEnable();
         SocialController.OnLeaderboardsLoaded += OnLeaderboardListRecievedHandler;
         FacebookController.OnLogout += OnFacebookLogoutHandler;
+        // Leaderboards that finished loading while this button was disabled raised their event
+        // unheard.
+        if (SocialController.Instance != null && SocialController.Instance.IsLeaderboardsLoaded)
+            _canShowPopup = true;
     }
 
     protected override void OnDisable()
