@@ -209,9 +209,9 @@ namespace CytaVan.Core.Facebook
 		    Debug.Log("FacebookController::ShareLink " + IsExecuting );
 
 #pragma warning disable 0162
-		    if( string.IsNullOrEmpty( APP_TITLE ) || string.IsNullOrEmpty( APP_TITLE ) )
+		    if( string.IsNullOrEmpty( APP_LINK ) || string.IsNullOrEmpty( APP_TITLE ) || string.IsNullOrEmpty( SHARE_PIC_URL ) )
 		    {
-			    Debug.Log( "<color=red>Please, add link or title in facebook controller!</color>" );
+			    Debug.Log( "<color=red>Please, add link, picture or title in facebook controller!</color>" );
 			    return;
 		    }
 #pragma warning restore 0162
