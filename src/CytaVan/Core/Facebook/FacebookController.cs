@@ -387,6 +387,7 @@ namespace CytaVan.Core.Facebook
             tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
             tex.Apply();
             byte[] screenshot = tex.EncodeToPNG();
+            Destroy(tex);
 
             var wwwForm = new WWWForm();
             wwwForm.AddBinaryData("image", screenshot, "Screenshot.png");
