@@ -834,10 +834,14 @@ namespace CytaVan.Core.Facebook
 		    if( IsExecuting )
 			    return;
 
+		    // After a login the brag runs again with the same score, once.
+		    Action retry = null;
+		    retry = () => { OnLoggedIn -= retry; SendBrag( score ); };
+
 		    InternetConnection.CheckConnection( 
 			    () => 
 			    {
-				    if( !IsLogined( SendFBGift ) )
+				    if( !IsLogined( retry ) )
 					    return;
 
 				    if( AccessToken.CurrentAccessToken.Permissions.Contains( "publish_actions" ) )
