@@ -9,7 +9,7 @@ public class InternetConnection : MonoBehaviour
         transition = 2,
         noAd = 3,
         noInternet = 4,
-        none = noAd
+        none = 5
     }
 
     private const string CheckInternetURL = @"http://google.com";
@@ -77,7 +77,7 @@ public class InternetConnection : MonoBehaviour
             case ConnectionLostMessage.transition:
                 message = new NativeWindowLabels(LocalizationLanguageChanger.instance._manager.GetTextValue("InternetConnection.Alert"), LocalizationLanguageChanger.instance._manager.GetTextValue("InternetConnection.Transition"), new string[] { "OK" });
                 break;
-            case ConnectionLostMessage.none:
+            case ConnectionLostMessage.noAd:
                 message = new NativeWindowLabels(LocalizationLanguageChanger.instance._manager.GetTextValue("InternetConnection.Alert"), LocalizationLanguageChanger.instance._manager.GetTextValue("InternetConnection.NoAd"), new string[] { "OK" });
                 break;
             case ConnectionLostMessage.noInternet:
