@@ -11,12 +11,14 @@ public class MenuChooseFacebookLoginButton : AbstractButton
     {
         if (!_isClicked)
         {
-            // The failure callback resets _isClicked.
+            // Both the success and the failure callbacks reset _isClicked.
+            _isClicked = true;
             InternetConnection.CheckConnection(InternetSuccessed, () => _isClicked = false, InternetConnection.ConnectionLostMessage.transition);
         }
     }
 	
 	private void InternetSuccessed(){
+		_isClicked = false;
 		if (!CytaVan.Core.Facebook.FacebookController.Instance.IsLoggedIn())
 		{
 			SocialController.Instance.LoginToFaceBook();
