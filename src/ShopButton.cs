@@ -17,6 +17,7 @@ public class ShopButton : AbstractButton
         {
             // The ad is requested only after the connection check succeeds. The failure path only
             // resets _isClicked.
+            _isClicked = true;
             InternetConnection.CheckConnection(
                 InternetSuccessed,
                 () => { _isClicked = false; },
