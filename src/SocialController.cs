@@ -145,8 +145,9 @@ public class SocialController : MonoBehaviour
 		if (!PlayfabController.Instance.IsLogined || !FacebookController.Instance.IsLoggedIn())
 			return;
 		
-		// This is reset so the completion check below can fire again after a reload.
+		// These are reset so the completion check below fires again only once a reload is whole.
 		IsLeaderboardsLoaded = false;
+		Leaderboard.Clear();
 		PlayfabController.Instance.LoadLeaderboards(_leaderboardLevels);
 	}
 
@@ -273,8 +274,8 @@ public class SocialController : MonoBehaviour
 		PlayfabController.Instance.UpdateLeaderboardScore(leaderboard.LeadearboardName, gscore);
 	}
 
-    // This uses >= because a reload adds to the stored leaderboards, so the count can go past the
-    // number of levels.
+    // Each name is stored once, so the count reaches the number of levels when every leaderboard
+    // of this load has come.
     if (Leaderboard.Leaderboards.Count >= _leaderboardLevels.Count)
     {
       Debug.Log("<color=green>Leaderboards loaded</color>");
