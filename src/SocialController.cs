@@ -145,8 +145,9 @@ public class SocialController : MonoBehaviour
 		if (!PlayfabController.Instance.IsLogined || !FacebookController.Instance.IsLoggedIn())
 			return;
 		
-		// This is reset so the completion check below can fire again after a reload.
+		// These are reset so the completion check below fires again only once a reload is whole.
 		IsLeaderboardsLoaded = false;
+		Leaderboard.Clear();
 		PlayfabController.Instance.LoadLeaderboards(_leaderboardLevels);
 	}
 
@@ -258,8 +259,9 @@ public class SocialController : MonoBehaviour
     Leaderboard.AddLeaderboard(leaderboard);
 
 	// The higher score wins. Server 120 against local 100 saves 120 locally. Local 150 against
-	// server 120 sends 150 to the server.
-	var lscore = leaderboard.GetValue(Storage.LocalUser).Value;
+	// server 120 sends 150 to the server. A local user with no entry counts as 0 on the server.
+	var localValue = leaderboard.GetValue(Storage.LocalUser);
+	var lscore = localValue != null ? localValue.Value : 0;
 	var gscore = GlobalValues.GetScore(leaderboard.LeadearboardName);
 
 	if (gscore <= lscore)
@@ -272,8 +274,8 @@ public class SocialController : MonoBehaviour
 		PlayfabController.Instance.UpdateLeaderboardScore(leaderboard.LeadearboardName, gscore);
 	}
 
-    // This uses >= because a reload adds to the stored leaderboards, so the count can go past the
-    // number of levels.
+    // Each name is stored once, so the count reaches the number of levels when every leaderboard
+    // of this load has come.
     if (Leaderboard.Leaderboards.Count >= _leaderboardLevels.Count)
     {
       Debug.Log("<color=green>Leaderboards loaded</color>");

@@ -66,12 +66,11 @@ public class PlayfabLogin : MonoBehaviour
 	{
 		OnPlayFabError = null;
 
+		// IsLogined turns true before OnLoginSuccess runs, so success handlers already read true.
+		IsLogined = true;
+
 		if (OnLoginSuccess != null)
 			OnLoginSuccess(string.Format("{0}", result.SessionTicket));
-
-		// IsLogined turns true only after OnLoginSuccess has run, so success handlers still read
-		// false.
-		IsLogined = true;
 
 		// Account info is fetched next; its result fills LoggedInUserInfo and raises
 		// OnLoadUserData.
@@ -99,11 +98,14 @@ public class PlayfabLogin : MonoBehaviour
 
 		if (OnPlayFabError != null)
 			OnPlayFabError(msg);
+
+		// The account info failed, so no user data comes: the login is reported failed.
+		if (OnLoginFail != null)
+			OnLoginFail(msg);
 	}
 
 	/// <summary>
-	/// The error is logged only while a handler is attached, and OnLoginFail is never raised from
-	/// here.
+	/// The error is logged only while a handler is attached; OnLoginFail is raised either way.
 	/// </summary>
 	private void OnLoginError(PlayFabError error)
 	{
@@ -112,6 +114,9 @@ public class PlayfabLogin : MonoBehaviour
 			Debug.LogWarningFormat("<b><color=red>{0}</color></b>", "PlayFabLogin::LoginWithFacebook Error Code " + error.HttpCode);	
 			OnPlayFabError = null;
 		}
+
+		if (OnLoginFail != null)
+			OnLoginFail(error.ErrorMessage);
 	}
 
 }

@@ -209,9 +209,9 @@ namespace CytaVan.Core.Facebook
 		    Debug.Log("FacebookController::ShareLink " + IsExecuting );
 
 #pragma warning disable 0162
-		    if( string.IsNullOrEmpty( APP_TITLE ) || string.IsNullOrEmpty( APP_TITLE ) )
+		    if( string.IsNullOrEmpty( APP_LINK ) || string.IsNullOrEmpty( APP_TITLE ) || string.IsNullOrEmpty( SHARE_PIC_URL ) )
 		    {
-			    Debug.Log( "<color=red>Please, add link or title in facebook controller!</color>" );
+			    Debug.Log( "<color=red>Please, add link, picture or title in facebook controller!</color>" );
 			    return;
 		    }
 #pragma warning restore 0162
@@ -387,6 +387,7 @@ namespace CytaVan.Core.Facebook
             tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
             tex.Apply();
             byte[] screenshot = tex.EncodeToPNG();
+            Destroy(tex);
 
             var wwwForm = new WWWForm();
             wwwForm.AddBinaryData("image", screenshot, "Screenshot.png");
@@ -833,10 +834,14 @@ namespace CytaVan.Core.Facebook
 		    if( IsExecuting )
 			    return;
 
+		    // After a login the brag runs again with the same score, once.
+		    Action retry = null;
+		    retry = () => { OnLoggedIn -= retry; SendBrag( score ); };
+
 		    InternetConnection.CheckConnection( 
 			    () => 
 			    {
-				    if( !IsLogined( SendFBGift ) )
+				    if( !IsLogined( retry ) )
 					    return;
 
 				    if( AccessToken.CurrentAccessToken.Permissions.Contains( "publish_actions" ) )
