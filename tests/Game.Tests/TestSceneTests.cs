@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Com.Game;
 using UnityEngine;
 using Xunit;
@@ -42,6 +43,21 @@ public class TestSceneTests : GameTest
         Assert.Equal(1.5f, Ball.localScale.x);
         Wait(4f);
         Assert.Equal(2f, Ball.localScale.x);
+    }
+
+    [Fact]
+    public void AtTheBiggestSizeMoreFragmentsKeepIt()
+    {
+        Load("TestScene");
+        var conditions = (List<PlayerScaleCondition>)typeof(PlayerController).GetField("_playerConditions", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(Object.FindObjectOfType<PlayerController>());
+        conditions.RemoveRange(2, conditions.Count - 2);   // a player whose biggest size is the second
+        var log = new List<string>();
+        Host.Log += log.Add;
+        Wait(12f);
+        Host.Log -= log.Add;
+        Assert.Equal(1.5f, Ball.localScale.x);
+        Assert.DoesNotContain(log, l => l.StartsWith("[Exception]"));
     }
 
     [Fact]

@@ -146,6 +146,11 @@ namespace Assets.Scripts.Com.Game
 
         private void GoToNextCondition()
         {
+            // The last condition is the biggest size: more fragments keep it.
+            if (_currentCondition == _playerConditions[_playerConditions.Count - 1])
+            {
+                return;
+            }
             _currentCondition = NewScaleCondition(1);
             _galraliaCounter = 0;
 
