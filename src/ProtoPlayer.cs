@@ -154,7 +154,10 @@ public class ProtoPlayer : MonoBehaviour, ILoadable
     private bool _mustDie;
     private int _deathCount;
 
-    private float _flyTime;
+    /// <summary>
+    /// Seconds of flight after the fly zone, as long as the fly camera's shot.
+    /// </summary>
+    private float _flyTime = 2f;
 
     /// <summary>
     /// Keyed by collider tag. Dictionary.Add throws on a duplicate key, so every tag constant must

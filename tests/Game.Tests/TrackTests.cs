@@ -233,9 +233,11 @@ public class TrackTests : GameTest
         Wait(0.1f);
         Assert.Equal("Throw", catapult.GetComponent<Animator>().currentState);
         Host.RunUntil(() => Ball.transform.position.y > 20f, 3f);
+        Assert.True(Ball.PlayerFly);   // the flight goes on past the fly zone
         Wait(1f);
         Assert.True(Vector3.Distance(camera.localPosition, new Vector3(0, 14, -16)) < 3f);
         Wait(4f);
+        Assert.False(Ball.PlayerFly);
         Assert.InRange(Ball.transform.position.y, 0.5f, 1f);
         Assert.True(Vector3.Distance(camera.localPosition, new Vector3(0, 4, -8)) < 0.5f);
     }
