@@ -16,6 +16,7 @@ public class MainProto : MonoBehaviour
 	private LevelsDictionary.Level _levelID;
 	
 	private int _scores,_coins;
+	private int _savedCoins;
 	private float _distance;
 
 	private string _totalMeters = string.Empty;
@@ -419,8 +420,8 @@ public class MainProto : MonoBehaviour
 	{
 		isGameEnd = true;
 
-		// This is saved before the popups; the back button also saves, so both paths add the run's
-		// coins to the global counter.
+		// This is saved before the popups; the back button also saves, and each save adds only the
+		// coins that the one before did not.
 		SaveParams();
 
 		_objectGUI.PauseButton.enabled = false;
@@ -445,7 +446,8 @@ public class MainProto : MonoBehaviour
 	
 	void SaveParams()
 	{
-		GlobalValues.CoinCounter += _coins;
+		GlobalValues.CoinCounter += _coins - _savedCoins;
+		_savedCoins = _coins;
 		GlobalValues.SetScore(_levelID, _scores);
 	}
 	

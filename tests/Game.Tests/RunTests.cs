@@ -280,12 +280,16 @@ public class RunTests : GameTest
     {
         Load("GameLevel1");
         Wait(12f);
+        Object.FindObjectOfType<GameInterfaceGUI>().GetGUIParams().BackButton.gameObject.SetActive(true);   // the HUD keeps it hidden
+        Do("tap BackButton");
+        Assert.True(GlobalValues.CoinCounter > 0);
         CrashAhead();
         Assert.True(Opens("GameLose", 10f));
         int best = int.Parse(Hud("Score")), coins = int.Parse(Hud("Coins"));
         Assert.True(coins > 0);
         Assert.Equal(best, GlobalValues.GetScore(LevelsDictionary.Level.GameLevel1));
         Assert.False(GlobalValues.IsChallengeComplete(LevelsChallengeDictionary.LevelChallenge.Challenge1));
+        Assert.Equal(coins, GlobalValues.CoinCounter);   // the back button saved them first, the end adds none twice
 
         Do("tap RestartButton");
         Wait(6f);
