@@ -273,9 +273,9 @@ public class MainProto : MonoBehaviour
 		
 		InternetConnection.CheckConnection(
 			()=>{
+				_lockAd = false;
 				
-				// If no ad is available, this returns with the lock still set, so later ad taps in
-				// this scene are ignored.
+				// If no ad is available, this returns and a later tap tries again.
 				if (!AdvertismentController.IsRewardAdAvailable ()) return;
 				if (!AdvertismentController.IsVideoAdAvailable ()) return;
 				
@@ -287,8 +287,6 @@ public class MainProto : MonoBehaviour
 				TimeManager.ChangeToStop();
 				
 				AdvertismentController.ShowRewardAd("continueGame");
-
-				_lockAd = false;
 			},
 			()=>{_lockAd = false;},
 			InternetConnection.ConnectionLostMessage.none

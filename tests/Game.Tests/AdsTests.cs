@@ -101,6 +101,17 @@ public class AdsTests : GameTest
         Assert.True(Shows("Galralia/Mesh"));
         Wait(3f);
         Assert.False(Shows("GameLose(Clone)"));
+
+        Wait(5f);   // past the shield after a continue
+        Crash();
+        Do("tap UseAd");   // the next video is not loaded yet
+        Assert.Equal(1, Shown("incentivized show continueGame"));
+        HZIncentivizedAd.Fetch();
+        Wait(0.1f);
+        Do("tap UseAd");
+        Assert.Equal(2, Shown("incentivized show continueGame"));
+        Wait(0.2f);
+        Assert.False(Shows("HUD/ContinueView"));
     }
 
     [Fact]
