@@ -66,6 +66,7 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 	private Transform _cachedPlayerTransform;
 	private bool UseHighJump;
 	private ControlSchemeDelegate _gameControl;
+	private bool _tapBegan;
 
 	public static void StartGame()
 	{
@@ -128,6 +129,8 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 
 	        PlayerMove();
         }
+		// A tap counts for the first physics step after it only.
+		_tapBegan = false;
 	}
 
 	private void ControlsUpdate()
@@ -147,6 +150,9 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
         if (IsControllerEnabled)
         {
 	        RotateGalralia();
+	        // A tap lasts one frame, which may bring no physics step; AccelControl reads it at the next one.
+	        if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
+		        _tapBegan = true;
         }
 	}
 
@@ -356,15 +362,9 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
             SideMoving(-1f, -Input.acceleration.x*_playerAccelAddForce);
         }
             
-        if (Input.touchCount == 1)
+        if (_tapBegan)
         {
-            foreach (Touch t in Input.touches)
-            {
-                if (t.phase == TouchPhase.Began)
-                {
-                    Jump();
-                }
-            }
+            Jump();
         }
     }
 

@@ -83,6 +83,14 @@ public class RunTests : GameTest
         Do("touch 640 360");
         Wait(0.3f);
         Assert.Contains("Audio play PlayerJump", Host.Events);
+
+        for (int i = 0; i < 6; i++)   // each tap on another of the six frames that share five physics steps
+        {
+            Do("wait 1.25");
+            Do("touch 640 360");
+        }
+        Wait(0.3f);
+        Assert.Equal(7, Host.Events.Count(e => e == "Audio play PlayerJump"));
     }
 
     [Fact]
