@@ -32,6 +32,7 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
     private readonly float _halfScreen = Screen.width/2f;
     private bool IsControllable = true;
     private bool _isControlsUsed;
+    private bool _tapBegan;
     private float _controlClamp = 0.1f;
 
     private float _maxSideAcceleration = 7f;
@@ -68,9 +69,27 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
             // CheckVelocity reads it to decide whether to damp sideways drift.
             _isControlsUsed = false;
 
+            // The keys, and the scheme the player chose in the options.
+            KeyboardControl();
+            if (GlobalValues.GameControls == 0)
+                AccelControl();
+            if (GlobalValues.GameControls == 1)
+                TouchControlOne();
+            if (GlobalValues.GameControls == 2)
+                SwipeControls();
+
             CheckVelocity();
         }
+        // A tap counts for the first physics step after it only.
+        _tapBegan = false;
 	}
+
+    private void Update()
+    {
+        // A tap lasts one frame, which may bring no physics step; AccelControl reads it at the next one.
+        if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
+            _tapBegan = true;
+    }
 
     private void KeyboardControl()
     {
@@ -97,15 +116,9 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
             SideMoving(Vector3.left, -Input.acceleration.x * _playerAccelAddForce);
         }
 
-            if (Input.touchCount == 1)
+            if (_tapBegan)
             {
-                foreach (Touch t in Input.touches)
-                {
-                    if (t.phase == TouchPhase.Began)
-                    {
-                        Jump();
-                    }
-                }
+                Jump();
             }
     }
 
