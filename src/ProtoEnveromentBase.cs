@@ -32,10 +32,10 @@ public class ProtoEnveromentBase : AbstractCreatableObject
 		}
 		
 		if (_isCoinized) {
-			// The current state is checked before subscribing, so an object enabled during
-			// chocolate mode becomes a coin straight away.
-			OnChokolateTimeHandler(ProtoPlayer.instance.IsChokolate);
+			// Subscribed before the current state is checked, so an object enabled during
+			// chocolate mode becomes a coin straight away and drops the subscription with it.
 			ProtoPlayer.instance.OnChokolateTime += OnChokolateTimeHandler;
+			OnChokolateTimeHandler(ProtoPlayer.instance.IsChokolate);
 		}
 	}
 	

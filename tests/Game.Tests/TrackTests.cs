@@ -162,6 +162,30 @@ public class TrackTests : GameTest
     }
 
     [Fact]
+    public void AFirLaidInChocolateTimeIsOneCoinAndNoMore()
+    {
+        Play();
+        Vector3 fir = Vector3.zero;
+        System.Func<int> coins = () => Object.FindObjectsOfType<ProtoPickableBase>().Count(c => c.Pickable == PickType.Coin
+            && c.transform.position.x == fir.x && c.transform.position.z == fir.z);
+        for (int time = 0; time < 2; time++)
+        {
+            int before = coins();
+            Put("Bonus/Chocolate0", 8);
+            for (int i = 0; i < 9; i++) Pool("Chocolate", 10 + 1.5f * i);
+            Host.RunUntil(() => Ball.IsChokolate, 5f);
+            if (time == 0)
+            {
+                fir = Put("Environment/Elka/Elka", 40, 10f).transform.position;   // laid while the ball is chocolate
+                Assert.Equal(1, coins());
+            }
+            else
+                Assert.Equal(before, coins());   // the next chocolate time makes no second coin of it
+            Host.RunUntil(() => !Ball.IsChokolate, 11f);
+        }
+    }
+
+    [Fact]
     public void SmashedPropsScoreFlyAndGoAndTheGoalCountsThem()
     {
         Play("GameLevel2");
