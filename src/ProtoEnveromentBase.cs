@@ -25,10 +25,9 @@ public class ProtoEnveromentBase : AbstractCreatableObject
 	protected virtual void OnEnable()
 	{
 		if (_ModelAnimator != null) {
-			// Each enable picks a speed in the range [speed - 0.5, speed + 0.1), based on whatever
-			// speed is set right now, so repeated enables drift it further. For example, 1.0
-			// becomes something between 0.5 and 1.1.
-			_ModelAnimator.speed = Random.Range(_ModelAnimator.speed - 0.5f,_ModelAnimator.speed + 0.1f); 
+			// Each enable picks a speed in [0.5, 1.1), around the animator's normal speed of 1, so
+			// repeated enables do not drift it.
+			_ModelAnimator.speed = Random.Range(0.5f,1.1f); 
 		}
 		
 		if (_isCoinized) {
