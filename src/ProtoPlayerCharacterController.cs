@@ -24,9 +24,10 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 	private Transform _galraliaMesh;
 
     /// <summary>
-    /// Read once at object creation; a later change of screen width is not seen.
+    /// Read once at Start (the engine allows no Screen call from a field initializer); a later
+    /// change of screen width is not seen.
     /// </summary>
-    private readonly float _halfScreen = Screen.width/2f;
+    private float _halfScreen;
     private bool IsControllable = true;
 	private bool IsUseAntiStuck = true;
 	private bool IsUpdateMove = true;
@@ -42,6 +43,7 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 
 	// Use this for initialization
 	private void Start () {
+		_halfScreen = Screen.width/2f;
 		ControlsUpdate ();
 		SetControllerState (true);
 		EnableControls ();

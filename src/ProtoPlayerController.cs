@@ -26,10 +26,10 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
 	private Rigidbody _cachedRigidbody;
 	private ProtoPlayer _playerscr;
     /// <summary>
-    /// Screen.width is read once, when the object is created, so a later resolution or orientation
-    /// change is not picked up.
+    /// Screen.width is read once, at Start (the engine allows no Screen call from a field
+    /// initializer), so a later resolution or orientation change is not picked up.
     /// </summary>
-    private readonly float _halfScreen = Screen.width/2f;
+    private float _halfScreen;
     private bool IsControllable = true;
     private bool _isControlsUsed;
     private bool _tapBegan;
@@ -40,6 +40,7 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
 
 	// Use this for initialization
 	private void Start () {
+		_halfScreen = Screen.width/2f;
 		_playerscr = ProtoPlayer.instance;
 		LoadParams ();
 		_cachedRigidbody = _playerscr.GetComponent<Rigidbody>();
