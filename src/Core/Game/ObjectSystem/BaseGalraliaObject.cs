@@ -59,11 +59,11 @@ namespace Core.Game.ObjectSystem
         public override void Scaling()
         {
             // The current scale becomes the tween target before the object snaps to _initScale.
-            // With UseScaling the duration is random in [Min, Max], otherwise it is AnimationTime.
+            // With UseRandomTime the duration is random in [Min, Max], otherwise it is AnimationTime.
             var tempScale = _cachedTransform.localScale;
             _cachedTransform.localScale = _initScale;
 
-            var animTime = _scaleParams.UseScaling ?
+            var animTime = _scaleParams.UseRandomTime ?
                 UnityEngine.Random.Range(_scaleParams.AnimationTimeMin, _scaleParams.AnimationTimeMax) : _scaleParams.AnimationTime;
                 LeanTween.scale(_cachedGameObject, tempScale, animTime)
                 .setEase(LeanTweenType.easeInQuad)
