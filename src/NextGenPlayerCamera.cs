@@ -53,6 +53,9 @@ public class NextGenPlayerCamera : MonoBehaviour, ILoadable {
 
 	private void OnEnable()
 	{
+		// Start subscribes the first time; an enable after OnDisable subscribes again.
+		if (_cachedTransform != null)
+			Start();
 	}
 
 	private void OnDisable()
