@@ -101,9 +101,8 @@ public class TerrainBlock : MonoBehaviour
 			if (_pointBuilds.Find (a => a.BuildDifficulty == diff)) {
 				_currentBuild = _pointBuilds.Find (a => a.BuildDifficulty == diff);
 			} else {
-				// With 3 builds or fewer the lower bound is zero or negative, so this expects more
-				// than _lastBuildCount builds in the list.
-				_currentBuild = _pointBuilds [UnityEngine.Random.Range (_pointBuilds.Count - _lastBuildCount, _pointBuilds.Count)];
+				// With fewer builds than that, any of them is picked.
+				_currentBuild = _pointBuilds [UnityEngine.Random.Range (Mathf.Max (0, _pointBuilds.Count - _lastBuildCount), _pointBuilds.Count)];
 			}
 			if (_currentBuild != null) {
 				// The spawn table is read on every rebuild, so a table switched on level load
