@@ -8,8 +8,7 @@ public class GUITerrainControlGen : MonoBehaviour {
 	void OnGUI () {
         if (GUI.Button(new Rect(0, 0, 100, 100), "generate"))
         {
-            // The cast throws if any array entry is not a TerrainPointRandomizer.
-            foreach (TerrainPointRandomizer terrain in _terrainsScr)
+            foreach (AbstractTerrainElement terrain in _terrainsScr)
             {
                 // Clear existing content first so regenerating does not pile objects on top of it.
                 terrain.DisposeEContent();
