@@ -25,8 +25,8 @@ public class PlayerCamera : MonoBehaviour {
 
     void UpdateCameraPos()
     {
-        // Slerp with _smoothTime 1 lands exactly on the target each step; smaller values trail the
+        // Lerp with _smoothTime 1 lands exactly on the target each step; smaller values trail the
         // player.
-        _cachedCamera.position = Vector3.Slerp(_cachedCamera.position, _player.position - _delta, _smoothTime);
+        _cachedCamera.position = Vector3.Lerp(_cachedCamera.position, _player.position - _delta, _smoothTime);
     }
 }
