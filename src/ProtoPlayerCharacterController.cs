@@ -112,7 +112,7 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 			if (_playerSpeed >= _maxSpeed)
 			{
 				_playerSpeed = _maxSpeed;
-				StopCoroutine(UpdateMaxVelocity());
+				yield break;
 			}
 		}
 	}

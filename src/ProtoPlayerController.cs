@@ -212,7 +212,7 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
                 if (_playermaxVelocity >= _maxVelocity)
                 {
                     _playermaxVelocity = _maxVelocity;
-                    StopCoroutine(UpdateMaxVelocity());
+                    yield break;
                 }
         }
     }
