@@ -102,7 +102,7 @@ public class TerrainBlock : MonoBehaviour
 				_currentBuild = _pointBuilds.Find (a => a.BuildDifficulty == diff);
 			} else {
 				// With fewer builds than that, any of them is picked.
-				_currentBuild = _pointBuilds [UnityEngine.Random.Range (Mathf.Max (0, _pointBuilds.Count - _lastBuildCount), _pointBuilds.Count)];
+				_currentBuild = _pointBuilds [UnityEngine.Random.Range (System.Math.Max (0, _pointBuilds.Count - _lastBuildCount), _pointBuilds.Count)];
 			}
 			if (_currentBuild != null) {
 				// The spawn table is read on every rebuild, so a table switched on level load
