@@ -153,8 +153,8 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
         {
 	        RotateGalralia();
 	        // A tap lasts one frame, which may bring no physics step; AccelControl reads it at the next one.
-	        if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
-		        _tapBegan = true;
+	        // While time stands still (a popup is open) no step comes, and the tap is dropped.
+	        _tapBegan = Time.timeScale > 0f && (_tapBegan || Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began);
         }
 	}
 
