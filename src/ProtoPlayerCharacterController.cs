@@ -24,9 +24,10 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 	private Transform _galraliaMesh;
 
     /// <summary>
-    /// Read once at object creation; a later change of screen width is not seen.
+    /// Read once at Start (the engine allows no Screen call from a field initializer); a later
+    /// change of screen width is not seen.
     /// </summary>
-    private readonly float _halfScreen = Screen.width/2f;
+    private float _halfScreen;
     private bool IsControllable = true;
 	private bool IsUseAntiStuck = true;
 	private bool IsUpdateMove = true;
@@ -42,6 +43,7 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 
 	// Use this for initialization
 	private void Start () {
+		_halfScreen = Screen.width/2f;
 		ControlsUpdate ();
 		SetControllerState (true);
 		EnableControls ();
@@ -66,6 +68,7 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 	private Transform _cachedPlayerTransform;
 	private bool UseHighJump;
 	private ControlSchemeDelegate _gameControl;
+	private bool _tapBegan;
 
 	public static void StartGame()
 	{
@@ -109,7 +112,7 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 			if (_playerSpeed >= _maxSpeed)
 			{
 				_playerSpeed = _maxSpeed;
-				StopCoroutine(UpdateMaxVelocity());
+				yield break;
 			}
 		}
 	}
@@ -128,6 +131,8 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 
 	        PlayerMove();
         }
+		// A tap counts for the first physics step after it only.
+		_tapBegan = false;
 	}
 
 	private void ControlsUpdate()
@@ -147,6 +152,9 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
         if (IsControllerEnabled)
         {
 	        RotateGalralia();
+	        // A tap lasts one frame, which may bring no physics step; AccelControl reads it at the next one.
+	        // While time stands still (a popup is open) no step comes, and the tap is dropped.
+	        _tapBegan = Time.timeScale > 0f && (_tapBegan || Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began);
         }
 	}
 
@@ -356,15 +364,9 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
             SideMoving(-1f, -Input.acceleration.x*_playerAccelAddForce);
         }
             
-        if (Input.touchCount == 1)
+        if (_tapBegan)
         {
-            foreach (Touch t in Input.touches)
-            {
-                if (t.phase == TouchPhase.Began)
-                {
-                    Jump();
-                }
-            }
+            Jump();
         }
     }
 

@@ -26,12 +26,13 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
 	private Rigidbody _cachedRigidbody;
 	private ProtoPlayer _playerscr;
     /// <summary>
-    /// Screen.width is read once, when the object is created, so a later resolution or orientation
-    /// change is not picked up.
+    /// Screen.width is read once, at Start (the engine allows no Screen call from a field
+    /// initializer), so a later resolution or orientation change is not picked up.
     /// </summary>
-    private readonly float _halfScreen = Screen.width/2f;
+    private float _halfScreen;
     private bool IsControllable = true;
     private bool _isControlsUsed;
+    private bool _tapBegan;
     private float _controlClamp = 0.1f;
 
     private float _maxSideAcceleration = 7f;
@@ -39,6 +40,7 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
 
 	// Use this for initialization
 	private void Start () {
+		_halfScreen = Screen.width/2f;
 		_playerscr = ProtoPlayer.instance;
 		LoadParams ();
 		_cachedRigidbody = _playerscr.GetComponent<Rigidbody>();
@@ -68,9 +70,27 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
             // CheckVelocity reads it to decide whether to damp sideways drift.
             _isControlsUsed = false;
 
+            // The keys, and the scheme the player chose in the options.
+            KeyboardControl();
+            if (GlobalValues.GameControls == 0)
+                AccelControl();
+            if (GlobalValues.GameControls == 1)
+                TouchControlOne();
+            if (GlobalValues.GameControls == 2)
+                SwipeControls();
+
             CheckVelocity();
         }
+        // A tap counts for the first physics step after it only.
+        _tapBegan = false;
 	}
+
+    private void Update()
+    {
+        // A tap lasts one frame, which may bring no physics step; AccelControl reads it at the next one.
+        // While time stands still (a popup is open) no step comes, and the tap is dropped.
+        _tapBegan = Time.timeScale > 0f && (_tapBegan || Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began);
+    }
 
     private void KeyboardControl()
     {
@@ -97,15 +117,9 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
             SideMoving(Vector3.left, -Input.acceleration.x * _playerAccelAddForce);
         }
 
-            if (Input.touchCount == 1)
+            if (_tapBegan)
             {
-                foreach (Touch t in Input.touches)
-                {
-                    if (t.phase == TouchPhase.Began)
-                    {
-                        Jump();
-                    }
-                }
+                Jump();
             }
     }
 
@@ -198,7 +212,7 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
                 if (_playermaxVelocity >= _maxVelocity)
                 {
                     _playermaxVelocity = _maxVelocity;
-                    StopCoroutine(UpdateMaxVelocity());
+                    yield break;
                 }
         }
     }

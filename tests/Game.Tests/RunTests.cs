@@ -83,6 +83,14 @@ public class RunTests : GameTest
         Do("touch 640 360");
         Wait(0.3f);
         Assert.Contains("Audio play PlayerJump", Host.Events);
+
+        for (int i = 0; i < 6; i++)   // each tap on another of the six frames that share five physics steps
+        {
+            Do("wait 1.25");
+            Do("touch 640 360");
+        }
+        Wait(0.3f);
+        Assert.Equal(7, Host.Events.Count(e => e == "Audio play PlayerJump"));
     }
 
     [Fact]
@@ -280,12 +288,16 @@ public class RunTests : GameTest
     {
         Load("GameLevel1");
         Wait(12f);
+        Object.FindObjectOfType<GameInterfaceGUI>().GetGUIParams().BackButton.gameObject.SetActive(true);   // the HUD keeps it hidden
+        Do("tap BackButton");
+        Assert.True(GlobalValues.CoinCounter > 0);
         CrashAhead();
         Assert.True(Opens("GameLose", 10f));
         int best = int.Parse(Hud("Score")), coins = int.Parse(Hud("Coins"));
         Assert.True(coins > 0);
         Assert.Equal(best, GlobalValues.GetScore(LevelsDictionary.Level.GameLevel1));
         Assert.False(GlobalValues.IsChallengeComplete(LevelsChallengeDictionary.LevelChallenge.Challenge1));
+        Assert.Equal(coins, GlobalValues.CoinCounter);   // the back button saved them first, the end adds none twice
 
         Do("tap RestartButton");
         Wait(6f);
