@@ -107,7 +107,7 @@ public class ProtoEnveromentBase : AbstractCreatableObject
 		PlaySound(_playedSound);
 		
 		if (isPooled) {
-			// The object is handed back to the pool before it is detached and thrown.
+			// The pool lets go of the object (it leaves the in-use list) before it is detached and thrown.
 			GamePool.instance.Free(gameObject,GameID);
 		}
 		
