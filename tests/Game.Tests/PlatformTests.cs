@@ -4,7 +4,7 @@ using Assets.Scripts.Com.Services.Voting;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 10: the Android back key, no-connection alerts, push and rich media, rating (analytics of ads: AdsTests).</summary>
+/// <summary>The Android back key, no-connection alerts, push and rich media, rating (analytics of ads: AdsTests).</summary>
 public class PlatformTests : GameTest
 {
     const string RichMediaShow = "AndroidJava com.cytavan.sdk.richmedia.AMRichMedia.show()";
