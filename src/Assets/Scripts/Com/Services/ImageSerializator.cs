@@ -25,14 +25,14 @@ namespace Assets.Scripts.Com.Services
                 if (isReloaded)
                 {
                     File.Delete(path);
-                    var text = image.EncodeToPNG();
-                    File.WriteAllBytes(path, text);
+                    var png = image.EncodeToPNG();
+                    File.WriteAllBytes(path, png);
                 }
             }
             else
             {
-                var text = image.EncodeToPNG();
-                File.WriteAllBytes(path, text);
+                var png = image.EncodeToPNG();
+                File.WriteAllBytes(path, png);
             }
         }
 
