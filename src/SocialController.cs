@@ -209,11 +209,11 @@ public class SocialController : MonoBehaviour
 		}
   }
 
-  private void OnFriendsListRecievedEventHandler(List<FriendInfo> obj)
+  private void OnFriendsListRecievedEventHandler(List<FriendInfo> friends)
   {
 	// The stored users are replaced with the new list rather than merged into it.
 	Storage.Clear();
-    foreach (var item in obj)
+    foreach (var item in friends)
     {
       IGameUser user = new DefaultUser(item.FacebookInfo.FullName);      
       user.SetUserID(UserServiceType.Facebook, item.FacebookInfo.FacebookId);
