@@ -261,17 +261,17 @@ public class SocialController : MonoBehaviour
 	// The higher score wins. Server 120 against local 100 saves 120 locally. Local 150 against
 	// server 120 sends 150 to the server. A local user with no entry counts as 0 on the server.
 	var localValue = leaderboard.GetValue(Storage.LocalUser);
-	var lscore = localValue != null ? localValue.Value : 0;
-	var gscore = GlobalValues.GetScore(leaderboard.LeadearboardName);
+	var serverScore = localValue != null ? localValue.Value : 0;
+	var localScore = GlobalValues.GetScore(leaderboard.LeadearboardName);
 
-	if (gscore <= lscore)
+	if (localScore <= serverScore)
 	{
-		PrefsSerializator.Save(leaderboard.LeadearboardName, lscore);
+		PrefsSerializator.Save(leaderboard.LeadearboardName, serverScore);
 		GlobalValues.OnGlobalValuesChanged();
 	}
 	else
 	{
-		PlayfabController.Instance.UpdateLeaderboardScore(leaderboard.LeadearboardName, gscore);
+		PlayfabController.Instance.UpdateLeaderboardScore(leaderboard.LeadearboardName, localScore);
 	}
 
     // Each name is stored once, so the count reaches the number of levels when every leaderboard
