@@ -121,8 +121,7 @@ public class GamePool : MonoBehaviour
         }
         private GameObject CreatedGameObject()
         {
-            GameObject res = GameObject.Instantiate(LoadedPrefab);
-            return res;
+            return GameObject.Instantiate(LoadedPrefab);
         }
     }
     #endregion

@@ -56,8 +56,7 @@ public class GameTerrainGrid
     /// </summary>
     public Vector3 GetRandomPositionOffset()
     {
-        Vector3 offset = new Vector3(UnityEngine.Random.Range(-(float)CellRect,(float)CellRect)/ _offsetMod,0, UnityEngine.Random.Range(-(float)CellRect, (float)CellRect)/_offsetMod);
-        return offset;
+        return new Vector3(UnityEngine.Random.Range(-(float)CellRect,(float)CellRect)/ _offsetMod,0, UnityEngine.Random.Range(-(float)CellRect, (float)CellRect)/_offsetMod);
     }
 
     [System.Serializable]

@@ -16,8 +16,7 @@ public struct TerrainElement
         {
             // The path is prefix + name + index in [0, _elementsCount): for "A/" "tree" with count
             // 3 it gives "A/tree0" to "A/tree2".
-            var path = _pathToResources + _elementName + Random.Range(0, _elementsCount); 
-            return path;
+            return _pathToResources + _elementName + Random.Range(0, _elementsCount); 
         }
     }
 }

@@ -11,14 +11,12 @@ public class TerrainGridCollection
     public GameTerrainGrid GetGameGridByGUID(string guid)
     {
         // Returns the default value if not found.
-        GameTerrainGrid item = GameGrids.Find(a => a.GUIDstring == guid);
-        return item;
+        return GameGrids.Find(a => a.GUIDstring == guid);
 
     }
     public EditorTerrainGrid GetEditorGridByGUID(string guid)
     {
-        EditorTerrainGrid item = EditorGrids.Find(a => a.GUIDstring == guid);
-        return item;
+        return EditorGrids.Find(a => a.GUIDstring == guid);
     }
 
     public bool GuidExist(string guid)
