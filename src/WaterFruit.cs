@@ -26,7 +26,7 @@ public class WaterFruit : ProtoEnveromentBase
         // Adds a kinematic Rigidbody if there is none; this also replaces the base Start.
         if (!(bool)GetComponent<Rigidbody>())
         {
-            Rigidbody rbody = gameObject.AddComponent<Rigidbody>() as Rigidbody;
+            Rigidbody rbody = gameObject.AddComponent<Rigidbody>();
             rbody.isKinematic = true;
         }
     }
