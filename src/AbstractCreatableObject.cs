@@ -20,9 +20,9 @@ public class AbstractCreatableObject : MonoBehaviour
     [SerializeField] private ObjectGroup _mytype;
 
     /// <summary>
-    /// The start scale for the pop-in tween; it is not zero.
+    /// The start scale for the pop-in tween.
     /// </summary>
-    private readonly Vector3 _zeroVector = new Vector3(0.1f, 0.1f, 0.1f);
+    private readonly Vector3 _initScale = new Vector3(0.1f, 0.1f, 0.1f);
 
     #region Properties
 
@@ -116,7 +116,7 @@ public class AbstractCreatableObject : MonoBehaviour
     protected void Scaling()
     {
         // A random duration between 0.3 and 1 seconds staggers props that spawn together.
-        LeanTween.scale(gameObject, Vector3.one, UnityEngine.Random.Range(0.3f, 1f)).setFrom(_zeroVector).setEase(LeanTweenType.easeInQuad);
+        LeanTween.scale(gameObject, Vector3.one, UnityEngine.Random.Range(0.3f, 1f)).setFrom(_initScale).setEase(LeanTweenType.easeInQuad);
     }
 
     protected void SetDirty()
