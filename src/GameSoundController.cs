@@ -29,8 +29,8 @@ public class GameSoundController: MonoBehaviour {
     {
         if (SoundManager.IsSoundActive)
         {
-            var joinSound = _soundPool.GetObjectFromPool();
-            joinSound.Play(newClip, pos);
+            var pooledSound = _soundPool.GetObjectFromPool();
+            pooledSound.Play(newClip, pos);
         }
     } 
  
