@@ -503,11 +503,11 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 		var gameParams = ProtoGameParamsLoader.instance.game;
 
 		// Upgrade levels pick the bonus that is added to side speed and jump force below.
-		int upRotID = UpgradeStoreProductsList.GetProduct(UpgradeStoreProductName.RotatingUpgrade).UpgradeLevel;
-		int upJumpID = UpgradeStoreProductsList.GetProduct(UpgradeStoreProductName.JumpUpgrade).UpgradeLevel;
+		int upRotLevel = UpgradeStoreProductsList.GetProduct(UpgradeStoreProductName.RotatingUpgrade).UpgradeLevel;
+		int upJumpLevel = UpgradeStoreProductsList.GetProduct(UpgradeStoreProductName.JumpUpgrade).UpgradeLevel;
 
-		float upRot = ProtoGameParamsLoader.instance.upgradeMods.GetUpgradeParam (UpgradeStoreProductName.RotatingUpgrade, upRotID);
-		float upJump = ProtoGameParamsLoader.instance.upgradeMods.GetUpgradeParam (UpgradeStoreProductName.JumpUpgrade, upJumpID);
+		float upRot = ProtoGameParamsLoader.instance.upgradeMods.GetUpgradeParam (UpgradeStoreProductName.RotatingUpgrade, upRotLevel);
+		float upJump = ProtoGameParamsLoader.instance.upgradeMods.GetUpgradeParam (UpgradeStoreProductName.JumpUpgrade, upJumpLevel);
 
 		_playerSpeed = gameParams.PlayermaxVelocity;
 		_playerSideSpeed = gameParams.PlayerAddForce + upRot;
