@@ -25,9 +25,9 @@ namespace Core.Game.ObjectSystem
             _player.OnChokolateTime += HandleOnChokolateTime;
         }
 
-        private void HandleOnChokolateTime(bool obj)
+        private void HandleOnChokolateTime(bool isChoko)
         {
-            if (obj)
+            if (isChoko)
             {
                 GetCoin();
             }
