@@ -137,13 +137,13 @@ public class ProtoPlayerCharacterController : MonoBehaviour, ILoadable {
 
 	private void ControlsUpdate()
 	{
-		if (GlobalValues.GameControls == 0)
+		if (GlobalValues.GameControls == (int)OptionsControlScheme.ControlScheme.tilt)
 			_gameControl = AccelControl;
 		
-		if (GlobalValues.GameControls == 1)
+		if (GlobalValues.GameControls == (int)OptionsControlScheme.ControlScheme.tap)
 			_gameControl = TouchControlOne;
 
-		if (GlobalValues.GameControls == 2)
+		if (GlobalValues.GameControls == (int)OptionsControlScheme.ControlScheme.joystick)
 			_gameControl = SwipeControls;
 	}
 

@@ -72,11 +72,11 @@ public class ProtoPlayerController : MonoBehaviour, ILoadable {
 
             // The keys, and the scheme the player chose in the options.
             KeyboardControl();
-            if (GlobalValues.GameControls == 0)
+            if (GlobalValues.GameControls == (int)OptionsControlScheme.ControlScheme.tilt)
                 AccelControl();
-            if (GlobalValues.GameControls == 1)
+            if (GlobalValues.GameControls == (int)OptionsControlScheme.ControlScheme.tap)
                 TouchControlOne();
-            if (GlobalValues.GameControls == 2)
+            if (GlobalValues.GameControls == (int)OptionsControlScheme.ControlScheme.joystick)
                 SwipeControls();
 
             CheckVelocity();
