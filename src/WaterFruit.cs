@@ -24,7 +24,7 @@ public class WaterFruit : ProtoEnveromentBase
     protected override void Start()
     {
         // Adds a kinematic Rigidbody if there is none; this also replaces the base Start.
-        if (!(bool)GetComponent<Rigidbody>())
+        if (!GetComponent<Rigidbody>())
         {
             Rigidbody rbody = gameObject.AddComponent<Rigidbody>();
             rbody.isKinematic = true;
