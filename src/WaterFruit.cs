@@ -24,9 +24,9 @@ public class WaterFruit : ProtoEnveromentBase
     protected override void Start()
     {
         // Adds a kinematic Rigidbody if there is none; this also replaces the base Start.
-        if (!(bool)GetComponent<Rigidbody>())
+        if (!GetComponent<Rigidbody>())
         {
-            Rigidbody rbody = gameObject.AddComponent<Rigidbody>() as Rigidbody;
+            Rigidbody rbody = gameObject.AddComponent<Rigidbody>();
             rbody.isKinematic = true;
         }
     }
