@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 2's jobs on the home screen: launch, daily bonus, daily goal teaser.</summary>
+/// <summary>The home screen: launch, daily bonus, daily goal teaser.</summary>
 public class HomeTests : GameTest
 {
 

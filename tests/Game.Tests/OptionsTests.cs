@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4's jobs on the options screen (scene MainScreen).</summary>
+/// <summary>The options screen (scene MainScreen): the way there and back, music and sound, control schemes, recording.</summary>
 public class OptionsTests : GameTest
 {
     [Fact]
