@@ -201,8 +201,7 @@ public class GlobalValues
 
 	public static bool IsReplayKitActive {
 		get {
-			bool isActive = false;
-			return isActive;
+			return false;
 		}
 
 		set { PrefsSerializator.Save (REPLAYKIT_STATE, value ? 1 : 0);}
@@ -210,8 +209,7 @@ public class GlobalValues
 
 	public static bool IsReplayKitOfferActive {
 		get {
-			bool isActive = false;
-			return isActive;
+			return false;
 		}
 
 		set { PrefsSerializator.Save(REPLAYKIT_OFFER, value ? 1 : 0);}
@@ -223,14 +221,12 @@ public class GlobalValues
 	/// </summary>
 	public static int GetScore (LevelsDictionary.Level lvl)
 	{
-		int score = PrefsSerializator.Load (lvl.ToString (), 0);
-		return score;
+		return PrefsSerializator.Load (lvl.ToString (), 0);
 	}
 
 	public static int GetScore (string levelName)
 	{
-		int score = PrefsSerializator.Load (levelName, 0);
-		return score;
+		return PrefsSerializator.Load (levelName, 0);
 	}
 
 	/// <summary>
