@@ -56,9 +56,9 @@ public class BasePopup : MonoBehaviour {
             if(isTurn) {
                 // Estimated time makes the tween use real time, so it still runs when
                 // Time.timeScale is 0.
-                LeanTween.value(_blackSprite.gameObject, 0f, _blackoutAlphaShow, _blackoutShowTime).setEase(LeanTweenType.linear).setUseEstimatedTime(true).setOnUpdate(ColorTween);
+                LeanTween.value(_blackSprite.gameObject, _blackoutAlphaHide, _blackoutAlphaShow, _blackoutShowTime).setEase(LeanTweenType.linear).setUseEstimatedTime(true).setOnUpdate(ColorTween);
             } else {
-                LeanTween.value(_blackSprite.gameObject, _blackoutAlphaShow, 0f, _blackoutHideTime).setEase(LeanTweenType.linear).setUseEstimatedTime(true).setOnUpdate(ColorTween);
+                LeanTween.value(_blackSprite.gameObject, _blackoutAlphaShow, _blackoutAlphaHide, _blackoutHideTime).setEase(LeanTweenType.linear).setUseEstimatedTime(true).setOnUpdate(ColorTween);
             }
         }
 
