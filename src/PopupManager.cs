@@ -123,7 +123,7 @@ public class PopupManager : MonoBehaviour
         _cachedBlackout = blackout.AddComponent<SpriteRenderer>();
         _cachedBlackout.sprite = magicSprite;
         _cachedBlackout.color = stdColor;
-        _cachedBlackout.sortingLayerName = ((SortingLayersDictionary.Layer)SortingLayersDictionary.Layer.GUI).ToString(); ;
+        _cachedBlackout.sortingLayerName = SortingLayersDictionary.Layer.GUI.ToString();
         _cachedBlackout.sortingOrder = 20;
     }
   
