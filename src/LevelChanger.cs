@@ -27,11 +27,11 @@ public class LevelChanger : MonoBehaviour
     /// Needs a LevelChanger whose Awake has already run. The flag is never set back on this
     /// instance, so each instance allows only one load.
     /// </summary>
-    public static void LoadLevel(LevelChangerLoadConfig button)
+    public static void LoadLevel(LevelChangerLoadConfig loadConfig)
     {
         if (_instance._isLoadEnable)
         {
-            string levelName = LevelsDictionary.GetLevelName(button.Level);
+            string levelName = LevelsDictionary.GetLevelName(loadConfig.Level);
 
             if (!string.IsNullOrEmpty(levelName))
             {
@@ -45,7 +45,7 @@ public class LevelChanger : MonoBehaviour
                     cam.enabled = false;
                 }
 
-                _instance.StartLoadLevel(levelName, button.ShowAD);
+                _instance.StartLoadLevel(levelName, loadConfig.ShowAD);
             }
         }
     }
