@@ -22,10 +22,10 @@ public class UpgradeStoreProduct : MonoBehaviour
 
     public int GetUpgradeLevelPrice() // try to get current upgrade cost for next level
     {
-        int b;
+        int price;
         // Looks up the price of the next level. With the default prices, level 0 costs 100 to
         // raise, and level 5 has no entry, so the result is -1.
-        if (UpgradeLevels.TryGetValue(UpgradeLevel + 1, out b)) return b;
+        if (UpgradeLevels.TryGetValue(UpgradeLevel + 1, out price)) return price;
 
         return -1;
     }
@@ -47,8 +47,8 @@ public class UpgradeStoreProductsList
 
     public static UpgradeStoreProduct GetProduct(UpgradeStoreProductName productName)
     {
-        UpgradeStoreProduct b;
-        if (Products.TryGetValue(productName, out b)) return b;
+        UpgradeStoreProduct product;
+        if (Products.TryGetValue(productName, out product)) return product;
 
         return null;
     }

@@ -91,12 +91,12 @@ public class UpgradeStoreSceneObject : MonoBehaviour
 
     void RefreshStatus()
     {
-        int a = _product.UpgradeLevel;
+        int upgradeLevel = _product.UpgradeLevel;
 
 
         // Indicators are only switched on, never off. _indicators needs at least as many entries
         // as the level, which can be up to 5.
-        for (int i = 0; i < a; i++)
+        for (int i = 0; i < upgradeLevel; i++)
         {
             _indicators[i].GetComponent<Renderer>().enabled = true;
 
