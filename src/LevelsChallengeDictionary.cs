@@ -52,14 +52,14 @@ public class LevelsChallengeDictionary
 	/// </summary>
 	public static List<string> ChallangeNamesList()
 	{
-		List<string> unlockedChallengeList = new List<string>();
+		List<string> challengeIds = new List<string>();
 
 		foreach (var item in _dictionary)
 		{
-			unlockedChallengeList.Add(item.Value.ChallangeId);
+			challengeIds.Add(item.Value.ChallangeId);
 		}
 
-		return unlockedChallengeList;
+		return challengeIds;
 	}
 
 	public static List<LevelsChallenge> GetChallengeList()
