@@ -28,10 +28,10 @@ public class MenuChooseLevelsChallengeView : MonoBehaviour
 
             if (_mountainName != null)
             {
-				string nameKey = _langManager.GetTextValue (levelsChallenge.LocalizationKey);
-                _mountainName.text = nameKey;
-				_mountainName.scale = new Vector3(_mountainName.scale.x - _scaleMod * nameKey.Length,
-					_mountainName.scale.y - _scaleMod * nameKey.Length,
+				string localizedName = _langManager.GetTextValue (levelsChallenge.LocalizationKey);
+                _mountainName.text = localizedName;
+				_mountainName.scale = new Vector3(_mountainName.scale.x - _scaleMod * localizedName.Length,
+					_mountainName.scale.y - _scaleMod * localizedName.Length,
 					1f);
             }
 
