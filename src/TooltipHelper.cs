@@ -51,15 +51,15 @@ public class TooltipHelper : MonoBehaviour {
 		
 		Vector3 cameraPos = Camera.main.transform.position;
 
-        Vector3 horizRelation = cameraPos - pos;
+        Vector3 cameraOffset = cameraPos - pos;
 
         // The camera-relative offset is scaled by Xk and lifted by Yk. For example, an x offset of
         // 1 from the camera ends up at x 2.
-        Vector3 vertGap = new Vector3 (-horizRelation.x * Xk, -horizRelation.y + Yk , _textZPos);
+        Vector3 textPos = new Vector3 (-cameraOffset.x * Xk, -cameraOffset.y + Yk , _textZPos);
 
         text.text = score.ToString();
 		
-        text.transform.position = vertGap;
+        text.transform.position = textPos;
         text.gameObject.SetActive(true);
 
         LeanTween.scale(text.gameObject, Vector3.one, _scaleTime).setFrom(Vector3.zero).setEase(LeanTweenType.easeOutBack);
