@@ -83,7 +83,7 @@ public class QuestGUI : MonoBehaviour
         if (_cachedGoal.GoalState != 1)
         {
             string name = string.Empty;
-            string formt = string.Empty;
+            string groupName = string.Empty;
             if (_cachedGoal.SelectedGameIDs != AbstractGoal.GameIDs.None)
             {
                 name = _cachedGoal.SelectedGameIDs.ToString();
@@ -91,7 +91,7 @@ public class QuestGUI : MonoBehaviour
             }
             if (_cachedGoal.SelectedObjGroup != ObjectGroup.None)
             {
-                formt = _cachedGoal.SelectedObjGroup.ToString();
+                groupName = _cachedGoal.SelectedObjGroup.ToString();
             }
         }
     }
