@@ -3,7 +3,7 @@ using UnityEngine;
 public class QuestGUI : MonoBehaviour
 {
     /// <summary>
-    /// Not referenced in the shown code.
+    /// Not referenced anywhere.
     /// </summary>
     private const string _completeText = "Выполнено!";
 
