@@ -237,10 +237,9 @@ namespace UnityEngine
 					return t;
 			}
 			// nested types written with dots
-			string n = name;
-			for (int i = n.LastIndexOf('.'); i > 0; i = n.LastIndexOf('.', i - 1))
+			for (int i = name.LastIndexOf('.'); i > 0; i = name.LastIndexOf('.', i - 1))
 			{
-				string candidate = n.Substring(0, i) + "+" + n.Substring(i + 1).Replace('.', '+');
+				string candidate = name.Substring(0, i) + "+" + name.Substring(i + 1).Replace('.', '+');
 				foreach (Assembly a in assemblies)
 				{
 					Type t = a.GetType(candidate, false);
